@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.GZip;
+using ICSharpCode.SharpZipLib.Tar;
+
+namespace Sougou2Baidu
+{
+    /// <summary>
+    /// Streams zip entries to disk. Entries that would resolve outside the target folder are
+    /// skipped.
+    /// </summary>
+    public class UnZipClass
+    {
+        /// <summary>
+        /// Returns the last file name found at the archive root, " " if none was found, or "1; "
+        /// followed by the message on any exception.
+        /// </summary>
+        public static string unzipfile(string TargetFile, string fileDir)
+        {
+            string rootFile = " ";
+            try
+            {
+                //读取压缩文件(zip文件)，准备解压缩
+                ZipInputStream s = new ZipInputStream(System.IO.File.OpenRead(TargetFile.Trim()));
+
+                ZipEntry theEntry;
+                string path = fileDir;
+                string rootDir = " ";
+
+                while ((theEntry = s.GetNextEntry()) != null)
+                {
+                    // Skips entries whose resolved path leaves fileDir, for example through "..".
+                    if (!IsInsideFolder(fileDir, theEntry.Name))
+                    {
+                        continue;
+                    }
+
+                    rootDir = Path.GetDirectoryName(theEntry.Name);	//获取压缩文件(不含文件名)目录
+                    if (rootDir.IndexOf("\\") >= 0)
+                    {
+                        // Keeps only the first path segment and its trailing backslash as rootDir.
+                        rootDir = rootDir.Substring(0, rootDir.IndexOf("\\") + 1);
+                    }
+                    string dir = Path.GetDirectoryName(theEntry.Name);	//获取压缩文件(不含文件名)目录
+                    string fileName = Path.GetFileName(theEntry.Name);
+
+
+                    // 创建文件目录
+                    if (dir != " ")
+                    {
+                        if (!Directory.Exists(fileDir + "\\" + dir))
+                        {
+                            path = fileDir + "\\" + dir;
+
+                            Directory.CreateDirectory(path);
+                        }
+                    }
+                    else if (dir == " " && fileName != "")
+                    {
+                        path = fileDir;
+                        rootFile = fileName;
+                    }
+                    else if (dir != " " && fileName != "")
+                    {
+                        if ((dir.IndexOf("\\") > 0))
+                        {
+                            path = fileDir + "\\" + dir;
+                        }
+                    }
+
+
+                    // Root-level files get a path of fileDir followed by a backslash.
+                    if (dir == rootDir)
+                    {
+                        path = fileDir + "\\" + rootDir;
+                    }
+
+
+
+                    //判断文件目录是否是空目录
+                    if (fileName != String.Empty)
+                    {
+                        //解压文件到指定的目录
+                        FileStream streamWriter = System.IO.File.Create(path + "\\" + fileName);
+
+
+
+                        // Copies in 2 KB chunks until Read returns 0, which marks the end of the
+                        // current entry.
+                        int size = 2048;
+                        byte[] data = new byte[2048];
+                        while (true)
+                        {
+                            size = s.Read(data, 0, data.Length);
+                            if (size > 0)
+                            {
+                                streamWriter.Write(data, 0, size);
+                            }
+                            else
+                            {
+                                break;
+                            }
+                        }
+                        streamWriter.Close();
+                    }
+                }
+                s.Close();
+
+                return rootFile;
+            }
+            catch (Exception ex)
+            {
+
+                return "1; " + ex.Message.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Normalizes both paths to full form and checks for a prefix match. The trailing separator
+        /// stops "out2" from matching the base "out".
+        /// </summary>
+        private static bool IsInsideFolder(string baseDir, string entryName)
+        {
+            string basePath = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir);
+            if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                basePath += Path.DirectorySeparatorChar;
+            string target = Path.GetFullPath(Path.Combine(basePath, entryName));
+            return target.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+}
