@@ -226,7 +226,7 @@ namespace BiThemeTool
                 string path = Application.StartupPath;
                
                 // Collects the .ttf files under res\font beside the executable.
-                List<String> pathS = FileUtils.GetFileName(path + "\\res\\font", ".ttf");
+                List<String> pathS = Sougou2Baidu.FileUtils.getFileName(System.IO.Path.Combine(path, "res", "font"), ".ttf");
 
                 //设置当前字体
                 fontFamilies = new PrivateFontCollection();

@@ -1270,7 +1270,7 @@ namespace BiThemeTool
 		/// bitmap; callers place it at 0,0. A zero width or height makes the Bitmap constructor
 		/// throw.
 		/// </summary>
-		private static Bitmap GetPart(Image originalImg,
+		internal static Bitmap GetPart(Image originalImg,
                     int pPartStartPointX, int pPartStartPointY, int pPartWidth, int pPartHeight,
                     int pOrigStartPointX, int pOrigStartPointY)
 		{

@@ -2,10 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using CNDicSDK;
-using BIResTools;
-using BIZpTools;
 using System.Diagnostics;
+using Sougou2Baidu;
 
 namespace BiThemeTool
 {

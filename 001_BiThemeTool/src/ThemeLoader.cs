@@ -86,7 +86,7 @@ namespace BiThemeTool
             _dir = dir;
             BAR = new BiBar(dir);
             PANEL = new BiPanel(dir);
-            infoTxt = new InfoTxt(dir + "\\" + info_txt);
+            infoTxt = new InfoTxt(Path.Combine(dir, info_txt));
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace BiThemeTool
         /// </summary>
         public void Load()
         {
-            _ini = new BiIni(_dir + "\\" + css);
+            _ini = new BiIni(Path.Combine(_dir, css));
 
             Dictionary<string, BiIni.MainKey> mainKeys = _ini.ListMainKey;
 
@@ -110,8 +110,8 @@ namespace BiThemeTool
 
             // The images are read after css.ini. A missing back.png or bar.png leaves PANEL.back
             // or BAR.bar as it was.
-            string imgPath = _dir + "\\" + back_png;
-            string barPath = _dir + "\\" + bar_png;
+            string imgPath = Path.Combine(_dir, back_png);
+            string barPath = Path.Combine(_dir, bar_png);
             if (File.Exists(barPath))
             {
                 // FileShare.ReadWrite lets the image be read while another process has it open for
@@ -207,14 +207,14 @@ namespace BiThemeTool
             // TYPE is always written. It is 0 when the file had no SWITCH TYPE.
             themeString += "TYPE=" + S_TYPE + "\r\n";
             // Encoding.UTF8 writes a byte-order mark at the start of the file.
-            using (StreamWriter cssw = new StreamWriter(_dir + "\\" + css, false, Encoding.UTF8))
+            using (StreamWriter cssw = new StreamWriter(Path.Combine(_dir, css), false, Encoding.UTF8))
             {
                 cssw.WriteLine(themeString);
             }
 
             // demo.png is made only when it does not exist, so an existing preview is kept. A
             // picture from the bar image is preferred over the panel background.
-            string demo = _dir + "\\demo.png";
+            string demo = Path.Combine(_dir, "demo.png");
             if (!File.Exists(demo))
             {
                 if (BAR.bar != null)

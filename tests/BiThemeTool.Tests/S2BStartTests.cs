@@ -1,0 +1,34 @@
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace BiThemeTool.Tests
+{
+    public class S2BStartTests
+    {
+        [Fact]
+        public void S2BStartsAndPrintsItsSteps()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "s2b_start_" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string exe = Path.Combine(Path.GetDirectoryName(typeof(S2BStartTests).Assembly.Location), "S2B.exe");
+            ProcessStartInfo psi = new ProcessStartInfo(exe)
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            using (Process p = Process.Start(psi))
+            {
+                p.StandardInput.Write("\n\n");
+                p.StandardInput.Close();
+                string output = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(30000));
+                Assert.Contains("步骤", output);
+                Assert.Contains("ssf文件夹下没有搜狗主题", output);
+            }
+            Directory.Delete(dir, true);
+        }
+    }
+}
