@@ -15,8 +15,8 @@ namespace Sougou2Baidu
     {
         #region 字段值
         /// <summary>配置文件路径</summary>
-        private const string SougouIni = @"\skin.ini";
-        private const string BaiduIni = @"\css.ini";
+        private const string SougouIni = "skin.ini";
+        private const string BaiduIni = "css.ini";
 
         /// <summary>主题路径</summary>
         private string srcDir;
@@ -28,7 +28,7 @@ namespace Sougou2Baidu
         private StringBuilder baiduContent;
 
         /// <summary>
-        /// The parsed sections stay set between conversions until CheckBiThemeFiles clears the
+        /// The parsed sections stay set between conversions until the next conversion clears the
         /// scheme fields. mDisplay and mGeneral are never reset, so keys missing from a later skin
         /// keep the earlier skin's values.
         /// </summary>
@@ -81,10 +81,10 @@ namespace Sougou2Baidu
         public void SetSrcDir(string _srcDir)
         {
             this.srcDir = _srcDir;
-            int end = srcDir.LastIndexOf('\\');
+            int end = srcDir.LastIndexOf(Path.DirectorySeparatorChar);
 
-            // Everything after the last backslash, with ".ssf" removed, becomes the theme name.
-            // For example, "C:\in\Blue.ssf" gives "Blue". A path with no backslash gives
+            // Everything after the last separator, with ".ssf" removed, becomes the theme name.
+            // For example, "C:\in\Blue.ssf" gives "Blue". A path with no separator gives
             // LastIndexOf -1, so the whole string is used.
             mThemename = srcDir.Substring(end + 1).Replace(".ssf", "");
         }
@@ -122,6 +122,13 @@ namespace Sougou2Baidu
         /// </summary>
         public void Sougou2Baidu()
         {
+            // The schemes are cleared, also after a failed theme, so this theme's null checks
+            // create new objects. mDisplay and mGeneral are not cleared.
+            mScheme_H1 = null;
+            mScheme_H2 = null;
+            mScheme_V1 = null;
+            mScheme_V2 = null;
+            backFlag = false;
             // The steps run in order: unpack, parse, write files, prune, pack. Any exception
             // records the theme as failed and removes the half-built folder, so one bad skin does
             // not stop the caller from trying the next.
@@ -169,7 +176,7 @@ namespace Sougou2Baidu
             {
                 // The working folder is named after the theme inside desDir. Two sources with the
                 // same file name would unpack into the same folder.
-                targetDir = desDir + @"\" + mThemename;
+                targetDir = Path.Combine(desDir, mThemename);
                 // 先创建文件夹，再解压到该文件夹
                 FileUtils.MakeDirectory(targetDir);
                 UnZipClass.unzipfile(srcDir, targetDir);
@@ -187,7 +194,7 @@ namespace Sougou2Baidu
         {
             // The ini is read with the default StreamReader encoding (UTF-8 unless a BOM says
             // otherwise).
-            string filePath = targetDir + SougouIni;
+            string filePath = Path.Combine(targetDir, SougouIni);
             FileStream fs = new FileStream(filePath, System.IO.FileMode.Open);
             StreamReader sr = new StreamReader(fs);
             sr.BaseStream.Seek(0, SeekOrigin.Begin);
@@ -595,18 +602,18 @@ namespace Sougou2Baidu
                         // another file's name would also match.
                         if (str.EndsWith(mScheme_H1.pic))
                         {
-                            if (File.Exists(targetDir + "\\bar.png"))
+                            if (File.Exists(Path.Combine(targetDir, "bar.png")))
                             {
-                                FileUtils.DeleteFile(targetDir + "\\bar.png");
+                                FileUtils.DeleteFile(Path.Combine(targetDir, "bar.png"));
                             }
                             FileUtils.ModifyFile(str, "bar.png");
                             continue;
                         }
                         else if (str.EndsWith(mScheme_V1.pic))
                         {
-                            if (File.Exists(targetDir + "\\back_temp.png"))
+                            if (File.Exists(Path.Combine(targetDir, "back_temp.png")))
                             {
-                                FileUtils.DeleteFile(targetDir + "\\back_temp.png");
+                                FileUtils.DeleteFile(Path.Combine(targetDir, "back_temp.png"));
                             }
                             FileUtils.ModifyFile(str, "back_temp.png");
                             continue;
@@ -616,10 +623,10 @@ namespace Sougou2Baidu
                     {
                         if (str.EndsWith(mScheme_H1.pic))
                         {
-                            File.Copy(str, targetDir + "\\back_temp.png", true);
-                            if (File.Exists(targetDir + "\\bar.png"))
+                            File.Copy(str, Path.Combine(targetDir, "back_temp.png"), true);
+                            if (File.Exists(Path.Combine(targetDir, "bar.png")))
                             {
-                                FileUtils.DeleteFile(targetDir + "\\bar.png");
+                                FileUtils.DeleteFile(Path.Combine(targetDir, "bar.png"));
                             }
                             FileUtils.ModifyFile(str, "bar.png");
                             continue;
@@ -643,19 +650,19 @@ namespace Sougou2Baidu
             try
             {
                 //处理候选栏背景图片===>bar.png
-                Bitmap bmp_src = new Bitmap(targetDir + "\\bar.png", true);
+                Bitmap bmp_src = new Bitmap(Path.Combine(targetDir, "bar.png"), true);
                 mBar = PicUtils.TrimBitmap(bmp_src);
                 bmp_src.Dispose();
                 bmp_src = null;
-                FileUtils.DeleteFile(targetDir + "\\bar.png");
-                mBar.bitmap.Save(targetDir + "\\bar.png");
+                FileUtils.DeleteFile(Path.Combine(targetDir, "bar.png"));
+                mBar.bitmap.Save(Path.Combine(targetDir, "bar.png"));
                 mBar.bitmap.Dispose();
                 mBar.bitmap = null;
 
                 //处理候选栏背景图片===>back.png
                 if (!string.IsNullOrEmpty(mScheme_V1.pic))
                 {
-                    Bitmap back_temp = new Bitmap(targetDir + "\\back_temp.png", true);
+                    Bitmap back_temp = new Bitmap(Path.Combine(targetDir, "back_temp.png"), true);
 
                     // Each layout value is split by commas. Index 0 is the mode, and indexes 1 and
                     // 2 are the two edges. Fewer than three fields throws IndexOutOfRange.
@@ -669,8 +676,8 @@ namespace Sougou2Baidu
 
                     back_temp.Dispose();
                     back_temp = null;
-                    mPanel.bitmap.Save(targetDir + "\\back.png");
-                    FileUtils.DeleteFile(targetDir + "\\back_temp.png");
+                    mPanel.bitmap.Save(Path.Combine(targetDir, "back.png"));
+                    FileUtils.DeleteFile(Path.Combine(targetDir, "back_temp.png"));
                 }
 
             }
@@ -686,7 +693,7 @@ namespace Sougou2Baidu
         /// <param name="dir"></param>
         private void OutputBaiduInfo(String dir)
         {
-            string outputFile = dir + "\\" + "Info.txt";
+            string outputFile = Path.Combine(dir, "Info.txt");
             // StreamWriter without an encoding writes UTF-8 with no byte-order mark.
             StreamWriter sw = new StreamWriter(outputFile);
             try
@@ -713,7 +720,7 @@ namespace Sougou2Baidu
         /// <param name="dir"></param>
         private void OutputBaiduToken(String dir)
         {
-            string outputFile = dir + "\\" + "Token.txt";
+            string outputFile = Path.Combine(dir, "Token.txt");
             StreamWriter sw = new StreamWriter(outputFile);
             try
             {
@@ -737,7 +744,7 @@ namespace Sougou2Baidu
         /// <param name="dir"></param>
         private void OutputBaiduCss(String dir)
         {
-            string outputFile = dir + BaiduIni;
+            string outputFile = Path.Combine(dir, BaiduIni);
             StreamWriter sw = new StreamWriter(outputFile);
             try
             {
@@ -784,13 +791,13 @@ namespace Sougou2Baidu
             // is set, the theme is rejected, which fails the whole conversion.
             if (!String.IsNullOrEmpty(mScheme_V2.zhongwen_pic))
             {
-                bmp_src = new Bitmap(targetDir + "\\" + mScheme_V2.zhongwen_pic, true);
+                bmp_src = new Bitmap(Path.Combine(targetDir, mScheme_V2.zhongwen_pic), true);
                 hori = mScheme_V2.zhongwen_layout_horizontal.Split(',');
                 vert = mScheme_V2.zhongwen_layout_vertical.Split(',');
             }
             else if (!String.IsNullOrEmpty(mScheme_V1.pic))
             {
-                bmp_src = new Bitmap(targetDir + "\\" + mScheme_V1.pic, true);
+                bmp_src = new Bitmap(Path.Combine(targetDir, mScheme_V1.pic), true);
                 hori = mScheme_V1.layout_horizontal.Split(',');
                 vert = mScheme_V1.layout_vertical.Split(',');
             }
@@ -849,13 +856,13 @@ namespace Sougou2Baidu
             }
             // Any earlier back.png is removed, and the crop is saved over it after the source
             // bitmap is disposed.
-            if (File.Exists(targetDir + "\\back.png"))
+            if (File.Exists(Path.Combine(targetDir, "back.png")))
             {
-                FileUtils.DeleteFile(targetDir + "\\back.png");
+                FileUtils.DeleteFile(Path.Combine(targetDir, "back.png"));
             }
             if (temp != null)
             {
-                temp.Save(targetDir + "\\back.png");
+                temp.Save(Path.Combine(targetDir, "back.png"));
                 temp.Dispose();
                 temp = null;
             }
@@ -879,13 +886,13 @@ namespace Sougou2Baidu
 
             if (!String.IsNullOrEmpty(mScheme_H1.pic))
             {
-                bmp_src = new Bitmap(targetDir + "\\" + mScheme_H1.pic, true);
+                bmp_src = new Bitmap(Path.Combine(targetDir, mScheme_H1.pic), true);
                 hori = mScheme_H1.layout_horizontal.Split(',');
                 vert = mScheme_H1.layout_vertical.Split(',');
             }
             else if (!String.IsNullOrEmpty(mScheme_H2.pinyin_pic))
             {
-                bmp_src = new Bitmap(targetDir + "\\" + mScheme_H2.pinyin_pic, true);
+                bmp_src = new Bitmap(Path.Combine(targetDir, mScheme_H2.pinyin_pic), true);
                 hori = mScheme_H2.pinyin_layout_horizontal.Split(',');
                 vert = mScheme_H2.pinyin_layout_vertical.Split(',');
             }
@@ -930,11 +937,11 @@ namespace Sougou2Baidu
                 bmp_src.Dispose();
                 bmp_src = null;
             }
-            if (File.Exists(targetDir + "\\bar.png"))
+            if (File.Exists(Path.Combine(targetDir, "bar.png")))
             {
-                FileUtils.DeleteFile(targetDir + "\\bar.png");
+                FileUtils.DeleteFile(Path.Combine(targetDir, "bar.png"));
             }
-            mBar.bitmap.Save(targetDir + "\\bar.png");
+            mBar.bitmap.Save(Path.Combine(targetDir, "bar.png"));
             mBar.bitmap.Dispose();
             mBar = null;
         }
@@ -1018,12 +1025,12 @@ namespace Sougou2Baidu
             try
             {
 
-                string demoPath = targetDir + @"\demo.png";
-                string barPath = targetDir + @"\bar.png";
-                string backPath = targetDir + @"\back.png";
-                string info = targetDir + @"\" + "Info.txt";
-                string token = targetDir + @"\" + "Token.txt";
-                string cssini = targetDir + BaiduIni;
+                string demoPath = Path.Combine(targetDir, "demo.png");
+                string barPath = Path.Combine(targetDir, "bar.png");
+                string backPath = Path.Combine(targetDir, "back.png");
+                string info = Path.Combine(targetDir, "Info.txt");
+                string token = Path.Combine(targetDir, "Token.txt");
+                string cssini = Path.Combine(targetDir, BaiduIni);
 
                 // back.png, Info.txt, Token.txt and css.ini must all exist, otherwise the
                 // conversion fails. bar.png is kept if present but not required.
@@ -1059,13 +1066,6 @@ namespace Sougou2Baidu
                     throw new Exception("缺少必要文件");
                 }
 
-                // The schemes are cleared so the next theme's null checks create new objects.
-                // mDisplay and mGeneral are not cleared.
-                mScheme_H1 = null;
-                mScheme_H2 = null;
-                mScheme_V1 = null;
-                mScheme_V2 = null;
-                backFlag = false;
             }
             catch (Exception ex)
             {
@@ -1099,7 +1099,7 @@ namespace Sougou2Baidu
         /// </summary>
         private string GetRGB()
         {
-            Bitmap body = new Bitmap(targetDir + "\\back.png", true);
+            Bitmap body = new Bitmap(Path.Combine(targetDir, "back.png"), true);
             string[] hori = mScheme_H1.layout_horizontal.Split(',');
             string[] vert = mScheme_H1.layout_vertical.Split(',');
 
@@ -1118,7 +1118,7 @@ namespace Sougou2Baidu
 
         private String GetINNER_RECT()
         {
-            Bitmap body = new Bitmap(targetDir + "\\bar.png", true);
+            Bitmap body = new Bitmap(Path.Combine(targetDir, "bar.png"), true);
 
             string[] hori = mScheme_H1.layout_horizontal.Split(',');
             string[] vert = mScheme_H1.layout_vertical.Split(',');

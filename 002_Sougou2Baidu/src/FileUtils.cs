@@ -237,16 +237,16 @@ namespace Sougou2Baidu
         }
 
         /// <summary>
-        /// Renames a file within its own folder. oldName must contain a backslash, or Substring
+        /// Renames a file within its own folder. oldName must contain a separator, or Substring
         /// throws.
         /// </summary>
         public static void ModifyFile(string oldName, string newName)
         {
 
             int dotPos = 0;
-            dotPos = oldName.LastIndexOf("\\");
+            dotPos = oldName.LastIndexOf(Path.DirectorySeparatorChar);
 
-            newName = oldName.Substring(0, dotPos) + "\\" + newName;  
+            newName = Path.Combine(oldName.Substring(0, dotPos), newName);  
             File.Move(oldName, newName);
         }
 

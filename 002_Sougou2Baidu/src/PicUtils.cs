@@ -60,16 +60,15 @@ namespace Sougou2Baidu
                 if (maxX < minX || maxY < minY)
                     return null;
 
-                // FromLTRB treats right and bottom as exclusive, so the last opaque column and row
-                // are left out. For opaque columns 2..5 the width is 3.
-                rectangle = Rectangle.FromLTRB(minX, minY, maxX, maxY);
+                // FromLTRB treats right and bottom as exclusive, so one is added to keep the last
+                // opaque column and row. For opaque columns 2..5 the width is 4.
+                rectangle = Rectangle.FromLTRB(minX, minY, maxX + 1, maxY + 1);
 
-                // For a height of 10 and maxY 7 this gives 3, which counts the excluded row 7 as
-                // border as well.
-                bar.borderDown = data.Height - maxY;
+                // For a height of 10 and maxY 7 this gives 2, the transparent rows 8 and 9.
+                bar.borderDown = data.Height - maxY - 1;
                 bar.borderUp = minY;
                 bar.borderLeft = minX;
-                bar.borderRight = data.Width - maxX;
+                bar.borderRight = data.Width - maxX - 1;
 
             }
             finally
@@ -163,9 +162,9 @@ namespace Sougou2Baidu
                 {
 
                     Color color = source.GetPixel(i, j);
-                    // j > resultY only accepts a first opaque row deeper than any seen so far, so
-                    // resultY can only grow.
-                    if (color.A != 0 && j > resultY)
+                    // j >= resultY only accepts a first opaque row at least as deep as any seen so
+                    // far, so resultY can only grow.
+                    if (color.A != 0 && j >= resultY)
                     {
                         tsY = resultY;
                         resultY = j;

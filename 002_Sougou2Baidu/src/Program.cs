@@ -14,8 +14,8 @@ namespace Sougou2Baidu
         /// </summary>
         static  void Main(string[] args)
         {
-            string sgm_path = Environment.CurrentDirectory + "\\ssf"; //搜狗主题文件夹
-            string bmd_path = Environment.CurrentDirectory + "\\ssf2bdt";//转换后的百度主题文件夹
+            string sgm_path = Path.Combine(Environment.CurrentDirectory, "ssf"); //搜狗主题文件夹
+            string bmd_path = Path.Combine(Environment.CurrentDirectory, "ssf2bdt");//转换后的百度主题文件夹
 
             if (!Directory.Exists(sgm_path))
             {

@@ -37,10 +37,10 @@ namespace Sougou2Baidu
                     }
 
                     rootDir = Path.GetDirectoryName(theEntry.Name);	//获取压缩文件(不含文件名)目录
-                    if (rootDir.IndexOf("\\") >= 0)
+                    if (rootDir.IndexOf(Path.DirectorySeparatorChar) >= 0)
                     {
-                        // Keeps only the first path segment and its trailing backslash as rootDir.
-                        rootDir = rootDir.Substring(0, rootDir.IndexOf("\\") + 1);
+                        // Keeps only the first path segment and its trailing separator as rootDir.
+                        rootDir = rootDir.Substring(0, rootDir.IndexOf(Path.DirectorySeparatorChar) + 1);
                     }
                     string dir = Path.GetDirectoryName(theEntry.Name);	//获取压缩文件(不含文件名)目录
                     string fileName = Path.GetFileName(theEntry.Name);
@@ -49,9 +49,9 @@ namespace Sougou2Baidu
                     // 创建文件目录
                     if (dir != " ")
                     {
-                        if (!Directory.Exists(fileDir + "\\" + dir))
+                        if (!Directory.Exists(Path.Combine(fileDir, dir)))
                         {
-                            path = fileDir + "\\" + dir;
+                            path = Path.Combine(fileDir, dir);
 
                             Directory.CreateDirectory(path);
                         }
@@ -63,17 +63,17 @@ namespace Sougou2Baidu
                     }
                     else if (dir != " " && fileName != "")
                     {
-                        if ((dir.IndexOf("\\") > 0))
+                        if ((dir.IndexOf(Path.DirectorySeparatorChar) > 0))
                         {
-                            path = fileDir + "\\" + dir;
+                            path = Path.Combine(fileDir, dir);
                         }
                     }
 
 
-                    // Root-level files get a path of fileDir followed by a backslash.
+                    // Root-level files get a path of fileDir itself.
                     if (dir == rootDir)
                     {
-                        path = fileDir + "\\" + rootDir;
+                        path = Path.Combine(fileDir, rootDir);
                     }
 
 
@@ -82,7 +82,7 @@ namespace Sougou2Baidu
                     if (fileName != String.Empty)
                     {
                         //解压文件到指定的目录
-                        FileStream streamWriter = System.IO.File.Create(path + "\\" + fileName);
+                        FileStream streamWriter = System.IO.File.Create(Path.Combine(path, fileName));
 
 
 
@@ -126,7 +126,7 @@ namespace Sougou2Baidu
             if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 basePath += Path.DirectorySeparatorChar;
             string target = Path.GetFullPath(Path.Combine(basePath, entryName));
-            return target.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+            return target.StartsWith(basePath, StringComparison.Ordinal);
         }
     }
 

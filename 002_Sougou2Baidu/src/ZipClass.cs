@@ -94,7 +94,7 @@ namespace Sougou2Baidu
             if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 basePath += Path.DirectorySeparatorChar;
             string target = Path.GetFullPath(Path.Combine(basePath, entryName));
-            return target.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+            return target.StartsWith(basePath, StringComparison.Ordinal);
         }
     }
 }
