@@ -7,8 +7,8 @@ namespace BiThemeTool
 {
     public class BiConfMgr
     {
-        protected static string s_strXml = "\\XMLSchema\\Style.xml";
-        protected static string s_skinCH = "\\XMLSchema\\conf.ini";
+        protected static string s_strXml = Path.DirectorySeparatorChar + "XMLSchema" + Path.DirectorySeparatorChar + "Style.xml";
+        protected static string s_skinCH = Path.DirectorySeparatorChar + "XMLSchema" + Path.DirectorySeparatorChar + "conf.ini";
 
         protected static BiXmlFileList _xmlFileList = null;//记录样式文件配置表中的信息
         private static Dictionary<string, string> _skinCHs = null;
@@ -31,7 +31,7 @@ namespace BiThemeTool
             try
             {
                 // Both paths are joined straight onto the startup folder, so they start with a
-                // backslash.
+                // separator.
                 string strDir = System.Windows.Forms.Application.StartupPath + BiConfMgr.s_strXml;
                 IniTypeInfo(strDir);
             }
@@ -96,6 +96,8 @@ namespace BiThemeTool
             // The extension becomes a search pattern, for example ".ini" becomes "*.ini".
             strFileType = "*" + strFileType;
             string[] confFiles = Directory.GetFiles(strFolder, strFileType);
+            // Sorted, so that an index names the same file on every system.
+            Array.Sort(confFiles, StringComparer.Ordinal);
 
             foreach (string className in confFiles)
             {
@@ -120,7 +122,7 @@ namespace BiThemeTool
             if (strFileType.Contains(".ini"))
             {
                 //gen.ini文件是正常执行分类的
-                string fileName = dir + "\\gen.ini";
+                string fileName = Path.Combine(dir, "gen.ini");
                 if (!File.Exists(fileName))
                 {
                     MessageBox.Show("没有找到gen.ini文件");

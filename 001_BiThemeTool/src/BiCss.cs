@@ -193,7 +193,7 @@ namespace BiThemeTool
 			{
 				// For example "C:\skin" with port gives "C:\skin\port", and then
 				// "C:\skin\port\res" is searched.
-				string strConfDir = _skinDir + "\\" + screenType.ToString();
+				string strConfDir = Path.Combine(_skinDir, screenType.ToString());
 				string filepath = GetCssFilePath(strConfDir);
 				_cssPath[screenType] = filepath;
 			}
@@ -208,15 +208,15 @@ namespace BiThemeTool
 		private string GetCssFilePath(string strConfDir)
 		{
 			string filepath = null;
-			strConfDir += '\\' + "res";
+			strConfDir += Path.DirectorySeparatorChar + "res";
 
 			if(!Directory.Exists(strConfDir))//确实存在addWaterMarker.css时却出现不存在res文件夹的情况，返回上一层
 			{
 				// Two cuts remove "\res" and the screen folder, so "C:\skin\port\res" becomes
 				// "C:\skin\res".
-				strConfDir = strConfDir.Substring(0, strConfDir.LastIndexOf('\\'));
-				strConfDir = strConfDir.Substring(0, strConfDir.LastIndexOf('\\'));
-				strConfDir += '\\' + "res";
+				strConfDir = strConfDir.Substring(0, strConfDir.LastIndexOf(Path.DirectorySeparatorChar));
+				strConfDir = strConfDir.Substring(0, strConfDir.LastIndexOf(Path.DirectorySeparatorChar));
+				strConfDir += Path.DirectorySeparatorChar + "res";
 			}
 			if(Directory.Exists(strConfDir))
 			{

@@ -122,26 +122,26 @@ namespace BiThemeTool
             {
                 // Walks up to a sibling "res" folder as the fallback for .til files. For example,
                 // "C:\a\b\c\style.ini" gives "C:\a\b\c", then "C:\a\b", then "C:\a\", and finally
-                // "C:\a\res\". A path without a backslash throws, which ends the program in the
+                // "C:\a\res\". A path without a separator throws, which ends the program in the
                 // catch below.
-                string parentPath = path.Substring(0,path.LastIndexOf('\\'));
+                string parentPath = path.Substring(0,path.LastIndexOf(Path.DirectorySeparatorChar));
                 if (Directory.Exists(parentPath))
                 {
-                    parentPath = parentPath.Substring(0, parentPath.LastIndexOf('\\'));
+                    parentPath = parentPath.Substring(0, parentPath.LastIndexOf(Path.DirectorySeparatorChar));
                 }
                 if (Directory.Exists(parentPath))
                 {
-                    parentPath = parentPath.Substring(0, parentPath.LastIndexOf('\\')+1);
+                    parentPath = parentPath.Substring(0, parentPath.LastIndexOf(Path.DirectorySeparatorChar)+1);
                 }
-                parentPath += @"res\";
+                parentPath += "res" + Path.DirectorySeparatorChar;
 
                 Dictionary<string, List<BiImgSlice>> dictImgSlices = new Dictionary<string, List<BiImgSlice>>();
                 Dictionary<string, Image> dictImages = new Dictionary<string, Image>();
                 List<BiCssStyle> styleList = new List<BiCssStyle>();
                 dictImagesOut = null;
-                // Keeps the trailing backslash. The file's own folder is searched for .til files
+                // Keeps the trailing separator. The file's own folder is searched for .til files
                 // before the res folder.
-                string iniFolder = path.Substring(0, path.LastIndexOf('\\') + 1);
+                string iniFolder = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 BiIni ini = new BiIni(path);
                 string[] arrSections = ini.GetMainkeyNames();
                 foreach (string strMainKey in arrSections)

@@ -34,9 +34,9 @@ public class BiImgSlice
 
         try
         {
-            // The name is the file name without folder or extension, split on '\\' only:
-            // "C:\\a\\key.ini" gives "key". A name without '.' makes Substring throw.
-            slicesName = path.Substring(path.LastIndexOf('\\') + 1);
+            // The name is the file name without folder or extension, split on the directory
+            // separator: "C:\\a\\key.ini" gives "key". A name without '.' makes Substring throw.
+            slicesName = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             slicesName = slicesName.Substring(0, slicesName.LastIndexOf('.'));
             img = null;
 
@@ -163,7 +163,7 @@ public class BiImgSlice
                     // least one slice exists.
                     if (getImage)
                     {
-                        string picPath = path.Substring(0, path.LastIndexOf('\\') + 1) + slicesName+".png";
+                        string picPath = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1) + slicesName+".png";
                         FileStream fs = new FileStream(picPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         img = Image.FromStream(fs);
                         fs.Close();

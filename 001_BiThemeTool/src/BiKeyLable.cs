@@ -836,7 +836,7 @@ namespace BiThemeTool
 						case 0:
 							break;
 						case 1:
-							g.DrawImage(img, new Rectangle(0, 0, rect.Width, rect.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+							g.DrawImage(img, rect, new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
 							break;
 						case 2:
 							break;
@@ -856,7 +856,7 @@ namespace BiThemeTool
 						case 5:
 							int x1 = (rect.Width - img.Width) / 2;
 							int y1 = (rect.Height - img.Height) / 2;
-							g.DrawImage(img, new Rectangle(x1, y1, img.Width, img.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+							g.DrawImage(img, new Rectangle(rect.X + x1, rect.Y + y1, img.Width, img.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
 							break;
 						case 9:
 							Rectangle pSrcRect = new Rectangle(0, 0, img.Width, img.Height);

@@ -40,7 +40,7 @@ namespace BiThemeTool
 		public void InitKeyboard(BiIniOPProxy proxy)
 		{
 			_proxy = proxy;
-			string skinDir = AppDomain.CurrentDomain.BaseDirectory + "\\res\\bds";
+			string skinDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "bds");
 			if (_proxy != null)
 			{
 				InitKeyboard(_proxy, skinDir, _skinIndex, _proxy.ScreenType);
@@ -51,7 +51,7 @@ namespace BiThemeTool
 		{
 			if(_proxy != null)
 			{
-				string skinDir = AppDomain.CurrentDomain.BaseDirectory + "\\res\\bds";
+				string skinDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "bds");
 				InitKeyboard(_proxy, skinDir, _skinIndex,_proxy.ScreenType);
 			}
 		}
@@ -67,7 +67,7 @@ namespace BiThemeTool
 			if (_biCss.SkinDir == null)
 				_biCss.SkinDir = skinDir;
 			_biCss.ScreenType = screenType;
-			string portDir = skinDir + "\\port";
+			string portDir = Path.Combine(skinDir, "port");
 			string extension = ".ini";
 			_refFileItem = new BiConfFileItem(_biCss.GetStyleList(), BiConfMgr.SkinCHs);
 			// Configurations must be loaded before UpdateInfo indexes confFileList;
@@ -190,7 +190,7 @@ namespace BiThemeTool
 					string candFilePath = attrExal.ToRawString();
 					// The candidate file sits next to the reference file: its directory, then the
 					// raw LAYOUT_NAME, then the suffix from the attribute's type info.
-					candFilePath = Path.GetDirectoryName(_refFileItem.fileName) + "\\" + candFilePath + attrExal.typeInfo.strDescVal.strDesc;
+					candFilePath = Path.Combine(Path.GetDirectoryName(_refFileItem.fileName), candFilePath + attrExal.typeInfo.strDescVal.strDesc);
 					if (!File.Exists(candFilePath))
 					{
 						MessageBox.Show(candFilePath + "不存在");
