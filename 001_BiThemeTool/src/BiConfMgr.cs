@@ -77,8 +77,8 @@ namespace BiThemeTool
         //加载指定目录下的所有的按键配置文件
         public void LoadKeyboardConfs(string strFolder, string strFileType, Dictionary<string, string> styleList, ScreenType screenType)
         {
-            // gen.ini is reloaded before the cache check, so it is read again on every call, even
-            // when a cached list is reused.
+            // gen.ini is handled before the cache check, on every call, even when a cached list
+            // is reused; BiConfFileItem keeps what it read per screen until CleanGenConf.
             LoadGenConfFile(strFolder, strFileType, screenType);
             // Each orientation keeps its own list. Once loaded, it is reused without rescanning
             // the folder until cleanConf clears it.
