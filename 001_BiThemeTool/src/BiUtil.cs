@@ -5,11 +5,28 @@ using System.IO;
 
 namespace BiThemeTool
 {
-    // SKELETON: to be written (issue 5)
     public class BiUtil
     {
-        public static void DeleteFolder(string dir) { throw new NotImplementedException(); }
-        public static void BackUp(string srcFile, string destFile) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Deletes the folder with everything in it. A missing folder is left as it is.
+        /// </summary>
+        public static void DeleteFolder(string dir)
+        {
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Copies the file over destFile, making destFile's folder first.
+        /// </summary>
+        public static void BackUp(string srcFile, string destFile)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(destFile));
+            File.Copy(srcFile, destFile, true);
+        }
+
         /// <summary>
         /// The same cut as BiKeyLable.GetPart: a partW x partH piece taken at (origX, origY).
         /// </summary>
@@ -21,6 +38,24 @@ namespace BiThemeTool
 
     public class FileManager
     {
-        public List<FileInfo> getFile(string dir, string extension) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The files directly in dir whose extension is the given one (".bdt"), sorted by name.
+        /// </summary>
+        public List<FileInfo> getFile(string dir, string extension)
+        {
+            List<FileInfo> files = new List<FileInfo>();
+            if (Directory.Exists(dir))
+            {
+                foreach (FileInfo file in new DirectoryInfo(dir).GetFiles())
+                {
+                    if (file.Extension.Equals(extension, StringComparison.OrdinalIgnoreCase))
+                    {
+                        files.Add(file);
+                    }
+                }
+                files.Sort((a, b) => string.CompareOrdinal(a.Name, b.Name));
+            }
+            return files;
+        }
     }
 }

@@ -50,16 +50,16 @@ namespace BiThemeTool
 
         private void LoadPic()
         {
-            String picurl = bdtDir + "\\" + GRID_IMG_NAME;
+            String picurl = Path.Combine(bdtDir, GRID_IMG_NAME);
             if (!File.Exists(picurl))
             {
-                picurl = bdtDir + "\\" + GRID_IMG_STDBY_NAME;
+                picurl = Path.Combine(bdtDir, GRID_IMG_STDBY_NAME);
             }
 
             if (File.Exists(picurl))
             {
                 picBox.Image = Image.FromFile(picurl);
-                int temp = bdtDir.LastIndexOf(@"\");
+                int temp = bdtDir.LastIndexOf(Path.DirectorySeparatorChar);
                 String str = bdtDir.Substring(temp + 1);
                 // Names of six or more characters are cut to four plus "..": "abcdef" shows as
                 // "abcd..". Five-character names are shown whole.
@@ -147,8 +147,8 @@ namespace BiThemeTool
                 {
                     dir = ofd.FileName;
                 }
-                String backup = AppDomain.CurrentDomain.BaseDirectory + "\\work\\backup\\backup.zip";
-                String project = AppDomain.CurrentDomain.BaseDirectory + "\\work\\CurrentProject";
+                String backup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup.zip");
+                String project = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
 
                 if (File.Exists(dir))
                 {
@@ -200,9 +200,9 @@ namespace BiThemeTool
         /// <returns>bdt文件名</returns>
         public String PC2Phone(String dir)
         {
-            // Substring(t) keeps the leading backslash, so appending the name to a folder path
+            // Substring(t) keeps the leading separator, so appending the name to a folder path
             // needs no extra separator.
-            int t = dir.LastIndexOf(@"\");
+            int t = dir.LastIndexOf(Path.DirectorySeparatorChar);
             String bdtName = dir.Substring(t);
 
             String bpsPath = GRID_BPS2BDT_BPS_DIR;
@@ -258,7 +258,7 @@ namespace BiThemeTool
 
         public String Sougou2Phone(String dir)
         {
-            int t = dir.LastIndexOf(@"\");
+            int t = dir.LastIndexOf(Path.DirectorySeparatorChar);
             String bdtName = dir.Substring(t);
 
             String ssfPath = GRID_SSF2BDT_SSF_DIR;

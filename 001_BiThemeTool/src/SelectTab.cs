@@ -37,7 +37,7 @@ namespace BiThemeTool
             {
                 biGridAttrs = new Dictionary<string, GridItem>();
             }
-            string bdtDir = AppDomain.CurrentDomain.BaseDirectory + "\\res\\skin";
+            string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "skin");
             FileManager sy = new FileManager();
 
             List<FileInfo> skinFileInfos = sy.getFile(bdtDir, ".bdt");
@@ -102,8 +102,8 @@ namespace BiThemeTool
             // A cancelled dialog leaves FileName empty, so nothing is touched.
             if (ofd.FileName != "")
             {
-                string backupFile = AppDomain.CurrentDomain.BaseDirectory + "\\work\\backup\\backup.zip";
-                string bdtDir = AppDomain.CurrentDomain.BaseDirectory + "\\work\\CurrentProject";
+                string backupFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup.zip");
+                string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
                 var filePath = ofd.FileName;
                 // The old project folder is cleared before extracting, so files from the previous
                 // skin do not mix with the new one.
