@@ -157,7 +157,7 @@ namespace BiThemeTool
 
 			if (!string.IsNullOrEmpty(BarPicDir_Txt.Text))
 			{
-				int last = BarPicDir_Txt.Text.ToString().LastIndexOf("\\");
+				int last = BarPicDir_Txt.Text.ToString().LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				// A path with no backslash after the first character leaves the start folder
 				// unset.
 				if (last > 0)
@@ -237,7 +237,7 @@ namespace BiThemeTool
 				barImg = _bar.bar;
 				if (barImg != null && String.IsNullOrEmpty(BarPicDir_Txt.Text))
 				{
-					BarPicDir_Txt.Text = AppDomain.CurrentDomain.BaseDirectory + "work\\backup\\backup\\bar.png";
+					BarPicDir_Txt.Text = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup", "bar.png");
 				}
 
 				if (_bar.B_PADDING != null)

@@ -76,7 +76,7 @@ namespace BiThemeTool
         {
             string content = "[BAR]\r\n";
 
-            string sFile = _dir + @"\bar.png";
+            string sFile = System.IO.Path.Combine(_dir, "bar.png");
             if (bar != null)
             {
                 bar.Save(sFile);

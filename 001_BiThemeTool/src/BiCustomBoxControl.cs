@@ -1,17 +1,101 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace BiThemeTool
 {
-    // SKELETON: to be written (issue 7)
+    /// <summary>
+    /// Picture and colour box of a settings page: tabPage1 holds the page given (BarPics or
+    /// PanelPics), and the palette below edits the colour of that page's part. BarPics grows and
+    /// shrinks the box and tabControl1 when its padding fields are shown or hidden.
+    /// </summary>
     public class BiCustomBoxControl : UserControl
     {
-        public BiCustomBoxControl(UserControl owner) { }
-        public TabControl tabControl1 = new TabControl();
-        public TabPage tabPage1 = new TabPage();
-        public BiColorBoxControl biColorBoxControl { get; private set; }
-        public BiIniOPProxy proxy { set { } }
-        public void SetCurColor(Color c) { throw new NotImplementedException(); }
+        public TabControl tabControl1;
+        public TabPage tabPage1;
+        private TabControl tabControl2;
+        private TabPage tabPage2;
+        private BiColorBoxControl _biColorBoxControl;
+
+        public BiCustomBoxControl(UserControl owner)
+        {
+            InitializeComponent(owner);
+            // The palette edits the bar for a BarPics page and the panel otherwise.
+            _biColorBoxControl.IParent = owner.GetType();
+        }
+
+        public BiColorBoxControl biColorBoxControl
+        {
+            get { return _biColorBoxControl; }
+        }
+
+        public BiIniOPProxy proxy
+        {
+            set { _biColorBoxControl.proxy = value; }
+        }
+
+        public void SetCurColor(Color c)
+        {
+            _biColorBoxControl.CurColor = c;
+        }
+
+        private void InitializeComponent(UserControl owner)
+        {
+            this.tabControl1 = new TabControl();
+            this.tabPage1 = new TabPage();
+            this.tabControl2 = new TabControl();
+            this.tabPage2 = new TabPage();
+            this._biColorBoxControl = new BiColorBoxControl();
+            this.tabControl1.SuspendLayout();
+            this.tabControl2.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // tabPage1
+            // 
+            owner.Location = new Point(0, 0);
+            this.tabPage1.BackColor = Color.White;
+            this.tabPage1.Controls.Add(owner);
+            this.tabPage1.Name = "tabPage1";
+            this.tabPage1.Text = "图片";
+            // 
+            // tabControl1
+            // 
+            this.tabControl1.Controls.Add(this.tabPage1);
+            this.tabControl1.Dock = DockStyle.Top;
+            this.tabControl1.Name = "tabControl1";
+            this.tabControl1.SelectedIndex = 0;
+            this.tabControl1.Size = new Size(owner.Width + 12, owner.Height + 30);
+            // 
+            // _biColorBoxControl
+            // 
+            this._biColorBoxControl.BackColor = Color.White;
+            this._biColorBoxControl.Location = new Point(3, 3);
+            this._biColorBoxControl.Name = "biColorBoxControl";
+            // 
+            // tabPage2
+            // 
+            this.tabPage2.BackColor = Color.White;
+            this.tabPage2.Controls.Add(this._biColorBoxControl);
+            this.tabPage2.Name = "tabPage2";
+            this.tabPage2.Text = "颜色";
+            // 
+            // tabControl2
+            // 
+            this.tabControl2.Controls.Add(this.tabPage2);
+            this.tabControl2.Dock = DockStyle.Fill;
+            this.tabControl2.Name = "tabControl2";
+            this.tabControl2.SelectedIndex = 0;
+            // 
+            // BiCustomBoxControl
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.tabControl2);
+            this.Controls.Add(this.tabControl1);
+            this.Name = "BiCustomBoxControl";
+            this.Size = new Size(this.tabControl1.Width, this.tabControl1.Height + this._biColorBoxControl.Height + 36);
+            this.tabControl1.ResumeLayout(false);
+            this.tabControl2.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
     }
 }

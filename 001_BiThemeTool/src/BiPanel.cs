@@ -23,7 +23,7 @@ namespace BiThemeTool
         public override string ToString()
         {
             string conf = "[PANEL]\r\n";
-            string backPath = this._dir + @"\back.png";
+            string backPath = Path.Combine(this._dir, "back.png");
             // SCALE and INNER_RECT are only written alongside a background image.
             if (this.back != null)
             {
