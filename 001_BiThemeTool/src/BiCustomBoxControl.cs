@@ -5,15 +5,13 @@ namespace BiThemeTool
 {
     /// <summary>
     /// Picture and colour box of a settings page: tabPage1 holds the page given (BarPics or
-    /// PanelPics), and the palette below edits the colour of that page's part. BarPics grows and
-    /// shrinks the box and tabControl1 when its padding fields are shown or hidden.
+    /// PanelPics), and the palette docked below it edits the colour of that page's part.
+    /// BarPics grows and shrinks the box and tabControl1 as its padding fields show or hide.
     /// </summary>
     public class BiCustomBoxControl : UserControl
     {
         public TabControl tabControl1;
         public TabPage tabPage1;
-        private TabControl tabControl2;
-        private TabPage tabPage2;
         private BiColorBoxControl _biColorBoxControl;
 
         public BiCustomBoxControl(UserControl owner)
@@ -42,11 +40,8 @@ namespace BiThemeTool
         {
             this.tabControl1 = new TabControl();
             this.tabPage1 = new TabPage();
-            this.tabControl2 = new TabControl();
-            this.tabPage2 = new TabPage();
             this._biColorBoxControl = new BiColorBoxControl();
             this.tabControl1.SuspendLayout();
-            this.tabControl2.SuspendLayout();
             this.SuspendLayout();
             // 
             // tabPage1
@@ -68,33 +63,18 @@ namespace BiThemeTool
             // _biColorBoxControl
             // 
             this._biColorBoxControl.BackColor = Color.White;
-            this._biColorBoxControl.Location = new Point(3, 3);
+            this._biColorBoxControl.Dock = DockStyle.Bottom;
             this._biColorBoxControl.Name = "biColorBoxControl";
-            // 
-            // tabPage2
-            // 
-            this.tabPage2.BackColor = Color.White;
-            this.tabPage2.Controls.Add(this._biColorBoxControl);
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Text = "颜色";
-            // 
-            // tabControl2
-            // 
-            this.tabControl2.Controls.Add(this.tabPage2);
-            this.tabControl2.Dock = DockStyle.Fill;
-            this.tabControl2.Name = "tabControl2";
-            this.tabControl2.SelectedIndex = 0;
             // 
             // BiCustomBoxControl
             // 
             this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.tabControl2);
+            this.Controls.Add(this._biColorBoxControl);
             this.Controls.Add(this.tabControl1);
             this.Name = "BiCustomBoxControl";
-            this.Size = new Size(this.tabControl1.Width, this.tabControl1.Height + this._biColorBoxControl.Height + 36);
+            this.Size = new Size(this.tabControl1.Width, this.tabControl1.Height + this._biColorBoxControl.Height);
             this.tabControl1.ResumeLayout(false);
-            this.tabControl2.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }

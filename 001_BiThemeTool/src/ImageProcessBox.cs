@@ -84,7 +84,7 @@ namespace BiThemeTool
             g.DrawImage(_baseImage, new Rectangle(Point.Empty, _baseImage.Size));
             // The part outside the selection is dimmed.
             using (Region outside = new Region(new Rectangle(Point.Empty, _baseImage.Size)))
-            using (Brush dim = new SolidBrush(Color.FromArgb(120, Color.Black)))
+            using (Brush dim = new SolidBrush(Color.FromArgb(90, Color.Black)))
             {
                 outside.Exclude(_selectRect);
                 g.FillRegion(dim, outside);
