@@ -13,6 +13,8 @@ namespace XComponent.SliderBar
         public MACTrackBar()
         {
             AutoSize = false;
+            // The designer gives it a transparent background.
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             base.ValueChanged += (s, e) => ValueChanged?.Invoke(this, Value);
         }
 
