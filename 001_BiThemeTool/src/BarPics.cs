@@ -326,16 +326,6 @@ namespace BiThemeTool
 				}
 
 
-				if (_bar.B_PADDING == null)
-				{
-					_bar.B_PADDING = new int[4];
-				}
-
-				_bar.B_PADDING[0] = PAD0;
-				_bar.B_PADDING[1] = PAD1;
-				_bar.B_PADDING[2] = PAD2;
-				_bar.B_PADDING[3] = PAD3;
-
 				int width = _bar.bar.Width;
 				int height = _bar.bar.Height;
 				int barWidth = width - PAD0 - PAD2;//减去左右2边的水平边距，获得可行宽度
@@ -351,6 +341,15 @@ namespace BiThemeTool
 				{
 					return ShowMessage();
 				}
+				if (_bar.B_PADDING == null)
+				{
+					_bar.B_PADDING = new int[4];
+				}
+
+				_bar.B_PADDING[0] = PAD0;
+				_bar.B_PADDING[1] = PAD1;
+				_bar.B_PADDING[2] = PAD2;
+				_bar.B_PADDING[3] = PAD3;
 				return true;
 			}
 			return false;

@@ -124,7 +124,6 @@ namespace BiThemeTool
             {
                 item.DrawStyles(g);
             }
-            g.Dispose();
         }
 
         private void NonSystemColors(ArrayList cAL, ArrayList cNAL)

@@ -13,6 +13,8 @@ namespace BiThemeTool
     public class ImageProcessBox : Control
     {
         private const int GRIP = 4;
+        // Smallest selection side, so that a selection never maps to an empty picture.
+        private const int MIN = 10;
         private Image _baseImage;
         private Rectangle _selectRect;
         // Sides being dragged: left, top, right, bottom. All four means moving the whole box.
@@ -137,7 +139,8 @@ namespace BiThemeTool
             else if (CanReset)
             {
                 // A new selection grows from the pressed point by its right and bottom sides.
-                _selectRect = new Rectangle(e.Location, new Size(1, 1));
+                Rectangle b = ImageBounds;
+                _selectRect = new Rectangle(Math.Min(e.X, b.Right - MIN), Math.Min(e.Y, b.Bottom - MIN), MIN, MIN);
                 _dragR = _dragB = true;
             }
             else
@@ -177,7 +180,7 @@ namespace BiThemeTool
 
         /// <summary>
         /// The start rectangle with the dragged sides moved by (dx, dy), kept inside the image and
-        /// at least one pixel wide and high.
+        /// at least MIN pixels wide and high.
         /// </summary>
         private Rectangle Dragged(Rectangle r, int dx, int dy)
         {
@@ -189,10 +192,10 @@ namespace BiThemeTool
                 return r;
             }
             int left = r.Left, top = r.Top, right = r.Right, bottom = r.Bottom;
-            if (_dragL) left = Math.Max(b.Left, Math.Min(left + dx, right - 1));
-            if (_dragR) right = Math.Min(b.Right, Math.Max(right + dx, left + 1));
-            if (_dragT) top = Math.Max(b.Top, Math.Min(top + dy, bottom - 1));
-            if (_dragB) bottom = Math.Min(b.Bottom, Math.Max(bottom + dy, top + 1));
+            if (_dragL) left = Math.Max(b.Left, Math.Min(left + dx, right - MIN));
+            if (_dragR) right = Math.Min(b.Right, Math.Max(right + dx, left + MIN));
+            if (_dragT) top = Math.Max(b.Top, Math.Min(top + dy, bottom - MIN));
+            if (_dragB) bottom = Math.Min(b.Bottom, Math.Max(bottom + dy, top + MIN));
             return Rectangle.FromLTRB(left, top, right, bottom);
         }
 
