@@ -18,7 +18,9 @@ namespace BiThemeTool
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (_theme != null)
+            // Mono repaints the panel while the container has taken it out (ClearGra under a
+            // modal dialog), when there is no container to draw the candidates.
+            if (_theme != null && keyBoardCantainer != null)
             {
                 DrawStyles(e.Graphics);
                 keyBoardCantainer.DrawCandAndList(e.Graphics, this);

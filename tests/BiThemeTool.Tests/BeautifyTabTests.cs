@@ -169,10 +169,15 @@ namespace BiThemeTool.Tests
             }
         }
 
-        private static void Submit(Form dialog)
+        /// <summary>
+        /// Clicks 确定 with the tab's window disabled, as it is under the modal dialog.
+        /// </summary>
+        private void Submit(Form dialog)
         {
             dialog.Show();
+            _form.Enabled = false;
             Find<Button>(dialog, "Submit").PerformClick();
+            _form.Enabled = true;
         }
 
         [Fact]
