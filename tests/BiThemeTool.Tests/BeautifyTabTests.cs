@@ -21,6 +21,7 @@ namespace BiThemeTool.Tests
         static readonly Color PanelColor = Color.FromArgb(255, 0, 160, 0);
         private Form _form;
         private readonly bool _hide = Settings.Default.Hide;
+        private readonly List<string> _dirs = new List<string>();
 
         public void Dispose()
         {
@@ -30,15 +31,17 @@ namespace BiThemeTool.Tests
             }
             Settings.Default.Hide = _hide;
             Settings.Default.Save();
+            _dirs.ForEach(d => Directory.Delete(d, true));
         }
 
         /// <summary>
         /// A theme folder as S2B writes it: css.ini, Info.txt and, if asked, bar.png and back.png.
         /// </summary>
-        internal static string MakeTheme(bool pictures)
+        private string MakeTheme(bool pictures)
         {
             string dir = Path.Combine(Path.GetTempPath(), "beautify_" + Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
+            _dirs.Add(dir);
             string css = "[PANEL]\r\nBACK_NM=" + PanelColor.ToHexColor() + "\r\n" + (pictures ? "SCALE=1\r\n" : "")
                 + "[CAND]\r\nBACK_NM=FFFFFF\r\nFONT_NM=000000\r\n[LIST]\r\nBACK_NM=FFFFFF\r\nFONT_NM=000000\r\n"
                 + "[INPUT]\r\nBACK_NM=FFFFFF\r\nFONT_NM=000000\r\n[KEY]\r\nBACK_NM=FF3050A0\r\nFONT_NM=FFFFFF\r\n"
@@ -54,7 +57,7 @@ namespace BiThemeTool.Tests
             return dir;
         }
 
-        internal static Bitmap Solid(int w, int h, Color c)
+        private static Bitmap Solid(int w, int h, Color c)
         {
             Bitmap b = new Bitmap(w, h);
             using (Graphics g = Graphics.FromImage(b))
@@ -199,12 +202,20 @@ namespace BiThemeTool.Tests
             BeautifyTab tab = Open(MakeTheme(false));
             BarPics barPics = Find<BarPics>(tab);
             BarPicsSelectControl dialog = new BarPicsSelectControl(barPics, Solid(400, 100, Color.Orange));
+            dialog.Show();
+            // Drag the crop's right edge 100 pixels to the left.
+            ImageProcessBox crop = Find<ImageProcessBox>(dialog, "CropImg");
+            Rectangle sel = crop.SelectedRectangle;
+            Raise(crop, "OnMouseDown", At(new Point(sel.Right, sel.Y + 5)));
+            Raise(crop, "OnMouseMove", At(new Point(sel.Right - 100, sel.Y + 5)));
+            Raise(crop, "OnMouseUp", At(new Point(sel.Right - 100, sel.Y + 5)));
+            Assert.Equal(sel.Width - 100, crop.SelectedRectangle.Width);
             Submit(dialog);
             barPics.UpdateTrackBar();
             BiBar bar = tab.Proxy.ThemeLoader.BAR;
             Assert.True(dialog.GetFlag());
             Assert.Equal(9, bar.B_SCALE);
-            Assert.True(bar.bar.Width < 400 && bar.bar.Height < 100);
+            Assert.Equal((sel.Width - 100) * 400 / crop.Width, bar.bar.Width);
             Assert.True(Count(Keyboard(tab).BarPan, Color.Orange) > 100);
 
             // PADDING fields: a typed number goes into the theme, a wrong one is refused.
