@@ -23,7 +23,7 @@ namespace BiThemeTool
         /// The adb executable shipped in the res folder. Run throws FileNotFoundException if it is
         /// missing.
         /// </summary>
-        string ExeFilePATH = Application.StartupPath+ "\\res\\MyAdb.exe";
+        string ExeFilePATH = Path.Combine(Application.StartupPath, "res", "MyAdb.exe");
         /// <summary>
         /// Folder on the phone that receives pushed skins. The view intent URI is built from this
         /// same path.
