@@ -18,10 +18,12 @@ namespace BiThemeTool.Tests
     /// </summary>
     public class PreviewTabTests : IDisposable
     {
-        readonly string phones = Path.Combine(Path.GetTempPath(), "phones_" + Path.GetRandomFileName());
+        readonly string root = Path.Combine(Path.GetTempPath(), "preview_" + Path.GetRandomFileName());
+        readonly string phones;
 
         public PreviewTabTests()
         {
+            phones = Path.Combine(root, "phones");
             Directory.CreateDirectory(phones);
             Environment.SetEnvironmentVariable("MYADB_PHONES", phones);
         }
@@ -29,7 +31,7 @@ namespace BiThemeTool.Tests
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("MYADB_PHONES", null);
-            Directory.Delete(phones, true);
+            Directory.Delete(root, true);
         }
 
         string AddPhone(string serial, string props)
@@ -43,6 +45,29 @@ namespace BiThemeTool.Tests
         static object Field(object o, string name)
         {
             return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        static void Call(object o, string name)
+        {
+            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// The form as its constructor with the main form makes it, with the bridge taken from the
+        /// test output (Application.StartupPath is the test host's folder here).
+        /// </summary>
+        static Install2PhoneForm NewForm(bool connect)
+        {
+            Install2PhoneForm form = new Install2PhoneForm();
+            form.GetType().GetField("ExeFilePATH", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(form, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "MyAdb.exe"));
+            form.GetType().GetField("content", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new MainForm());
+            if (connect)
+            {
+                form.Show();
+                form.Init();
+            }
+            return form;
         }
 
         static bool WaitFor(Func<bool> done)
@@ -62,10 +87,82 @@ namespace BiThemeTool.Tests
             return Directory.Exists(dir) ? Directory.GetFiles(dir).Select(Path.GetFileName).ToArray() : new string[0];
         }
 
-        static void WriteTempTheme()
+        /// <summary>
+        /// The main form with its Beautify tab editing a copy of the bundled theme.
+        /// </summary>
+        MainForm Edit(out string skinDir)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(PreviewTab.TempFile)));
-            File.WriteAllText(PreviewTab.TempFile, "theme");
+            skinDir = Path.Combine(root, "skin");
+            BackEdit.ExtractZip(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "skin", "classic.bdt"), skinDir);
+            MainForm main = new MainForm();
+            main.beautifyTab = new BeautifyTab();
+            main.beautifyTab.SkinDir = skinDir;
+            ThemeLoader loader = new ThemeLoader(skinDir);
+            loader.Load();
+            main.beautifyTab.Proxy.ThemeLoader = loader;
+            return main;
+        }
+
+        static string[] Entries(string bdt)
+        {
+            using (ZipFile zip = new ZipFile(bdt))
+            {
+                return zip.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+            }
+        }
+
+        [Fact]
+        public void ExportedThemeImportsAsTheSameTheme()
+        {
+            string skinDir;
+            MainForm main = Edit(out skinDir);
+            main.beautifyTab.Proxy.ThemeLoader.BAR.B_BACK_NM = Color.FromArgb(255, 200, 30, 40);
+            string bdt = Path.Combine(root, "out", "mine.bdt");
+            Assert.True(new PreviewTab(main).Export(bdt));
+            Assert.True(main.beautifyTab.Proxy.HasExport);
+
+            string again = Path.Combine(root, "again");
+            BackEdit.ExtractZip(bdt, again);
+            ThemeLoader loaded = new ThemeLoader(again);
+            loaded.Load();
+            Assert.Equal(Color.FromArgb(255, 200, 30, 40).ToArgb(), loaded.BAR.B_BACK_NM.ToArgb());
+            Assert.Equal(main.beautifyTab.Proxy.ThemeLoader.PANEL.P_BACK_NM.ToArgb(), loaded.PANEL.P_BACK_NM.ToArgb());
+            Assert.Equal(main.beautifyTab.Proxy.ThemeLoader.BAR.bar.Size, loaded.BAR.bar.Size);
+        }
+
+        [Fact]
+        public void ExportPackageHoldsTheThemeFilesAndItsPictures()
+        {
+            string skinDir;
+            MainForm main = Edit(out skinDir);
+            // A panel without a picture leaves no back.png behind; the tile picture is not packed.
+            main.beautifyTab.Proxy.ThemeLoader.PANEL.back = null;
+            string bdt = Path.Combine(root, "p.bdt");
+            new PreviewTab(main).Export(bdt);
+            Assert.Equal(new[] { "Info.txt", "bar.png", "css.ini", "demo.png" }, Entries(bdt));
+            string css = File.ReadAllText(Path.Combine(skinDir, "css.ini"));
+            Assert.True(css.IndexOf("[PANEL]") < css.IndexOf("[BAR]") && css.IndexOf("[BAR]") < css.IndexOf("[SWITCH]"));
+        }
+
+        [Fact]
+        public void InstallWithOnePhonePushesAndOpensTheTheme()
+        {
+            string phone = AddPhone("A100", "[ro.product.brand]: [Xiaomi]\n[ro.product.model]: [MI 6]\n");
+            string skinDir;
+            Assert.True(new PreviewTab(Edit(out skinDir)).Export(PreviewTab.TempFile));
+            Install2PhoneForm form = NewForm(true);
+            Label name = (Label)Field(form, "Txt_PhoneName");
+            Assert.True(WaitFor(() => name.Text == "Xiaomi MI6"));
+            Assert.False(((ComboBox)Field(form, "comboBox")).Visible);
+            form.Save2Phone();
+            PictureBox btn = (PictureBox)Field(form, "Btn_Save2Phone");
+            Assert.True(WaitFor(() => btn.Text == "导出成功"));
+            form.Close();
+            string pushed = Pushed(phone).Single();
+            Assert.Matches(@"^\d+\.bdt$", pushed);
+            Assert.Equal(File.ReadAllBytes(PreviewTab.TempFile), File.ReadAllBytes(Path.Combine(phone, "sdcard", "MyThemes", pushed)));
+            Assert.Equal(new[] { "input keyevent 1", "am start -a android.intent.action.VIEW -d file:///sdcard/MyThemes/" + pushed },
+                File.ReadAllLines(Path.Combine(phone, "shell.log")));
         }
 
         [Fact]
@@ -73,9 +170,9 @@ namespace BiThemeTool.Tests
         {
             string a = AddPhone("A100", "[ro.product.brand]: [Xiaomi]\n[ro.product.model]: [MI 6]\n");
             string b = AddPhone("B200", "[ro.product.brand]: [HUAWEI]\n[ro.product.model]: [P10]\n");
-            WriteTempTheme();
-            Install2PhoneForm form = new Install2PhoneForm(new MainForm());
-            form.Show();
+            string skinDir;
+            new PreviewTab(Edit(out skinDir)).Export(PreviewTab.TempFile);
+            Install2PhoneForm form = NewForm(true);
             ComboBox combo = (ComboBox)Field(form, "comboBox");
             Assert.True(WaitFor(() => combo.Visible));
             Assert.Equal(new[] { "Xiaomi MI6", "HUAWEI P10" }, combo.Items.Cast<string>());
@@ -91,8 +188,7 @@ namespace BiThemeTool.Tests
         [Fact]
         public void InstallWithNoPhoneKeepsSearchingUntilOneIsAttached()
         {
-            Install2PhoneForm form = new Install2PhoneForm(new MainForm());
-            form.Show();
+            Install2PhoneForm form = NewForm(true);
             Label name = (Label)Field(form, "Txt_PhoneName");
             Stopwatch sw = Stopwatch.StartNew();
             while (sw.ElapsedMilliseconds < 1500)
@@ -109,28 +205,31 @@ namespace BiThemeTool.Tests
         [Fact]
         public void UsbGuideStepsThroughItsPicturesAndReturns()
         {
-            Install2PhoneForm form = new Install2PhoneForm();
-            OpenUSBDebugForm guide = new OpenUSBDebugForm(form);
-            guide.Show();
-            PictureBox pic = (PictureBox)Field(guide, "pic_container");
-            MethodInfo next = typeof(OpenUSBDebugForm).GetMethod("Txt_Next_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            Install2PhoneForm form = NewForm(false);
+            form.Show();
             List<Image> shown = new List<Image>();
-            for (int i = 0; i < 3; i++)
+            bool formHidden = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
             {
-                next.Invoke(guide, new object[] { null, EventArgs.Empty });
-                shown.Add(pic.Image);
-            }
-            Assert.Equal(new Image[] { Properties.Resources.example2, Properties.Resources.example3, Properties.Resources.example1 }.Select(Size), shown.Select(Size));
+                timer.Stop();
+                OpenUSBDebugForm guide = Application.OpenForms.OfType<OpenUSBDebugForm>().Single();
+                formHidden = !form.Visible;
+                for (int i = 0; i < 4; i++)
+                {
+                    Call(guide, "Txt_Next_Click");
+                    shown.Add(((PictureBox)Field(guide, "pic_container")).Image);
+                }
+                Call(guide, "Btn_Next_Click");
+            };
+            timer.Start();
+            // Returns when the modal guide closes.
+            Call(form, "Txt_OpenUSB_Click");
+            Assert.True(formHidden);
             Assert.Equal(3, shown.Distinct().Count());
-            typeof(OpenUSBDebugForm).GetMethod("Btn_Next_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(guide, new object[] { null, EventArgs.Empty });
-            Assert.False(guide.Visible);
+            Assert.Same(shown[0], shown[3]);
             Assert.True(form.Visible);
             form.Close();
-        }
-
-        static Size Size(Image i)
-        {
-            return i.Size;
         }
 
         [Fact]
@@ -139,7 +238,7 @@ namespace BiThemeTool.Tests
             AddPhone("P1", "[ro.build.product]: [sagit]\n[ro.product.manufacturer]: [Xiaomi Inc]\n[ro.product.brand]: [Xiaomi]\n[ro.product.model]: [MI 6]\n");
             AddPhone("P2", "[ro.product.manufacturer]: [samsung]\n[ro.build.product]: [j7]\n[ro.product.device]: [j7elte]\n");
             AddPhone("P3", "[ro.product.brand]: [Meizu]\n[ro.build.product]: [m2]\n");
-            Install2PhoneForm form = new Install2PhoneForm();
+            Install2PhoneForm form = NewForm(false);
             // Brand before manufacturer, model before build.product; inner spaces are dropped.
             Assert.Equal("Xiaomi MI6", form.GetMobileName("P1"));
             Assert.Equal("samsung j7elte", form.GetMobileName("P2"));
@@ -152,7 +251,7 @@ namespace BiThemeTool.Tests
         [Fact]
         public void DevicesListingGivesTheSerials()
         {
-            Install2PhoneForm form = new Install2PhoneForm();
+            Install2PhoneForm form = NewForm(false);
             Assert.False(form.GetSerialNames());
             AddPhone("B2", "");
             AddPhone("A1", "");
