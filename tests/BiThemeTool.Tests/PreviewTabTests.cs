@@ -94,12 +94,11 @@ namespace BiThemeTool.Tests
         {
             skinDir = Path.Combine(root, "skin");
             BackEdit.ExtractZip(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "skin", "classic.bdt"), skinDir);
+            KeyboardTests.LoadSchema();
             MainForm main = new MainForm();
             main.beautifyTab = new BeautifyTab();
-            main.beautifyTab.SkinDir = skinDir;
-            ThemeLoader loader = new ThemeLoader(skinDir);
-            loader.Load();
-            main.beautifyTab.Proxy.ThemeLoader = loader;
+            main.previewTab = new PreviewTab(main);
+            main.beautifyTab.LoadTheme(skinDir);
             return main;
         }
 
@@ -112,6 +111,22 @@ namespace BiThemeTool.Tests
         }
 
         [Fact]
+        public void PreviewShowsTheBeautifyEdits()
+        {
+            string skinDir;
+            MainForm main = Edit(out skinDir);
+            main.beautifyTab.Proxy.ThemeLoader.BAR.bar = null;
+            main.beautifyTab.Proxy.ThemeLoader.BAR.B_BACK_NM = Color.Red;
+            main.beautifyTab.RefreshKeyboard();
+            main.ShowPreviewTab();
+            Bitmap shot = (Bitmap)((PictureBox)Field(main.previewTab, "Preview_Pic")).Image;
+            BiKeyBoardCantainer box = (BiKeyBoardCantainer)main.beautifyTab.Controls.Find("biKeyBoardCantainer", true)[0];
+            Assert.Equal(box.Size, shot.Size);
+            // The bar sits on top of the keys.
+            Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(box.KeyPan.Left + box.KeyPan.Width / 2, box.KeyPan.Top - 5).ToArgb());
+        }
+
+        [Fact]
         public void ExportedThemeImportsAsTheSameTheme()
         {
             string skinDir;
@@ -121,13 +136,17 @@ namespace BiThemeTool.Tests
             Assert.True(new PreviewTab(main).Export(bdt));
             Assert.True(main.beautifyTab.Proxy.HasExport);
 
-            string again = Path.Combine(root, "again");
-            BackEdit.ExtractZip(bdt, again);
-            ThemeLoader loaded = new ThemeLoader(again);
-            loaded.Load();
+            ThemeLoader edited = main.beautifyTab.Proxy.ThemeLoader;
+
+            // Imported again as the Select tab does.
+            main.beautifyTab.SkinDir = Path.Combine(root, "again");
+            BackEdit.ExtractZip(bdt, main.beautifyTab.SkinDir);
+            main.beautifyTab.Proxy.Main.InitBoard();
+            ThemeLoader loaded = main.beautifyTab.Proxy.ThemeLoader;
+            Assert.NotSame(edited, loaded);
             Assert.Equal(Color.FromArgb(255, 200, 30, 40).ToArgb(), loaded.BAR.B_BACK_NM.ToArgb());
-            Assert.Equal(main.beautifyTab.Proxy.ThemeLoader.PANEL.P_BACK_NM.ToArgb(), loaded.PANEL.P_BACK_NM.ToArgb());
-            Assert.Equal(main.beautifyTab.Proxy.ThemeLoader.BAR.bar.Size, loaded.BAR.bar.Size);
+            Assert.Equal(edited.PANEL.P_BACK_NM.ToArgb(), loaded.PANEL.P_BACK_NM.ToArgb());
+            Assert.Equal(edited.BAR.bar.Size, loaded.BAR.bar.Size);
         }
 
         [Fact]
