@@ -134,6 +134,8 @@ namespace BiThemeTool.Tests
 
         static MainForm ShownForm()
         {
+            // What Program.Main does before the form, under the test runner.
+            KeyboardTests.LoadSchema();
             MainForm form = new MainForm();
             form.Show();
             Application.DoEvents();
