@@ -12,10 +12,7 @@ namespace BiThemeTool
         /// </summary>
         public static void DeleteFolder(string dir)
         {
-            if (Directory.Exists(dir))
-            {
-                Directory.Delete(dir, true);
-            }
+            Sougou2Baidu.FileUtils.DeleteDirectory(dir);
         }
 
         /// <summary>

@@ -51,20 +51,10 @@ namespace BiThemeTool.Tests
             File.WriteAllText(Path.Combine(dir, "Info.txt"), "Name=t\r\nAuthor=a\r\nDescription=d\r\nMinImeCode=1\r\n");
             if (pictures)
             {
-                Solid(240, 40, Color.Orange).Save(Path.Combine(dir, "bar.png"), ImageFormat.Png);
-                Solid(60, 40, Color.Teal).Save(Path.Combine(dir, "back.png"), ImageFormat.Png);
+                KeyboardTests.Solid(240, 40, Color.Orange).Save(Path.Combine(dir, "bar.png"), ImageFormat.Png);
+                KeyboardTests.Solid(60, 40, Color.Teal).Save(Path.Combine(dir, "back.png"), ImageFormat.Png);
             }
             return dir;
-        }
-
-        private static Bitmap Solid(int w, int h, Color c)
-        {
-            Bitmap b = new Bitmap(w, h);
-            using (Graphics g = Graphics.FromImage(b))
-            {
-                g.Clear(c);
-            }
-            return b;
         }
 
         private BeautifyTab Open(string dir)
@@ -201,7 +191,7 @@ namespace BiThemeTool.Tests
         {
             BeautifyTab tab = Open(MakeTheme(false));
             BarPics barPics = Find<BarPics>(tab);
-            BarPicsSelectControl dialog = new BarPicsSelectControl(barPics, Solid(400, 100, Color.Orange));
+            BarPicsSelectControl dialog = new BarPicsSelectControl(barPics, KeyboardTests.Solid(400, 100, Color.Orange));
             dialog.Show();
             // Drag the crop's right edge 100 pixels to the left.
             ImageProcessBox crop = Find<ImageProcessBox>(dialog, "CropImg");
@@ -274,7 +264,7 @@ namespace BiThemeTool.Tests
             int[] numbers = { 1, 5, 4, 0, 3, 9 };
             for (int i = 0; i < modes.Length; i++)
             {
-                PanelPicsSelectControl dialog = new PanelPicsSelectControl(panelPics, Solid(300, 200, Color.Teal));
+                PanelPicsSelectControl dialog = new PanelPicsSelectControl(panelPics, KeyboardTests.Solid(300, 200, Color.Teal));
                 dialog.Show();
                 Find<ComboBox>(dialog, "Scheme_Cb").SelectedItem = modes[i];
                 Submit(dialog);
@@ -311,7 +301,7 @@ namespace BiThemeTool.Tests
         {
             BeautifyTab tab = Open(MakeTheme(false));
             BarPics barPics = Find<BarPics>(tab);
-            BiBar bar = new BiBar(tab.SkinDir) { bar = Solid(100, 40, Color.Orange), B_SCALE = 9, B_PADDING = new int[4] };
+            BiBar bar = new BiBar(tab.SkinDir) { bar = KeyboardTests.Solid(100, 40, Color.Orange), B_SCALE = 9, B_PADDING = new int[4] };
             barPics.Add(bar);
             // (field, text) typed in turn; the last text is wrong and leaves the theme's padding as it was.
             string[][] bad = {
@@ -347,13 +337,13 @@ namespace BiThemeTool.Tests
         [Fact]
         public void ScaleModeNamesGiveTheNumbersTheKeyboardDraws()
         {
-            using (BarPicsSelectControl bar = new BarPicsSelectControl(null, Solid(40, 20, Color.Red)))
+            using (BarPicsSelectControl bar = new BarPicsSelectControl(null, KeyboardTests.Solid(40, 20, Color.Red)))
             {
                 Assert.Equal(9, bar.GetSchemeNum("拉伸"));
                 Assert.Equal(3, bar.GetSchemeNum("平铺"));
                 Assert.Equal(9, bar.GetSchemeNum("?"));
             }
-            using (PanelPicsSelectControl panel = new PanelPicsSelectControl(null, Solid(40, 20, Color.Red)))
+            using (PanelPicsSelectControl panel = new PanelPicsSelectControl(null, KeyboardTests.Solid(40, 20, Color.Red)))
             {
                 Assert.Equal(new[] { 1, 5, 4, 0, 3, 9, 1 },
                     new[] { "填充", "居中", "拉伸", "左上角绘制", "平铺", "九宫拉伸", "?" }.Select(panel.GetSchemeNum));
@@ -366,7 +356,7 @@ namespace BiThemeTool.Tests
             for (int step = 0; step <= 10; step++)
             {
                 Assert.Equal(step, AlphaTrackBar.GetTrackBarValue(AlphaTrackBar.GetAlphaValue(step)));
-                Assert.InRange(BarPics.ChangeOpacity(Solid(4, 4, Color.Red), step / 10f).GetPixel(1, 1).A, 255 * step / 10 - 1, 255 * step / 10 + 1);
+                Assert.InRange(BarPics.ChangeOpacity(KeyboardTests.Solid(4, 4, Color.Red), step / 10f).GetPixel(1, 1).A, 255 * step / 10 - 1, 255 * step / 10 + 1);
             }
             Assert.Equal(255, AlphaTrackBar.GetAlphaValue(-1));
             Assert.Equal(10, AlphaTrackBar.GetTrackBarValue(300));

@@ -59,7 +59,7 @@ namespace BiThemeTool.Tests
             return path;
         }
 
-        private static Bitmap Solid(int w, int h, Color c)
+        internal static Bitmap Solid(int w, int h, Color c)
         {
             Bitmap b = new Bitmap(w, h);
             using (Graphics g = Graphics.FromImage(b))

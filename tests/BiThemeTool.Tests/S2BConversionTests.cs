@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -100,23 +99,9 @@ namespace BiThemeTool.Tests
             Skin(ssf, "Broken", Ini("Broken"), false);
             Skin(ssf, "Gold", Ini("Gold"), true);
 
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(S2BConversionTests).Assembly.Location), "S2B.exe");
-            ProcessStartInfo psi = new ProcessStartInfo(exe)
-            {
-                WorkingDirectory = dir,
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            };
-            using (Process p = Process.Start(psi))
-            {
-                p.StandardInput.Write("\n\n");
-                p.StandardInput.Close();
-                string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(60000));
-                Assert.Contains("转化成功的主题个数：2", output);
-                Assert.Contains("转化失败的主题个数: 1", output);
-            }
+            string output = S2BStartTests.RunS2B(dir, 60000);
+            Assert.Contains("转化成功的主题个数：2", output);
+            Assert.Contains("转化失败的主题个数: 1", output);
 
             string outDir = Path.Combine(dir, "ssf2bdt");
             Assert.Equal(new[] { "Blue.bdt", "Gold.bdt" },

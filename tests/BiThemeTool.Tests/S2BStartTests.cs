@@ -11,6 +11,18 @@ namespace BiThemeTool.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "s2b_start_" + Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
+            string output = RunS2B(dir, 30000);
+            Assert.Contains("步骤", output);
+            Assert.Contains("ssf文件夹下没有搜狗主题", output);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
+        /// Runs S2B.exe in dir, pressing Enter at its two prompts, and gives what it printed; it must
+        /// end within timeoutMs.
+        /// </summary>
+        internal static string RunS2B(string dir, int timeoutMs)
+        {
             string exe = Path.Combine(Path.GetDirectoryName(typeof(S2BStartTests).Assembly.Location), "S2B.exe");
             ProcessStartInfo psi = new ProcessStartInfo(exe)
             {
@@ -24,11 +36,9 @@ namespace BiThemeTool.Tests
                 p.StandardInput.Write("\n\n");
                 p.StandardInput.Close();
                 string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(30000));
-                Assert.Contains("步骤", output);
-                Assert.Contains("ssf文件夹下没有搜狗主题", output);
+                Assert.True(p.WaitForExit(timeoutMs));
+                return output;
             }
-            Directory.Delete(dir, true);
         }
     }
 }
