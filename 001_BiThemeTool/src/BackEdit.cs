@@ -215,9 +215,38 @@ namespace BiThemeTool
                 // ArgumentException.
                 Bitmap ctrlImg = new Bitmap(ctrl.Width, ctrl.Height);
                 ctrl.DrawToBitmap(ctrlImg, new Rectangle(new Point(0, 0), ctrl.Size));
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    DrawChildren(ctrl, ctrlImg);
+                }
                 g.DrawImage(ctrlImg, ctrl.Location);
             }
             return map;
+        }
+
+        /// <summary>
+        /// Mono's DrawToBitmap paints the control alone and never its children, which .NET
+        /// Framework paints too, so under Mono the visible children are drawn over it at their
+        /// offsets, bottom of the z-order first.
+        /// </summary>
+        private static void DrawChildren(Control ctrl, Bitmap ctrlImg)
+        {
+            using (Graphics g = Graphics.FromImage(ctrlImg))
+            {
+                for (int i = ctrl.Controls.Count - 1; i >= 0; i--)
+                {
+                    Control child = ctrl.Controls[i];
+                    if (child.Visible && child.Width > 0 && child.Height > 0)
+                    {
+                        using (Bitmap childImg = new Bitmap(child.Width, child.Height))
+                        {
+                            child.DrawToBitmap(childImg, new Rectangle(Point.Empty, child.Size));
+                            DrawChildren(child, childImg);
+                            g.DrawImage(childImg, child.Location);
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>

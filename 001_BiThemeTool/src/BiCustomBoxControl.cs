@@ -76,6 +76,7 @@ namespace BiThemeTool
             this.Size = new Size(this.tabControl1.Width, this.tabControl1.Height + this._biColorBoxControl.Height);
             this.tabControl1.ResumeLayout(false);
             this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }

@@ -917,19 +917,19 @@ namespace BiThemeTool
 			rectDest = rectSrc;
 			rectDest.X = destRect.X;
 			rectDest.Y = destRect.Y;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 
             rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
 			rectDest.X = destRect.X + x1;
 			rectDest.Width = destRect.Width - x1 - x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = srcRect.Right - x2;
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			// draw 2nd row
 			rectSrc.X = 0;
@@ -940,7 +940,7 @@ namespace BiThemeTool
 			rectDest.Y = destRect.Y + y1;
 			rectDest.Width = x1;
 			rectDest.Height = destRect.Height - y1 - y2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
@@ -952,7 +952,7 @@ namespace BiThemeTool
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			// draw 3rd row
 			rectSrc.X = 0;
@@ -963,7 +963,7 @@ namespace BiThemeTool
 			rectDest.Y = destRect.Bottom - y2;
 			rectDest.Width = x1;
 			rectDest.Height = y2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
@@ -975,7 +975,26 @@ namespace BiThemeTool
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
+		}
+		
+		/// <summary>
+		/// Draws the src piece of img stretched over dest. libgdiplus draws
+		/// DrawImage(img, dest, src, Pixel) unscaled when only one axis is stretched, so the piece
+		/// is filled through a texture brush scaled onto dest, which both runtimes draw alike.
+		/// </summary>
+		private static void DrawPiece(Graphics g, Image img, Rectangle dest, Rectangle src)
+		{
+			if (dest.Width <= 0 || dest.Height <= 0 || src.Width <= 0 || src.Height <= 0
+			    || !new Rectangle(Point.Empty, img.Size).Contains(src)) {
+				g.DrawImage(img, dest, src, GraphicsUnit.Pixel);
+				return;
+			}
+			using (TextureBrush brush = new TextureBrush(img, System.Drawing.Drawing2D.WrapMode.TileFlipXY, src)) {
+				brush.TranslateTransform(dest.X, dest.Y);
+				brush.ScaleTransform((float)dest.Width / src.Width, (float)dest.Height / src.Height);
+				g.FillRectangle(brush, dest);
+			}
 		}
 		
 		/// <summary>
@@ -1204,19 +1223,19 @@ namespace BiThemeTool
 			rectDest = rectSrc;
 			rectDest.X = destRect.X;
 			rectDest.Y = destRect.Y;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 
             rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
 			rectDest.X = destRect.X + x1;
 			rectDest.Width = destRect.Width - x1 - x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = srcRect.Right - x2;
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			// draw 2nd row
 			rectSrc.X = 0;
@@ -1227,19 +1246,19 @@ namespace BiThemeTool
 			rectDest.Y = destRect.Y + y1;
 			rectDest.Width = x1;
 			rectDest.Height = destRect.Height - y1 - y2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
 			rectDest.X = destRect.X + x1;
 			rectDest.Width = destRect.Width - x1 - x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = srcRect.Width - x2;
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			// draw 3rd row
 			rectSrc.X = 0;
@@ -1250,19 +1269,19 @@ namespace BiThemeTool
 			rectDest.Y = destRect.Bottom - y2;
 			rectDest.Width = x1;
 			rectDest.Height = y2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = x1;
 			rectSrc.Width = srcRect.Width - x1 - x2;
 			rectDest.X = destRect.X + x1;
 			rectDest.Width = destRect.Width - x1 - x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 			
 			rectSrc.X = srcRect.Width - x2;
 			rectSrc.Width = x2;
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
-			g.DrawImage(img, rectDest, rectSrc, GraphicsUnit.Pixel);
+			DrawPiece(g, img, rectDest, rectSrc);
 		}
 		
 		/// <summary>

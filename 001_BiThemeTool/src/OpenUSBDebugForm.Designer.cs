@@ -123,7 +123,7 @@ namespace BiThemeTool
             // 
             // Txt_Next
             // 
-            this.Txt_Next.AutoSize = true;
+            this.Txt_Next.AutoSize = false;
             this.Txt_Next.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Txt_Next.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.Txt_Next.Location = new System.Drawing.Point(290, 19);

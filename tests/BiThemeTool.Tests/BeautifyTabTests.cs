@@ -163,6 +163,18 @@ namespace BiThemeTool.Tests
         }
 
         /// <summary>
+        /// The pixel at x, y of c as it paints itself.
+        /// </summary>
+        private static int Pixel(Control c, int x, int y)
+        {
+            using (Bitmap b = new Bitmap(c.Width, c.Height))
+            {
+                c.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+                return b.GetPixel(x, y).ToArgb();
+            }
+        }
+
+        /// <summary>
         /// Clicks 确定 with the tab's window disabled, as it is under the modal dialog.
         /// </summary>
         private void Submit(Form dialog)
@@ -184,6 +196,9 @@ namespace BiThemeTool.Tests
             Assert.True(Count(Keyboard(tab).BarPan, BarColor) > 1000);
             Assert.True(Count(Keyboard(tab).KeyPan, PanelColor) > 1000);
             Assert.True(Keyboard(tab).KeyPan.Controls.OfType<BiKeyLable>().Max(k => Count(k, theme.K_BACK_NM)) > 1000);
+            // The bar page, made while the tab is shown, has its palette below the picture chooser.
+            BiCustomBoxControl box = Find<BiCustomBoxControl>(tab);
+            Assert.True(box.biColorBoxControl.Top >= box.tabControl1.Bottom);
         }
 
         [Fact]
@@ -207,6 +222,9 @@ namespace BiThemeTool.Tests
             Assert.Equal(9, bar.B_SCALE);
             Assert.Equal((sel.Width - 100) * 400 / crop.Width, bar.bar.Width);
             Assert.True(Count(Keyboard(tab).BarPan, Color.Orange) > 100);
+            // The middle of the bar, stretched one way only, is filled too.
+            BiBarPanel barPan = Keyboard(tab).BarPan;
+            Assert.Equal(Color.Orange.ToArgb(), Pixel(barPan, barPan.Width / 2, barPan.Height - bar.bar_n.Height / 2));
 
             // PADDING fields: a typed number goes into the theme, a wrong one is refused.
             Type(Find<TextBox>(barPics, "PADDING0"), "5");
@@ -273,6 +291,14 @@ namespace BiThemeTool.Tests
                 Assert.True(panel.back.Width < 300 && panel.back.Height < 200);
                 Assert.Equal(numbers[i] == 9, panel.P_INNER_RECT.Width > 0);
                 Assert.True(Count(Keyboard(tab).KeyPan, Color.Teal) > 100, modes[i]);
+                if (numbers[i] == 9)
+                {
+                    // The top and right edges of the nine-patch are stretched over the panel.
+                    BiKeyboardPanel keyPan = Keyboard(tab).KeyPan;
+                    Rectangle inner = panel.P_INNER_RECT;
+                    Assert.Equal(Color.Teal.ToArgb(), Pixel(keyPan, keyPan.Width * 3 / 4, inner.Y / 2));
+                    Assert.Equal(Color.Teal.ToArgb(), Pixel(keyPan, keyPan.Width - (panel.back.Width - inner.Right) / 2, keyPan.Height * 3 / 4));
+                }
             }
         }
 

@@ -124,6 +124,18 @@ namespace BiThemeTool.Tests
             Assert.Equal(box.Size, shot.Size);
             // The bar sits on top of the keys.
             Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(box.KeyPan.Left + box.KeyPan.Width / 2, box.KeyPan.Top - 5).ToArgb());
+            // A key is in the picture as it paints itself, at its place on the keyboard.
+            BiKeyLable key = box.KeyPan.Controls.OfType<BiKeyLable>().First();
+            using (Bitmap own = new Bitmap(key.Width, key.Height))
+            {
+                key.DrawToBitmap(own, new Rectangle(Point.Empty, key.Size));
+                int same = 0;
+                for (int y = 0; y < key.Height; y++)
+                    for (int x = 0; x < key.Width; x++)
+                        if (own.GetPixel(x, y) == shot.GetPixel(box.KeyPan.Left + key.Left + x, box.KeyPan.Top + key.Top + y))
+                            same++;
+                Assert.True(same > key.Width * key.Height * 9 / 10);
+            }
         }
 
         [Fact]
