@@ -143,13 +143,22 @@ namespace BiThemeTool.Tests
         }
 
         /// <summary>
+        /// c as it paints itself.
+        /// </summary>
+        private static Bitmap Shot(Control c)
+        {
+            Bitmap b = new Bitmap(c.Width, c.Height);
+            c.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+            return b;
+        }
+
+        /// <summary>
         /// How many pixels of c, as it paints itself, are within a few steps of the colour.
         /// </summary>
         private static int Count(Control c, Color color)
         {
-            using (Bitmap b = new Bitmap(c.Width, c.Height))
+            using (Bitmap b = Shot(c))
             {
-                c.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
                 int n = 0;
                 for (int y = 0; y < b.Height; y++)
                     for (int x = 0; x < b.Width; x++)
@@ -159,18 +168,6 @@ namespace BiThemeTool.Tests
                             n++;
                     }
                 return n;
-            }
-        }
-
-        /// <summary>
-        /// The pixel at x, y of c as it paints itself.
-        /// </summary>
-        private static int Pixel(Control c, int x, int y)
-        {
-            using (Bitmap b = new Bitmap(c.Width, c.Height))
-            {
-                c.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
-                return b.GetPixel(x, y).ToArgb();
             }
         }
 
@@ -224,7 +221,10 @@ namespace BiThemeTool.Tests
             Assert.True(Count(Keyboard(tab).BarPan, Color.Orange) > 100);
             // The middle of the bar, stretched one way only, is filled too.
             BiBarPanel barPan = Keyboard(tab).BarPan;
-            Assert.Equal(Color.Orange.ToArgb(), Pixel(barPan, barPan.Width / 2, barPan.Height - bar.bar_n.Height / 2));
+            using (Bitmap shot = Shot(barPan))
+            {
+                Assert.Equal(Color.Orange.ToArgb(), shot.GetPixel(barPan.Width / 2, barPan.Height - bar.bar_n.Height / 2).ToArgb());
+            }
 
             // PADDING fields: a typed number goes into the theme, a wrong one is refused.
             Type(Find<TextBox>(barPics, "PADDING0"), "5");
@@ -296,8 +296,11 @@ namespace BiThemeTool.Tests
                     // The top and right edges of the nine-patch are stretched over the panel.
                     BiKeyboardPanel keyPan = Keyboard(tab).KeyPan;
                     Rectangle inner = panel.P_INNER_RECT;
-                    Assert.Equal(Color.Teal.ToArgb(), Pixel(keyPan, keyPan.Width * 3 / 4, inner.Y / 2));
-                    Assert.Equal(Color.Teal.ToArgb(), Pixel(keyPan, keyPan.Width - (panel.back.Width - inner.Right) / 2, keyPan.Height * 3 / 4));
+                    using (Bitmap shot = Shot(keyPan))
+                    {
+                        Assert.Equal(Color.Teal.ToArgb(), shot.GetPixel(keyPan.Width * 3 / 4, inner.Y / 2).ToArgb());
+                        Assert.Equal(Color.Teal.ToArgb(), shot.GetPixel(keyPan.Width - (panel.back.Width - inner.Right) / 2, keyPan.Height * 3 / 4).ToArgb());
+                    }
                 }
             }
         }
