@@ -806,13 +806,24 @@ namespace Sougou2Baidu
                 throw new Exception("WritePANEL 不支持的主题");
             }
 
-            // Index 1 and 2 of each layout give the crop offset and size passed to CropBitmap.
-            int x = int.Parse(hori[1]);
-            int y = int.Parse(hori[2]);
-            int width = int.Parse(vert[1]);
-            int height = int.Parse(vert[2]);
+            // Index 1 and 2 of each layout give the crop offset and size passed to CropBitmap. If
+            // a malformed layout makes them throw, the source is disposed first, so the failure
+            // path can delete its file.
+            int x, y, width, height;
+            try
+            {
+                x = int.Parse(hori[1]);
+                y = int.Parse(hori[2]);
+                width = int.Parse(vert[1]);
+                height = int.Parse(vert[2]);
 
-            temp = PicUtils.CropBitmap(bmp_src, width, height, x, y);
+                temp = PicUtils.CropBitmap(bmp_src, width, height, x, y);
+            }
+            catch (Exception)
+            {
+                bmp_src.Dispose();
+                throw;
+            }
             if (temp.Height == 0 || temp.Width == 0)
             {
                 // For an empty crop, the colour is read from one pixel of the source instead.

@@ -159,7 +159,7 @@ namespace Sougou2Baidu
 
         /// <summary>
         /// Recursively renames every file that has an extension to a name ending in .zip and moves
-        /// it into a fixed folder. Any failure on a file is ignored.
+        /// it into a fixed folder. A file that fails to move is printed with the reason and skipped.
         /// </summary>
         public static void MoveAndChangeFileName(string fileName)
         {
@@ -200,9 +200,9 @@ namespace Sougou2Baidu
                         }
                       
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                 
+                        Console.WriteLine(sysInfo.FullName + ": " + ex.Message);
                     }
                 }
             }

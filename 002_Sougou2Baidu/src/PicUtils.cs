@@ -102,7 +102,7 @@ namespace Sougou2Baidu
             int xpos = ((source.Width % 2) == 0 ? source.Width / 2 : source.Width / 2);
 
 
-            int midHeight = 0;
+            int midHeight = -1;
             byte trans = 1;
             for (int i = 0; i < source.Height; i++)
             {
@@ -118,8 +118,8 @@ namespace Sougou2Baidu
                  }
             }
 
-            // When row 0 is already opaque the loop never assigns, so the result is still 1. A
-            // fully transparent column gives Height.
+            // When row 0 is already opaque the loop never assigns, so the result is 0. A fully
+            // transparent column gives Height.
             midHeight += 1;
 
             return midHeight.ToString();
@@ -149,7 +149,8 @@ namespace Sougou2Baidu
         public static string GetPaddingUp(Bitmap source)
         {
             int resultY = 0;
-            int tsY = 0;
+            // Starts out of Match's reach of resultY, so a column with no opaque row ends no scan.
+            int tsY = -3;
             int pointX = ((source.Width % 4) == 0 ? source.Width / 4 : source.Width / 4);
 
            
@@ -277,7 +278,7 @@ namespace Sougou2Baidu
                 if (maxX < minX || maxY < minY)
                     return null;
 
-                rectangle = Rectangle.FromLTRB(minX, minY, maxX, maxY);
+                rectangle = Rectangle.FromLTRB(minX, minY, maxX + 1, maxY + 1);
 
             }
             finally
@@ -395,8 +396,9 @@ namespace Sougou2Baidu
                 {
 
                     // Trims a copy so the caller's bitmap is not touched.
-                    Bitmap bitmap1 = new Bitmap(bitmap);
-                    bitmap1 = RemoveTransBorder(bitmap1);
+                    Bitmap copy = new Bitmap(bitmap);
+                    Bitmap bitmap1 = RemoveTransBorder(copy);
+                    copy.Dispose();
                     if (bitmap1 != null)
                     {
                         rgb = Convert.ToString((bitmap1.GetPixel(0, 0)).ToArgb(), 16).Replace("0x", "");

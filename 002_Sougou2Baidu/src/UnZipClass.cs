@@ -19,10 +19,12 @@ namespace Sougou2Baidu
         public static string unzipfile(string TargetFile, string fileDir)
         {
             string rootFile = " ";
+            ZipInputStream s = null;
+            FileStream streamWriter = null;
             try
             {
                 //读取压缩文件(zip文件)，准备解压缩
-                ZipInputStream s = new ZipInputStream(System.IO.File.OpenRead(TargetFile.Trim()));
+                s = new ZipInputStream(System.IO.File.OpenRead(TargetFile.Trim()));
 
                 ZipEntry theEntry;
                 string path = fileDir;
@@ -47,21 +49,20 @@ namespace Sougou2Baidu
 
 
                     // 创建文件目录
-                    if (dir != " ")
+                    if (dir != "")
                     {
-                        if (!Directory.Exists(Path.Combine(fileDir, dir)))
+                        path = Path.Combine(fileDir, dir);
+                        if (!Directory.Exists(path))
                         {
-                            path = Path.Combine(fileDir, dir);
-
                             Directory.CreateDirectory(path);
                         }
                     }
-                    else if (dir == " " && fileName != "")
+                    else if (dir == "" && fileName != "")
                     {
                         path = fileDir;
                         rootFile = fileName;
                     }
-                    else if (dir != " " && fileName != "")
+                    else if (dir != "" && fileName != "")
                     {
                         if ((dir.IndexOf(Path.DirectorySeparatorChar) > 0))
                         {
@@ -82,7 +83,7 @@ namespace Sougou2Baidu
                     if (fileName != String.Empty)
                     {
                         //解压文件到指定的目录
-                        FileStream streamWriter = System.IO.File.Create(Path.Combine(path, fileName));
+                        streamWriter = System.IO.File.Create(Path.Combine(path, fileName));
 
 
 
@@ -111,7 +112,10 @@ namespace Sougou2Baidu
             }
             catch (Exception ex)
             {
-
+                if (streamWriter != null)
+                    streamWriter.Close();
+                if (s != null)
+                    s.Close();
                 return "1; " + ex.Message.ToString();
             }
         }

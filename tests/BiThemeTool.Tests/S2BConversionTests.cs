@@ -182,6 +182,7 @@ namespace BiThemeTool.Tests
             Assert.Equal(new Size(4, 4), bar.bitmap.Size);
             Assert.Equal(Color.Red.ToArgb(), bar.bitmap.GetPixel(3, 3).ToArgb());
             Assert.Equal(new[] { 2, 4, 3, 3 }, new[] { bar.borderLeft, bar.borderRight, bar.borderUp, bar.borderDown });
+            Assert.Equal(new Size(4, 4), PicUtils.RemoveTransBorder(src).Size);
 
             Assert.Null(PicUtils.TrimBitmap(new Bitmap(5, 5)));
         }
@@ -215,6 +216,18 @@ namespace BiThemeTool.Tests
             Assert.True(File.Exists(Path.Combine(target, "sub", "ok.txt")));
             Assert.Equal(new[] { target }, Directory.GetDirectories(dir));
             Assert.Equal(new[] { zip }, Directory.GetFiles(dir));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void UnzipPutsEachFileInItsOwnFolderAndNamesTheRootFile()
+        {
+            string dir = TempDir("dirs");
+            string zip = Path.Combine(dir, "dirs.ssf");
+            Zip(zip, Entry("skin.ini", "x"), Entry("a/b/1.txt", "1"), Entry("c/d/2.txt", "2"), Entry("a/b/3.txt", "3"));
+
+            Assert.Equal("skin.ini", UnZipClass.unzipfile(zip, dir));
+            Assert.True(File.Exists(Path.Combine(dir, "a", "b", "3.txt")));
             Directory.Delete(dir, true);
         }
     }
