@@ -129,6 +129,7 @@ namespace BiThemeTool
                     }
                 }
             }
+            g.Dispose();
             return _candImg;
         }
         /// <summary>
@@ -174,6 +175,7 @@ namespace BiThemeTool
                     BiKeyLable.DrawStyle(_arrRects[i], g, _arrStyles[i].Value.ToString(), false);
                 }
             }
+            g.Dispose();
             return _candImg;
         }
 
@@ -228,15 +230,15 @@ namespace BiThemeTool
             }
         }
         /// <summary>
-        /// Each call removes index 0 because every removal shifts the remaining controls down. The
-        /// count is captured first so the loop runs exactly once per original child.
+        /// Disposing index 0 removes it and shifts the remaining controls down. The count is
+        /// captured first so the loop runs exactly once per original child.
         /// </summary>
         private void ClearLabels()
         {
             int count = Controls.Count;
             for (int i = 0; i < count; i++)
             {
-                Controls.RemoveAt(0);
+                Controls[0].Dispose();
             }
         } 
 
@@ -248,6 +250,10 @@ namespace BiThemeTool
         /// </summary>
         public void SetCand(Size panelSize, BiConfFileItem item)
         {
+            if (_candImg != null)
+            {
+                _candImg.Dispose();
+            }
             _candImg = null;
             ClearLabels();
             _item = item;
@@ -380,8 +386,8 @@ namespace BiThemeTool
                 }
                 // An ANCHOR_TYPE outside 1 to 9 throws IndexOutOfRangeException.
                 Point anchor = _anchors[anchorType - 1];
-                // A missing SIZE gives a zero-size rectangle.
-                if (!cate.attrList.ContainsKey("SIZE"))
+                // A missing or invalid SIZE gives a zero-size rectangle.
+                if (!cate.attrList.ContainsKey("SIZE") || cate.attrList["SIZE"].ToRawString().Contains(BiAttrType.s_strINVALID))
                 {
                     siz = new Size(0, 0);
                 }

@@ -69,7 +69,10 @@ namespace BiThemeTool
                         lAttr.strVal = str.Substring(iIndexOfEqual + 1).Trim();
                         lAttr.strDesc = strRelatedDesc;
                         strRelatedDesc = null;
-                        lCurSKeyList.Add(strKey, lAttr);
+                        // A line before the first section header belongs to no section and is
+                        // skipped.
+                        if (lCurSKeyList != null)
+                            lCurSKeyList.Add(strKey, lAttr);
                     }
                     catch (ArgumentException aex)
                     {

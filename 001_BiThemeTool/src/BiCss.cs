@@ -354,10 +354,12 @@ namespace BiThemeTool
 			{
 				_maxStyleNameDic = new Dictionary<ScreenType, int>();
 			}
-			if(!_maxStyleNameDic.ContainsKey(_screenType))
+			// With one shared sheet the port entry counts for both screens, as GetMax reads it.
+			ScreenType key = oneCss ? ScreenType.port : _screenType;
+			if(!_maxStyleNameDic.ContainsKey(key))
 			{
 				// -1 means no numbered style has been seen yet.
-				_maxStyleNameDic[_screenType] = -1;
+				_maxStyleNameDic[key] = -1;
 			}
 		}
 
@@ -394,10 +396,11 @@ namespace BiThemeTool
 				}
 			}
 			InitMax();
+			ScreenType key = oneCss ? ScreenType.port : _screenType;
 			// The stored maximum is only raised here, never lowered.
-			if(max > _maxStyleNameDic[_screenType])
+			if(max > _maxStyleNameDic[key])
 			{
-				_maxStyleNameDic[_screenType] = max;
+				_maxStyleNameDic[key] = max;
 			}
 		}
 
@@ -406,9 +409,10 @@ namespace BiThemeTool
 		/// </summary>
 		public void clearCache()
 		{
-			// oneCss and the template resources are kept; the next ScreenType assignment reloads
-			// everything else.
+			// The template resources are kept; the next ScreenType assignment reloads everything
+			// else, oneCss included.
 			_skinDir = null;
+			oneCss = false;
 			_images = null;
 
 			_cssPath = null;

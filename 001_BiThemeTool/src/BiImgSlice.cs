@@ -165,7 +165,12 @@ public class BiImgSlice
                     {
                         string picPath = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1) + slicesName+".png";
                         FileStream fs = new FileStream(picPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                        img = Image.FromStream(fs);
+                        // An image read from a stream needs that stream for its whole life, so a
+                        // copy is kept and the stream closed.
+                        using (Image loaded = Image.FromStream(fs))
+                        {
+                            img = new Bitmap(loaded);
+                        }
                         fs.Close();
                     }
                 }

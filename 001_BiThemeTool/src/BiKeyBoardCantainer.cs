@@ -175,6 +175,7 @@ namespace BiThemeTool
                 panelSize.Height = biapoint.ToPoint().Y;
                 _panelRect = panelSize;
                 this.KeyPan.NoBar = false;
+                this.ListPan.NoBar = false;
                 this.CandPan.NoBar = false;
                 keyPan.InitKeybord(_refOpProxy, panelSize, _refFileItem, _biKeyboardControl, _themeLoader);
                 this.Tag = _refFileItem;
@@ -242,6 +243,7 @@ namespace BiThemeTool
                     // A result of 0 or over 5000 px also counts as a padding error.
                     if (dstH > 5000 || dstW > 5000 || dstH == 0 || dstW == 0)
                     {
+                        partImg1.Dispose();
                         this.ShowPADDINGErr();
                         return;
                     }
@@ -288,9 +290,11 @@ namespace BiThemeTool
                 }
                 else
                 {
+                    partImg1.Dispose();
                     this.ShowPADDINGErr();
                     return;
                 }               
+                partImg1.Dispose();
             }
 
 

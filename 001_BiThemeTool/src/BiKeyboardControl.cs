@@ -75,6 +75,9 @@ namespace BiThemeTool
 			_confMgr.LoadKeyboardConfs(portDir, extension, _biCss.GetStyleList(), screenType);
 			UpdateInfo(iIndex, out _refFileItem);
 			biKeyBoardCantainer.keyPan.Clean();
+			// With no selection there is no file to lay out, so the keyboard stays empty.
+			if (_refFileItem == null)
+				return;
 			InitCandFileItem(screenType);
 			biKeyBoardCantainer.InitKeyboard(proxy, _refFileItem, this);
 		}
@@ -269,7 +272,7 @@ namespace BiThemeTool
 		// 选择了新的文件项
 		public void OnFileSelectionChanged(BiConfFileItem fileItem)
 		{
-			if (_proxy != null)
+			if (_proxy != null && fileItem != null)
 			{
 			     // The key panel is cleared before the keyboard is rebuilt for the new file.
 			     biKeyBoardCantainer.keyPan.Clean();

@@ -95,6 +95,7 @@ namespace BiThemeTool
             }
 
             BiKeyLable.DrawForeStyle(backRect, image, _backStyle + "", true, borderColor);
+            image.Dispose();
             for (int i = 0; i < rects.Length; i++)
             {
                 this.Controls.Add(labels[i]);
@@ -147,9 +148,17 @@ namespace BiThemeTool
         /// </summary>
         public Size SetList(BiConfCategoryItem item)
         {
-            // The cached image and the old labels are dropped before rebuilding.
+            // The cached image and the old labels are released before rebuilding; disposing a label
+            // also removes it.
+            if (_listImg != null)
+            {
+                _listImg.Dispose();
+            }
             _listImg = null;
-            this.Controls.Clear();
+            while (this.Controls.Count > 0)
+            {
+                this.Controls[0].Dispose();
+            }
 
             _listItem = item;
 

@@ -148,6 +148,30 @@ namespace BiThemeTool.Tests
             }
         }
 
+        [Fact]
+        public void NoSelectionLeavesTheKeyboardEmpty()
+        {
+            using (Form form = new Form())
+            {
+                BiKeyboardControl kb = new BiKeyboardControl(-1);
+                form.Controls.Add(kb);
+                kb.InitKeyboard(new BiIniOPProxy { ThemeLoader = new ThemeLoader(_dir) });
+                Assert.Null(kb.refFileItem);
+                Assert.Empty(kb.BiKeyBoardCantainer.KeyPan.Controls);
+            }
+        }
+
+        [Fact]
+        public void AnIconWithoutASizeTakesNoRoom()
+        {
+            BiConfFileItem cand = new BiConfFileItem(new Dictionary<string, string> { { "-1", "" } }, BiConfMgr.SkinCHs);
+            cand.fileName = Write("c.cnd", "[CAND]\r\nICON_NUM=1\r\n[ICON1]\r\nANCHOR_TYPE=9\r\nPOS=-30,-30\r\n");
+            cand.LoadConfFile();
+            BiCandPanel panel = new BiCandPanel { Theme = new ThemeLoader(_dir) };
+            panel.SetCand(new Size(300, 40), cand);
+            Assert.Equal(new Size(300, 60), panel.Size);
+        }
+
         private static BiAttrType Attr(BiType type, string desc = null)
         {
             BiXmlAttrItem item = new BiXmlAttrItem { strAttrName = "A", dataType = type };
@@ -221,6 +245,38 @@ namespace BiThemeTool.Tests
             Assert.Equal("t", item.ToString());
             item.fileName = Path.Combine(Bin, "res", "bds", "port", "gen.ini");
             Assert.Equal("背景", item.ToString());
+        }
+
+        [Fact]
+        public void SettingsBeforeTheFirstSectionAreSkipped()
+        {
+            BiConfMainKeyList keys = BiConfReader.Load(Write("t.ini", "SIZE=1,1\r\n[PANEL]\r\nKEY_NUM=2\r\n"));
+            Assert.Equal(new[] { "PANEL" }, keys.Keys);
+            Assert.Equal("2", keys["PANEL"]["KEY_NUM"].strVal);
+        }
+
+        [Fact]
+        public void EachSkinKeepsItsOwnSheetsAndStyleMaximum()
+        {
+            string shared = Path.Combine(_dir, "shared"), separate = Path.Combine(_dir, "separate");
+            foreach (string d in new[] { Path.Combine(shared, "res"), Path.Combine(separate, "port", "res"), Path.Combine(separate, "land", "res") })
+            {
+                Directory.CreateDirectory(d);
+            }
+            File.WriteAllText(Path.Combine(shared, "res", "a.css"), "[STYLE3]\r\nFONT_SIZE=12\r\n");
+            File.WriteAllText(Path.Combine(separate, "port", "res", "p.css"), "[STYLE1]\r\nFONT_SIZE=12\r\n");
+            File.WriteAllText(Path.Combine(separate, "land", "res", "l.css"), "[STYLE2]\r\nFONT_SIZE=12\r\n");
+
+            BiCss css = new BiCss { SkinDir = shared };
+            css.ScreenType = ScreenType.land;
+            css.GetStyleList();
+            Assert.Equal(3, css.GetMax());
+
+            css.clearCache();
+            css.SkinDir = separate;
+            css.ScreenType = ScreenType.port;
+            css.ScreenType = ScreenType.land;
+            Assert.Equal("STYLE2", css.GetCssStyle().Single().styleName);
         }
 
         [Fact]
