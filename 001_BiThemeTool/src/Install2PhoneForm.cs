@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using System.Linq;
 using System.Text;
 using BiThemeTool.Properties;
 
@@ -82,8 +83,9 @@ namespace BiThemeTool
         private delegate void BtnDelegate(string content,bool result);
         /// <summary>
         /// Builds "brand model" from getprop output. Brand falls back to manufacturer. The model
-        /// slot takes ro.build.product first, and ro.product.model or ro.product.device overwrite
-        /// it when present. Any error, including text on stderr, returns "".
+        /// slot takes ro.build.product first, and ro.product.model, ro.product.device or
+        /// ro.product.name overwrite it when present. Any error, including text on stderr,
+        /// returns "".
         /// </summary>
         public string GetMobileName(string serialName)
         {
@@ -125,7 +127,7 @@ namespace BiThemeTool
                     }
                     else if (output.Contains(_model_))
                     {
-                        nameResult = GetContent(output, _model_);
+                        productResult = GetContent(output, _model_);
                     }
                     return (nameResult +" "+ productResult);
                 }
@@ -254,13 +256,15 @@ namespace BiThemeTool
             try
             {
                 Run(ExeFilePATH, cmd, out output, out error);
-                if (string.IsNullOrEmpty(error))
+                if (!string.IsNullOrEmpty(error))
                 {
                     throw new Exception(error);
                 }
             }
             catch (Exception ex)
             {
+                // A failed push ends the install, so nothing is opened or reported as done.
+                throw;
             }
         }
         public void Ex_Awake()
@@ -317,8 +321,9 @@ namespace BiThemeTool
         }
         /// <summary>
         /// Parses "devices" output. Returns false on stderr text, empty output, or output that ends
-        /// at the header line. Skipping "attached".Length + 1 = 9 chars passes the header. Example:
-        /// "List of devices attached\r\nABC\tdevice" gives ["ABC"].
+        /// at the header line. Skipping "attached".Length + 1 = 9 chars passes the header. Only
+        /// phones in the "device" state are kept. Example:
+        /// "List of devices attached\r\nABC\tdevice\r\nDEF\tunauthorized" gives ["ABC"].
         /// </summary>
         public bool GetSerialNames()
         {
@@ -335,7 +340,8 @@ namespace BiThemeTool
                     return false;
                 }
                 int start = output.IndexOf("attached") + 9;
-                serialNames = output.Substring(start).Split(new string[] { "\r\n", "device", "\t" }, StringSplitOptions.RemoveEmptyEntries);
+                serialNames = output.Substring(start).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries)
+                    .Where(line => line.EndsWith("\tdevice")).Select(line => line.Split('\t')[0]).ToArray();
                 return true;
             }
             catch (Exception ex)
@@ -430,13 +436,19 @@ namespace BiThemeTool
         /// </summary>
         private void UpdateTxt(string name)
         {
-            int nameLength= (int)Txt_PhoneName.CreateGraphics().MeasureString(name, Txt_PhoneName.Font).Width;
+            int nameLength;
+            using (Graphics g = Txt_PhoneName.CreateGraphics())
+            {
+                nameLength = (int)g.MeasureString(name, Txt_PhoneName.Font).Width;
+            }
 
             int centerX = Txt_Description.Location.X
                 + (Txt_Description.Width - nameLength) / 2;
             Txt_PhoneName.Location = new Point(centerX,Txt_PhoneName.Location.Y);
             Txt_PhoneName.Text = name;
-            Btn_Save2Phone.Enabled = true;
+            // The timer's "查找失败" and "查找中..." come before any phone is known and leave the
+            // button off.
+            Btn_Save2Phone.Enabled = isConnected;
         }
         private void UpdateComboBox(List<string> _mobileNames)
         {
@@ -508,7 +520,14 @@ namespace BiThemeTool
                 {
                     for (int i = 0; i < myadbs.Length; i++)
                     {
-                        myadbs[i].Kill();
+                        try
+                        {
+                            myadbs[i].Kill();
+                        }
+                        catch (Exception ex)
+                        {
+                            // Already exited or not ours to kill: the rest are still closed.
+                        }
                         myadbs[i].Dispose();
                     }
                 }
