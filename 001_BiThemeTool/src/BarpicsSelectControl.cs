@@ -269,6 +269,10 @@ namespace BiThemeTool
             Rectangle rect = new Rectangle(x, y, width, height);
 
             //定义bmp容器绘制拉伸的主图
+            if (targetImg != null)
+            {
+                targetImg.Dispose();
+            }
             targetImg = new Bitmap(rect.Width, rect.Height);
             //绘制基础图
             Bitmap resource = new Bitmap(sourceImg);
@@ -280,6 +284,8 @@ namespace BiThemeTool
             resource.Dispose();
 
             //进行不断缩放的拉伸,最大化拉伸区域,获取拉伸主要图像
+            // The previous preview is shown until SetBaseImg below, and disposed after it.
+            Bitmap lastStretchImg = stretchImg;
             stretchImg = ResizeImage(targetImg, STRETCH_SIZE, true);
 
             //拉伸图像宽高检测判定
@@ -297,7 +303,8 @@ namespace BiThemeTool
 
             // The default inner box is 20 wide once the preview is at least 30 wide, otherwise
             // three quarters of it. Its height is three times the width, or three quarters of the
-            // preview height when that is 50 or less. For a 462x92 preview it is (221,16,20,60).
+            // preview height when that is 50 or less, or less than the box's height. For a 462x92
+            // preview it is (221,16,20,60).
             if (stretchImg.Size.Width >= 30)
             {
                 StretchWidth = 20;
@@ -309,7 +316,7 @@ namespace BiThemeTool
 
             StretchX = (stretchImg.Size.Width - StretchWidth) / 2;
             StretchHeight = StretchWidth * 3;   //默认拉伸高度
-            if (stretchImg.Size.Height <= 50)    //如果拉伸图像高度不超过50
+            if (stretchImg.Size.Height <= 50 || stretchImg.Size.Height < StretchHeight)    //如果拉伸图像高度不超过50或低于默认拉伸高度
             {
                 StretchHeight = (int)(stretchImg.Size.Height * 0.75);
             }
@@ -317,6 +324,10 @@ namespace BiThemeTool
             StretchY = (stretchImg.Size.Height - StretchHeight) / 2;
             StretchImg.SetSelectRect(StretchX, StretchY, StretchWidth, StretchHeight);
             StretchImg.SetBaseImg(stretchImg);
+            if (lastStretchImg != null)
+            {
+                lastStretchImg.Dispose();
+            }
 
             // Every crop change resets the inner area to the default centred box, so any earlier
             // stretch selection is lost.
@@ -397,8 +408,8 @@ namespace BiThemeTool
 
         /// <summary>
         /// The bitmap passed to the constructor is disposed here, so the caller must not use it
-        /// after close. targetImg is not disposed, because after Submit it is held by the new
-        /// element.
+        /// after close. targetImg is disposed only when Submit was not pressed, because after
+        /// Submit it is held by the new element.
         /// </summary>
         private void BiBarPicSelectControl_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -416,6 +427,11 @@ namespace BiThemeTool
             {
                 stretchImg.Dispose();
                 stretchImg = null;
+            }
+            if (!flag && targetImg != null)
+            {
+                targetImg.Dispose();
+                targetImg = null;
             }
         }
     }

@@ -258,6 +258,10 @@ namespace BiThemeTool
             int width = sourceSite.Width * (sourceImg.Width) / CropImg.Width;
             int height = sourceSite.Height * (sourceImg.Width) / CropImg.Width;
             Rectangle rect = new Rectangle(x, y, width, height);
+            if (targetImg != null)
+            {
+                targetImg.Dispose();
+            }
             targetImg = new Bitmap(rect.Width,rect.Height);
 
 
@@ -285,7 +289,14 @@ namespace BiThemeTool
             // Other modes only show the scaled image and keep no centre box.
             if (!isStretch)
             {
+                // Each preview control disposes the picture it showed once it shows the new one;
+                // the hidden control keeps its own until it is used again.
+                Image lastImage = StretchImg2.Image;
                 StretchImg2.Image = stretchImg;
+                if (lastImage != null)
+                {
+                    lastImage.Dispose();
+                }
                 return;
             }
 
@@ -301,14 +312,20 @@ namespace BiThemeTool
             StretchX = (stretchImg.Size.Width - StretchWidth) / 2;
 
             StretchHeight = StretchWidth * 3;
-            if (stretchImg.Size.Height <= 50)
+            // A preview shorter than the box gets a box three quarters of its height.
+            if (stretchImg.Size.Height <= 50 || stretchImg.Size.Height < StretchHeight)
             {
                 StretchHeight = (int)(stretchImg.Size.Height * 0.75);
             }
             StretchY = (stretchImg.Size.Height - StretchHeight) / 2;
 
             StretchImg1.SetSelectRect(StretchX, StretchY, StretchWidth, StretchHeight);
+            Image lastBaseImage = StretchImg1.BaseImage;
             StretchImg1.SetBaseImg(stretchImg);
+            if (lastBaseImage != null)
+            {
+                lastBaseImage.Dispose();
+            }
             // This stays the box used on submit until the user drags it.
             _innerRec= StretchImg1.SelectedRectangle;
 
