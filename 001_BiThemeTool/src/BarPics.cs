@@ -415,7 +415,11 @@ namespace BiThemeTool
 				// Slider range 0..10 maps to opacity 0.0..1.0, e.g. 7 becomes 0.7.
 				AlphaValue = this.AlphaTrackBar.Value / 10f;
 				// Always starts from barImg, the untouched source, so moving the slider again does
-				// not compound the fade.
+				// not compound the fade. The faded copy it replaces is disposed; barImg is kept.
+				if (_bar.bar != null && _bar.bar != barImg)
+				{
+					_bar.bar.Dispose();
+				}
 				_bar.bar = ChangeOpacity(barImg, AlphaValue);
 			}
 		}
@@ -432,6 +436,7 @@ namespace BiThemeTool
 			System.Drawing.Imaging.ImageAttributes imgAttribute = new System.Drawing.Imaging.ImageAttributes();
 			imgAttribute.SetColorMatrix(colormatrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
 			graphics.DrawImage(img, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, imgAttribute);
+			imgAttribute.Dispose();
 			graphics.Dispose();   // Releasing all resource used by graphics   
 			return bmp;
 		}

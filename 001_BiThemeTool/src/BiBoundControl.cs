@@ -417,7 +417,10 @@ namespace BiThemeTool
                     newHeight = newHeight > MIN_SIZE ? newHeight : MIN_SIZE;
                     break;
             }
-            // Only the position is clamped at zero. Width and height keep their computed values.
+            // The position is clamped at zero, and the size loses what was cut off, so the
+            // opposite edge stays where it was.
+            newWidth += leftCorner < 0 ? leftCorner : 0;
+            newHeight += topCorner < 0 ? topCorner : 0;
             leftCorner = leftCorner < 0 ? 0 : leftCorner;
             topCorner = topCorner < 0 ? 0 : topCorner;
             refCtrl.SetBounds(leftCorner, topCorner, newWidth, newHeight);

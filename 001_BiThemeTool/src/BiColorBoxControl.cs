@@ -119,6 +119,7 @@ namespace BiThemeTool
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pea)
         {
+            base.OnPaint(pea);
             Graphics g = pea.Graphics;
             foreach(ColorLabel item in this._arrKeys)
             {
