@@ -111,7 +111,9 @@ namespace BiThemeTool
 				if (theme_color.Equals(Color.Empty)) {
 					DrawStyle(r, g, backgroundStyleName, true);
 				} else {
-					g.DrawString("中", BiFonts.KeyFont, new SolidBrush(theme_color), r, format);
+					using (Brush brush = new SolidBrush(theme_color)) {
+						g.DrawString("中", BiFonts.KeyFont, brush, r, format);
+					}
 				}
 			}
 			else if(CENTER == "F1")
@@ -128,7 +130,9 @@ namespace BiThemeTool
 				if (theme_color.Equals(Color.Empty)) {
 					DrawStyle(r, g, backgroundStyleName, true);
 				} else {
-					g.DrawString("符", BiFonts.KeyFont, new SolidBrush(theme_color), r, format);
+					using (Brush brush = new SolidBrush(theme_color)) {
+						g.DrawString("符", BiFonts.KeyFont, brush, r, format);
+					}
 				}
 			}
 			else if(CENTER == "F6")
@@ -145,7 +149,9 @@ namespace BiThemeTool
 				if (theme_color.Equals(Color.Empty)) {
 					DrawStyle(r, g, backgroundStyleName, true);
 				} else {
-					g.DrawString("数", BiFonts.KeyFont, new SolidBrush(theme_color), r, format);
+					using (Brush brush = new SolidBrush(theme_color)) {
+						g.DrawString("数", BiFonts.KeyFont, brush, r, format);
+					}
 				}
 			}
 			else{
@@ -271,6 +277,8 @@ namespace BiThemeTool
 					srcRect.Y = 0;
 					
 					DrawStretchedImage(destRect, g, srcRect, innerRect, img_increase_hl);
+					img_hl.Dispose();
+					img_increase_hl.Dispose();
 					// The normal slice is drawn after the highlight slice, with the same theme
 					// colour, so it lands on top of it.
 					Rectangle srcRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
@@ -287,6 +295,8 @@ namespace BiThemeTool
 					srcRect_normal.X = 0;
 					srcRect_normal.Y = 0;
 					DrawStretchedImage(destRect, g, srcRect_normal, innerRect_normal, img_reduce_normal);
+					img_normal.Dispose();
+					img_reduce_normal.Dispose();
 				}
 				else if (bDrawColor && style.colorHighLight != Color.Empty)
 				{
@@ -294,6 +304,7 @@ namespace BiThemeTool
 					Color color = style.colorHighLight;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -302,6 +313,7 @@ namespace BiThemeTool
 		{
 	        Brush brush = new SolidBrush(color);
 			g.FillRectangle(brush, rect);
+			brush.Dispose();
 		}
 		
 		/// <summary>
@@ -333,12 +345,15 @@ namespace BiThemeTool
 					srcRect.Y = 0;
 					
 					DrawStretchedImage(destRect, g, srcRect, innerRect, img_change);
+					img.Dispose();
+					img_change.Dispose();
 				}
 				else if (bDrawColor && style.colorNormal != Color.Empty)
 				{
 					Color color = style.colorNormal;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -415,7 +430,7 @@ namespace BiThemeTool
 					case 1368:{
 						letter = "M"; 
 					}break;
-                    default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); return imgPart; }
+                    default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); gPart.Dispose(); return imgPart; }
 				}
 				SizeF strSize = gPart.MeasureString(letter,BiFonts.KeyFont);
 				float x = distRect.X;
@@ -426,6 +441,7 @@ namespace BiThemeTool
 				format.Alignment 			= StringAlignment.Center;
 				format.LineAlignment 		= StringAlignment.Center;
 				gPart.DrawString(letter,BiFonts.KeyFont,new SolidBrush(theme_color), distRect,format);
+				gPart.Dispose();
 				return imgPart;
 			}
 			
@@ -486,7 +502,7 @@ namespace BiThemeTool
 							secondRow = "P";
 							
 						}break;
-                        default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); return imgPart; }
+                        default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); gPart.Dispose(); return imgPart; }
 					}
 					
 					// The digit row uses a font six points smaller than KeyFont. KeyFont must be
@@ -507,6 +523,8 @@ namespace BiThemeTool
 					gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
 					gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color), x2, y2);
 				
+					gPart.Dispose();
+					font.Dispose();
 					return imgPart;
 				}
 				
@@ -570,6 +588,8 @@ namespace BiThemeTool
 						rectPart.Y = (int) firstRowStrSize.Height-5;
 						
 						gPart.DrawImage(originalImg, rectPart, rectImg, GraphicsUnit.Pixel);
+						gPart.Dispose();
+						font.Dispose();
 						return imgPart;
 						
 					}
@@ -594,6 +614,8 @@ namespace BiThemeTool
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
 						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), z2, z4);
 						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), z3, z5);
+						gPart.Dispose();
+						font.Dispose();
 						return imgPart;
 						
 					}
@@ -614,10 +636,12 @@ namespace BiThemeTool
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
 						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx, yy);
 						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx1, yy1);
+						gPart.Dispose();
+						font.Dispose();
 						return imgPart;
 						
 					}
-                    default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); return imgPart; }
+                    default: { gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel); gPart.Dispose(); font.Dispose(); return imgPart; }
 				}
 				
 				SizeF firstRowStrSize1 = gPart.MeasureString(firstRow, font);
@@ -629,6 +653,8 @@ namespace BiThemeTool
 				gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x11, y11);
 				gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color),x22,y22 );
 				
+				gPart.Dispose();
+				font.Dispose();
 				return imgPart;
 				
 			}
@@ -643,10 +669,12 @@ namespace BiThemeTool
 		
 				gPart.DrawString(row, BiFonts.KeyFont, new SolidBrush(theme_color), x, y);
 				
+				gPart.Dispose();
 				return imgPart;
 				
 			}
 			gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel);
+			gPart.Dispose();
 			return imgPart;
 		}
 		
@@ -674,12 +702,15 @@ namespace BiThemeTool
 					srcRect.Y = 0;
 					
 					DrawStretchedImage(destRect, g, srcRect, innerRect, img_change);
+					img.Dispose();
+					img_change.Dispose();
 				}
 				else if (bDrawColor && style.colorNormal != Color.Empty)
 				{
 					Color color = style.colorNormal;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -712,12 +743,15 @@ namespace BiThemeTool
 					srcRect.Y = 0;
 					
 					DrawStretchedImage(destRect, g, srcRect, innerRect, img_change);
+					img.Dispose();
+					img_change.Dispose();
 				}
 				else if (bDrawColor && style.colorNormal != Color.Empty)
 				{
 					Color color = style.colorNormal;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -748,12 +782,14 @@ namespace BiThemeTool
 					srcRect.Y = 0;
 					
 					DrawStretchedImage(destRect, g, srcRect, innerRect, img);
+					img.Dispose();
 				}
 				else if (bDrawColor && style.colorNormal != Color.Empty)
 				{
 					Color color = style.colorNormal;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -800,7 +836,7 @@ namespace BiThemeTool
 					case 5:
 						int x1 = (dest.Width - img.Width) / 2;
 						int y1 = (dest.Height - img.Height) / 2;
-						g.DrawImage(img, new Rectangle(x1, y1, img.Width, img.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+						g.DrawImage(img, new Rectangle(dest.X + x1, dest.Y + y1, img.Width, img.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
 						break;
 					case 9:
 						Rectangle pSrcRect = new Rectangle(0, 0, img.Width, img.Height);
@@ -820,6 +856,7 @@ namespace BiThemeTool
 					Color color = panel.P_BACK_NM;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, dest);
+					brush.Dispose();
 				}
 			}
 		}
@@ -878,6 +915,7 @@ namespace BiThemeTool
 					Rectangle candRectIn = new Rectangle(dest.X, dest.Bottom - candRect.Height, candRect.Width, candRect.Height);
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, candRectIn);
+					brush.Dispose();
 				}
 			}
 		}
@@ -976,6 +1014,7 @@ namespace BiThemeTool
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
 			DrawPiece(g, img, rectDest, rectSrc);
+			pen.Dispose();
 		}
 		
 		/// <summary>
@@ -1070,12 +1109,15 @@ namespace BiThemeTool
 					srcRect.X = 0;
 					srcRect.Y = 0;
 					DrawCandImage(destRect, g, srcRect, innerRect, img_change, theme_color, isDrawLine);
+					img.Dispose();
+					img_change.Dispose();
 				}
 				else if (bDrawColor && style.colorNormal != Color.Empty)
 				{
 					Color color = style.colorNormal;
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, destRect);
+					brush.Dispose();
 				}
 			}
 		}
@@ -1179,7 +1221,7 @@ namespace BiThemeTool
 			Point distPoint4 = new Point(startX4, startX);
 			imgForth = changer.ChangeColor_A(imgForth, theme_color);
 			g.DrawImage(imgForth, distPoint4);
-			
+			pen.Dispose();
 		}
 		
 		/// <summary>
@@ -1282,6 +1324,7 @@ namespace BiThemeTool
 			rectDest.X = destRect.Right - x2;
 			rectDest.Width = x2;
 			DrawPiece(g, img, rectDest, rectSrc);
+			pen.Dispose();
 		}
 		
 		/// <summary>
@@ -1300,6 +1343,7 @@ namespace BiThemeTool
             Rectangle origRect = new Rectangle(new Point(pOrigStartPointX, pOrigStartPointY), new Size(pPartWidth, pPartHeight));
 			gPart.DrawImage(originalImg, distRect, origRect, GraphicsUnit.Pixel);
 			
+			gPart.Dispose();
 			return imgPart;
 		}
 	}

@@ -103,6 +103,8 @@ namespace BiThemeTool
             }
             BiKeyLable.DrawPanelBackImg(g, r, _themeLoader);
             g.DrawImage(bitMap, r);
+            graphics.Dispose();
+            bitMap.Dispose();
         }
 
         public void UpdateStyle(List<BiCssStyle> lstStyles)
@@ -176,6 +178,10 @@ namespace BiThemeTool
             }
             _proxy = null;
             this.Controls.Clear();
+            foreach (BiKeyLable key in _arrKeys)
+            {
+                key.Dispose();
+            }
             _arrKeys = null;
             this.Refresh();
         }

@@ -35,7 +35,10 @@ namespace BiThemeTool
             BiKeyLable.DrawColor(rn, e.Graphics, cn);
             // Text offset is a sixth of the width and a quarter of the height, e.g. 60x40 starts
             // at (10,10).
-            e.Graphics.DrawString(_fore, BiFonts.CandFont, new SolidBrush(fn),new PointF(rn.X + rn.Width / 6, rn.Y + rn.Height / 4));
+            using (Brush brush = new SolidBrush(fn))
+            {
+                e.Graphics.DrawString(_fore, BiFonts.CandFont, brush,new PointF(rn.X + rn.Width / 6, rn.Y + rn.Height / 4));
+            }
 
             
         }

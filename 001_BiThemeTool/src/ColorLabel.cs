@@ -44,6 +44,7 @@ namespace BiThemeTool
                 rectChild = new Rectangle(rect.X + 2, Bounds.Y + 2, Width - 3, Height - 3);
                 Brush brushh = new SolidBrush(_color);
                 g.FillRectangle(brushh, rectChild);
+                brushh.Dispose();
             }
             g.DrawRectangle(Pens.Gray, rect);
         }

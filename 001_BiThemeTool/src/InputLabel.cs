@@ -24,10 +24,15 @@ namespace BiThemeTool
             Color cn = _theme.I_BACK_NM;
             Color fn = _theme.I_FONT_NM;
             BiKeyLable.DrawColor(rn, e.Graphics, cn);
-            e.Graphics.DrawString(_fore, new Font("", 14), new SolidBrush(fn), new PointF(rn.X + 2, rn.Y + 2));
+            using (Font font = new Font("", 14))
+            using (Brush brush = new SolidBrush(fn))
+            {
+                e.Graphics.DrawString(_fore, font, brush, new PointF(rn.X + 2, rn.Y + 2));
+            }
             // Drawn after the fill and text so neither covers it.
             Pen pen = new Pen(_theme.I_BORD_NM, 2);
             e.Graphics.DrawRectangle(pen, rn);
+            pen.Dispose();
         }
     }
 }

@@ -46,7 +46,10 @@ namespace BiThemeTool
             BiKeyLable.DrawColor(r, e.Graphics, backColor);
             // Text starts a third of the width and a quarter of the height in. For example, a
             // 90x40 cell gives (30,10).
-            e.Graphics.DrawString(_fore, BiFonts.ListFont, new SolidBrush(foreColor), new PointF(r.X+r.Width/3, r.Y+r.Height/4));
+            using (Brush brush = new SolidBrush(foreColor))
+            {
+                e.Graphics.DrawString(_fore, BiFonts.ListFont, brush, new PointF(r.X+r.Width/3, r.Y+r.Height/4));
+            }
 
             // SetList turns the underline on for every label except the last one.
             if (_drawBorder)
@@ -64,6 +67,7 @@ namespace BiThemeTool
                 float x2 = r.Right - 5;
                 float y2 = r.Bottom;
                 e.Graphics.DrawLine(borderPen, x1, y1, x2, y2);
+                borderPen.Dispose();
                 
             }
         }
