@@ -168,6 +168,7 @@ namespace BiThemeTool
             {
                 Bitmap b = new Bitmap(iImage, size.Width, size.Height);
                 Image image = new Bitmap(b);
+                b.Dispose();
                 return image;
             }
             catch (System.Exception ex)
@@ -219,8 +220,12 @@ namespace BiThemeTool
                 {
                     DrawChildren(ctrl, ctrlImg);
                 }
-                g.DrawImage(ctrlImg, ctrl.Location);
+                // A scrolled panel has moved its children by AutoScrollPosition, which is taken
+                // back off so each one lands at its place in the whole panel.
+                g.DrawImage(ctrlImg, ctrl.Left - pnl.AutoScrollPosition.X, ctrl.Top - pnl.AutoScrollPosition.Y);
+                ctrlImg.Dispose();
             }
+            g.Dispose();
             return map;
         }
 

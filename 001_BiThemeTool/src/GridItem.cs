@@ -77,7 +77,9 @@ namespace BiThemeTool
             }
             // Centers the label across the tile: for the 192-pixel tile and 60-pixel text, the
             // offset is 66, plus 3 and the tile's X position.
-            SizeF sf = this.CreateGraphics().MeasureString(this.Classic_label.Text, this.Classic_label.Font);
+            Graphics g = this.CreateGraphics();
+            SizeF sf = g.MeasureString(this.Classic_label.Text, this.Classic_label.Font);
+            g.Dispose();
             Int32 width = (this.Width - sf.ToSize().Width) / 2;
             this.Classic_label.Location = new Point(this.Location.X + width + 3, this.Classic_label.Location.Y);
         }
@@ -132,16 +134,16 @@ namespace BiThemeTool
             {
                 ShowLoadingCircle();
                 String dir = null;
-                if (ofd.FileName.EndsWith(".bps"))
+                if (ofd.FileName.EndsWith(".bps", StringComparison.OrdinalIgnoreCase))
                 {
                     // The converted file keeps the source name with a .bdt extension:
                     // "C:\skins\x.bps" gives "\x.bps", so this path is the base directory plus
                     // "bdt\x.bdt".
-                    dir = GRID_BPS2BDT_BDT_DIR + PC2Phone(ofd.FileName).Replace(".bps", ".bdt");
+                    dir = GRID_BPS2BDT_BDT_DIR + Path.ChangeExtension(PC2Phone(ofd.FileName), ".bdt");
                 }
-                else if (ofd.FileName.EndsWith(".ssf"))
+                else if (ofd.FileName.EndsWith(".ssf", StringComparison.OrdinalIgnoreCase))
                 {
-                    dir = GRID_SSF2BDT_BDT_DIR + Sougou2Phone(ofd.FileName).Replace(".ssf", ".bdt");
+                    dir = GRID_SSF2BDT_BDT_DIR + Path.ChangeExtension(Sougou2Phone(ofd.FileName), ".bdt");
                 }
                 else
                 {
@@ -215,7 +217,7 @@ namespace BiThemeTool
                 // output folder holds only this result.
                 FileUtils.ClearFolder(bpsPath);
                 FileUtils.ClearFolder(bdtPath);
-                File.Copy(dir, bpsPath + bdtName, true);
+                File.Copy(dir, bpsPath + Path.ChangeExtension(bdtName, ".bps"), true);
             }
             else
             {
@@ -233,6 +235,9 @@ namespace BiThemeTool
             try
             {
                 myProcess.Start();
+                // Its output is read and dropped, so a full pipe never stops the tool.
+                myProcess.BeginOutputReadLine();
+                myProcess.BeginErrorReadLine();
                 // The tool takes no arguments. It is given blank lines on standard input and
                 // awaited before the caller checks for its output.
                 myProcess.StandardInput.WriteLine("\n\n");
@@ -269,7 +274,7 @@ namespace BiThemeTool
             {
                 FileUtils.ClearFolder(ssfPath);
                 FileUtils.ClearFolder(bdtPath);
-                File.Copy(dir, ssfPath + bdtName, true);
+                File.Copy(dir, ssfPath + Path.ChangeExtension(bdtName, ".ssf"), true);
             }
             else
             {
@@ -287,6 +292,8 @@ namespace BiThemeTool
             try
             {
                 myProcess.Start();
+                myProcess.BeginOutputReadLine();
+                myProcess.BeginErrorReadLine();
                 myProcess.StandardInput.WriteLine("\n\n");
                 myProcess.WaitForExit();
             }

@@ -37,6 +37,7 @@ namespace BiThemeTool
                     }
                 }
             }
+            bitmap.Dispose();
             return bitmap2;
         }
         /// <summary>
@@ -66,6 +67,7 @@ namespace BiThemeTool
                     }
                 }
             }
+            bitmap.Dispose();
             return bitmap2;
         }
 
@@ -120,6 +122,7 @@ namespace BiThemeTool
                 }
             
             }
+            bitmap.Dispose();
             return bitmap2;
         }
     }

@@ -94,8 +94,10 @@ namespace BiThemeTool
 
         public void ShowSelectTab()
         {
-            // The strip image marks the current tab. Controls.Clear removes the other tabs without
-            // disposing them, so their state survives.
+            // The strip image marks the current tab. Each resource read gives a new bitmap, so the
+            // one it replaces is disposed. Controls.Clear removes the other tabs without disposing
+            // them, so their state survives.
+            this.Tab_Panel.BackgroundImage.Dispose();
             this.Tab_Panel.BackgroundImage = BiThemeTool.Properties.Resources.demo1;
             Content_panel.Controls.Clear();
             Content_panel.Controls.Add(selectTab);
@@ -103,6 +105,7 @@ namespace BiThemeTool
 
         public void ShowBeautifyTab()
         {
+            this.Tab_Panel.BackgroundImage.Dispose();
             this.Tab_Panel.BackgroundImage = BiThemeTool.Properties.Resources.demo2;
             Content_panel.Controls.Clear();
             Content_panel.Controls.Add(beautifyTab);
@@ -110,6 +113,7 @@ namespace BiThemeTool
 
         public void ShowPreviewTab()
         {
+            this.Tab_Panel.BackgroundImage.Dispose();
             this.Tab_Panel.BackgroundImage = BiThemeTool.Properties.Resources.demo3;
             Content_panel.Controls.Clear();
             Content_panel.Controls.Add(previewTab);

@@ -144,7 +144,7 @@ namespace BiThemeTool
                 // alpha above zero.
                 if (right < left || bottom < top)
                     return null;
-                rect = Rectangle.FromLTRB(left, top, right, bottom);
+                rect = Rectangle.FromLTRB(left, top, right + 1, bottom + 1);
             }
             finally
             {
@@ -178,7 +178,7 @@ namespace BiThemeTool
             for (; w < bitmap.Width; w++)
             {
                 color = bitmap.GetPixel(w, bitmap.Height - 1);
-                if (!color.Equals(System.Drawing.Color.White))
+                if (color.ToArgb() != System.Drawing.Color.White.ToArgb())
                     break;
             }
 

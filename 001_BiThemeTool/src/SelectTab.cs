@@ -41,10 +41,10 @@ namespace BiThemeTool
             FileManager sy = new FileManager();
 
             List<FileInfo> skinFileInfos = sy.getFile(bdtDir, ".bdt");
-            // With no bundled .bdt files, the method returns before the "本地导入" tile is added, so
-            // the grid stays empty.
+            // With no bundled .bdt files, only the "本地导入" tile is added.
             if (skinFileInfos.Count == 0)
             {
+                biGridAttrs.Add("本地导入", GetGrid("_local", _content));
                 return;
             }
             foreach (var file in skinFileInfos)
@@ -116,6 +116,7 @@ namespace BiThemeTool
                 content.beautifyTab.Proxy.Main.InitBoard();
                 content.ShowBeautifyTab();
             }
+            ofd.Dispose();
         }
         public GridItem GetGrid(string _bdtDir, MainForm _content) 
         {

@@ -115,18 +115,23 @@ namespace BiThemeTool
             if (File.Exists(barPath))
             {
                 // FileShare.ReadWrite lets the image be read while another process has it open for
-                // writing.
+                // writing. The image keeps the stream it comes from, so it gets a copy in memory
+                // and the file is closed.
                 FileStream fs = new FileStream(barPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                Image tmp = Image.FromStream(fs);
+                MemoryStream ms = new MemoryStream();
+                fs.CopyTo(ms);
                 fs.Close();
+                Image tmp = Image.FromStream(ms);
                 BAR.bar = tmp;
             }
 
             if (File.Exists(imgPath))
             {
                 FileStream fs = new FileStream(imgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite); 
-                PANEL.back = Image.FromStream(fs);
+                MemoryStream ms = new MemoryStream();
+                fs.CopyTo(ms);
                 fs.Close();
+                PANEL.back = Image.FromStream(ms);
             }
         }
 
@@ -223,14 +228,14 @@ namespace BiThemeTool
                     // ImgResize stretches to 90x90 without keeping the aspect ratio.
                     Image i = BackEdit.ImgResize(bf, new Size(90, 90));
                     i.Save(demo);
-                    bf = null;
-                    i = null;
+                    bf.Dispose();
+                    i.Dispose();
                 }
                 else if(PANEL.back != null)
                 {
                     Image i = BackEdit.ImgResize(PANEL.back, new Size(90, 90));
                     i.Save(demo);
-                    i = null;
+                    i.Dispose();
                 }
             }
 

@@ -139,6 +139,22 @@ namespace BiThemeTool.Tests
         }
 
         [Fact]
+        public void SnapshotOfAScrolledPanelDrawsTheChildrenInPlace()
+        {
+            using (Form form = new Form())
+            {
+                Panel pnl = new Panel { AutoScroll = true, Size = new Size(200, 200), BackColor = Color.White };
+                pnl.Controls.Add(new Label { BackColor = Color.Blue, Location = new Point(10, 300), Size = new Size(50, 50) });
+                form.Controls.Add(pnl);
+                form.Show();
+                pnl.AutoScrollPosition = new Point(0, 150);
+                Bitmap map = (Bitmap)BackEdit.GetMap(pnl);
+                Assert.Equal(Color.Blue.ToArgb(), map.GetPixel(30, 320).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), map.GetPixel(30, 170).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ExportedThemeImportsAsTheSameTheme()
         {
             string skinDir;

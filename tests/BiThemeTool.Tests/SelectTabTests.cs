@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -104,27 +105,32 @@ namespace BiThemeTool.Tests
         /// GridItem's conversion of an imported .bps or .ssf, giving the path that the import
         /// opens. GridItem appends folder names to the base folder, which ends in a separator in
         /// the tool's own domain but not in the test runner's, so it runs in a domain like the
-        /// tool's.
+        /// tool's. A tool given in its place is started instead of the converter.
         /// </summary>
         public class Importer : MarshalByRefObject
         {
-            public string Convert(string file)
+            public string Convert(string file, string tool)
             {
                 GridItem item = new GridItem();
+                if (tool != null)
+                {
+                    string field = file.EndsWith(".bps") ? "GRID_BPS2BDT_EXE_DIR" : "GRID_SSF2BDT_EXE_DIR";
+                    typeof(GridItem).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(item, tool);
+                }
                 string dir = AppDomain.CurrentDomain.BaseDirectory;
                 return file.EndsWith(".bps")
-                    ? dir + "bdt" + item.PC2Phone(file).Replace(".bps", ".bdt")
-                    : dir + "ssf2bdt" + item.Sougou2Phone(file).Replace(".ssf", ".bdt");
+                    ? dir + "bdt" + Path.ChangeExtension(item.PC2Phone(file), ".bdt")
+                    : dir + "ssf2bdt" + Path.ChangeExtension(item.Sougou2Phone(file), ".bdt");
             }
         }
 
-        static string Convert(string file)
+        static string Convert(string file, string tool = null)
         {
             AppDomain domain = AppDomain.CreateDomain("tool", null, new AppDomainSetup { ApplicationBase = Base + Path.DirectorySeparatorChar });
             try
             {
                 Importer importer = (Importer)domain.CreateInstanceAndUnwrap(typeof(Importer).Assembly.FullName, typeof(Importer).FullName);
-                return importer.Convert(file);
+                return importer.Convert(file, tool);
             }
             finally
             {
@@ -234,6 +240,26 @@ namespace BiThemeTool.Tests
             Assert.False(File.Exists(Convert(ssf)));
         }
 
+        [Fact]
+        public void AConverterThatPrintsMoreThanAPipeHoldsStillFinishes()
+        {
+            string dir = TempDir();
+            string tool = Path.Combine(dir, "loud");
+            // It prints far more than a pipe holds on both streams, and is ended after 20 seconds
+            // if nobody reads them.
+            File.WriteAllText(tool, "#!/bin/sh\nexec timeout 20 sh -c 'seq 100000; seq 100000 >&2'\n");
+            Process.Start("chmod", "+x " + tool).WaitForExit();
+            string bps = Path.Combine(dir, "loud.bps");
+            File.Copy(Classic, bps);
+
+            foreach (string file in new[] { bps, Ssf(dir, "loud", true) })
+            {
+                Stopwatch sw = Stopwatch.StartNew();
+                Convert(file, tool);
+                Assert.True(sw.ElapsedMilliseconds < 10000);
+            }
+        }
+
         // ---- the rules they rest on ----
 
         [Fact]
@@ -254,6 +280,32 @@ namespace BiThemeTool.Tests
             Assert.Equal("abcd..", TileName(cut));
             Assert.Equal(new Size(30, 6), All<PictureBox>(cut).Single().Image.Size);
             Assert.Equal(GridItem.GRID_LOCAL_TEXT, TileName(new GridItem(Path.Combine(root, "nopicture"), form)));
+        }
+
+        [Fact]
+        public void RemoveTransBorderKeepsTheLastOpaqueRowAndColumn()
+        {
+            using (Bitmap bmp = new Bitmap(10, 10))
+            {
+                for (int x = 2; x < 5; x++)
+                {
+                    bmp.SetPixel(x, 6, Color.Red);
+                    bmp.SetPixel(x, 7, Color.Red);
+                }
+                Assert.Equal(new Size(3, 2), PicUtil.RemoveTransBorder(bmp).Size);
+            }
+        }
+
+        [Fact]
+        public void MeasureStopsAtTheFirstColumnNotWhiteInTheBottomRow()
+        {
+            using (Bitmap bmp = new Bitmap(20, 5))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                g.FillRectangle(Brushes.Black, 15, 0, 5, 5);
+                Assert.Equal(15, PicUtil.Measure(bmp));
+            }
         }
 
         [Fact]
