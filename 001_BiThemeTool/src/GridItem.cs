@@ -174,6 +174,7 @@ namespace BiThemeTool
                     MessageBox.Show("主题转化失败");
                 }
             }
+            ofd.Dispose();
         }
 
         /// <summary>

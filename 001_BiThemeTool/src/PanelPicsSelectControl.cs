@@ -436,11 +436,17 @@ namespace BiThemeTool
         private void BiPanelPicSelectControl_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The bitmap passed to the constructor is disposed here, so the caller must not use it
-            // after the dialog closes.
+            // after the dialog closes. targetImg is disposed only when Submit was not pressed,
+            // because after Submit it is held by the new panel.
             if (sourceImg != null)
             {
                 sourceImg.Dispose();
                 sourceImg = null;
+            }
+            if (!flag && targetImg != null)
+            {
+                targetImg.Dispose();
+                targetImg = null;
             }
         }
     }
