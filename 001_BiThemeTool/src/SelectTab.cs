@@ -41,12 +41,6 @@ namespace BiThemeTool
             FileManager sy = new FileManager();
 
             List<FileInfo> skinFileInfos = sy.getFile(bdtDir, ".bdt");
-            // With no bundled .bdt files, only the "本地导入" tile is added.
-            if (skinFileInfos.Count == 0)
-            {
-                biGridAttrs.Add("本地导入", GetGrid("_local", _content));
-                return;
-            }
             foreach (var file in skinFileInfos)
             {
                 var filePath = file.FullName;
