@@ -99,7 +99,7 @@ namespace Sougou2Baidu
         public static string GetMidHeight(Bitmap source)
         {
 
-            int xpos = ((source.Width % 2) == 0 ? source.Width / 2 : source.Width / 2);
+            int xpos = source.Width / 2;
 
 
             int midHeight = -1;
@@ -150,8 +150,8 @@ namespace Sougou2Baidu
         {
             int resultY = 0;
             // Starts out of Match's reach of resultY, so a column with no opaque row ends no scan.
-            int tsY = -3;
-            int pointX = ((source.Width % 4) == 0 ? source.Width / 4 : source.Width / 4);
+            int previousY = -3;
+            int pointX = source.Width / 4;
 
            
             //进行横向扫描
@@ -167,14 +167,14 @@ namespace Sougou2Baidu
                     // far, so resultY can only grow.
                     if (color.A != 0 && j >= resultY)
                     {
-                        tsY = resultY;
+                        previousY = resultY;
                         resultY = j;
 
                         break;
                     }
                 }
 
-                if (Match(tsY, resultY))
+                if (Match(previousY, resultY))
                 {
                     isFoundUp = true;
                     break;
@@ -188,7 +188,7 @@ namespace Sougou2Baidu
             if (!isFoundUp)
             {
                 //进行纵向扫描
-                tsY = 0;
+                previousY = 0;
                 resultY = 0;
                 for (int i = pointX; i < source.Width; i++)
                 {
@@ -197,11 +197,11 @@ namespace Sougou2Baidu
                         Color color = source.GetPixel(i, j);
                         if (color.A != 0 && j > resultY)
                         {
-                            tsY = resultY;
+                            previousY = resultY;
                             resultY = j;
                         }
                     }
-                    if (Match(tsY, resultY))
+                    if (Match(previousY, resultY))
                     {
                         break;
                     }
@@ -216,7 +216,7 @@ namespace Sougou2Baidu
         /// Returns the first row in column x with nonzero alpha, or Height when the whole column is
         /// transparent.
         /// </summary>
-        public static int GetVal(Bitmap source, int  x)
+        public static int GetFirstOpaqueRow(Bitmap source, int  x)
         {
             int j = 0;
             for (; j < source.Height; j++)
@@ -397,13 +397,13 @@ namespace Sougou2Baidu
 
                     // Trims a copy so the caller's bitmap is not touched.
                     Bitmap copy = new Bitmap(bitmap);
-                    Bitmap bitmap1 = RemoveTransBorder(copy);
+                    Bitmap trimmed = RemoveTransBorder(copy);
                     copy.Dispose();
-                    if (bitmap1 != null)
+                    if (trimmed != null)
                     {
-                        rgb = Convert.ToString((bitmap1.GetPixel(0, 0)).ToArgb(), 16).Replace("0x", "");
-                        bitmap1.Dispose();
-                        bitmap1 = null;
+                        rgb = Convert.ToString((trimmed.GetPixel(0, 0)).ToArgb(), 16).Replace("0x", "");
+                        trimmed.Dispose();
+                        trimmed = null;
                     }
                 }
             }
