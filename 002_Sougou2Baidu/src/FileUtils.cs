@@ -243,10 +243,9 @@ namespace Sougou2Baidu
         public static void ModifyFile(string oldName, string newName)
         {
 
-            int dotPos = 0;
-            dotPos = oldName.LastIndexOf(Path.DirectorySeparatorChar);
+            int separatorPos = oldName.LastIndexOf(Path.DirectorySeparatorChar);
 
-            newName = Path.Combine(oldName.Substring(0, dotPos), newName);  
+            newName = Path.Combine(oldName.Substring(0, separatorPos), newName);  
             File.Move(oldName, newName);
         }
 

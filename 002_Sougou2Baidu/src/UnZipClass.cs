@@ -116,7 +116,7 @@ namespace Sougou2Baidu
                     streamWriter.Close();
                 if (s != null)
                     s.Close();
-                return "1; " + ex.Message.ToString();
+                return "1; " + ex.Message;
             }
         }
 

@@ -16,10 +16,10 @@ namespace Sougou2Baidu
         public static void ZipDir(string src, string dest)
         {
 
-            FastZip demo = new FastZip();
+            FastZip fastZip = new FastZip();
 
-            demo.CreateEmptyDirectories = true;            //SHIFT文件夹生成ZIP文档
-            demo.CreateZip(dest, src, true, "");
+            fastZip.CreateEmptyDirectories = true;            //SHIFT文件夹生成ZIP文档
+            fastZip.CreateZip(dest, src, true, "");
         }
         public static void ExtractZip(string zipFileName, string targetDirectory)
         {
