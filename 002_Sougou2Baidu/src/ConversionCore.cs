@@ -806,18 +806,19 @@ namespace Sougou2Baidu
                 throw new Exception("WritePANEL 不支持的主题");
             }
 
-            // Index 1 and 2 of each layout give the crop offset and size passed to CropBitmap. If
-            // a malformed layout makes them throw, the source is disposed first, so the failure
-            // path can delete its file.
-            int x, y, width, height;
+            // Index 1 and 2 of the horizontal layout give the left and right insets, and of the
+            // vertical layout the top and bottom insets, passed to CropBitmap. If a malformed
+            // layout makes them throw, the source is disposed first, so the failure path can
+            // delete its file.
+            int left, right, up, down;
             try
             {
-                x = int.Parse(hori[1]);
-                y = int.Parse(hori[2]);
-                width = int.Parse(vert[1]);
-                height = int.Parse(vert[2]);
+                left = int.Parse(hori[1]);
+                right = int.Parse(hori[2]);
+                up = int.Parse(vert[1]);
+                down = int.Parse(vert[2]);
 
-                temp = PicUtils.CropBitmap(bmp_src, width, height, x, y);
+                temp = PicUtils.CropBitmap(bmp_src, up, down, left, right);
             }
             catch (Exception)
             {
@@ -829,7 +830,7 @@ namespace Sougou2Baidu
                 // For an empty crop, the colour is read from one pixel of the source instead.
                 // ToArgb in hex gives eight digits when alpha is nonzero, so it skips the
                 // six-digit branch below.
-                INPUT_COLOR = Convert.ToString(bmp_src.GetPixel(x, width).ToArgb(), 16).Replace("0x", "");
+                INPUT_COLOR = Convert.ToString(bmp_src.GetPixel(left, up).ToArgb(), 16).Replace("0x", "");
             }
             else
             {
@@ -893,7 +894,7 @@ namespace Sougou2Baidu
             // 100-pixel-wide trimmed bar with edges 10 and 12 and borders 2 and 2 gives l=8, r=10,
             // w1=82.
             int t, b, h1, l, r, w1;
-            string ss;
+            string paddingUp;
 
             if (!String.IsNullOrEmpty(mScheme_H1.pic))
             {
@@ -939,8 +940,8 @@ namespace Sougou2Baidu
 
             // The top padding comes from the trimmed bitmap, so it must be read before that bitmap
             // is saved and disposed.
-            ss = PicUtils.GetPaddingUp(mBar.bitmap);
-            sw.WriteLine("PADDING=0," + ss + ",0,0");
+            paddingUp = PicUtils.GetPaddingUp(mBar.bitmap);
+            sw.WriteLine("PADDING=0," + paddingUp + ",0,0");
 
 
             if (bmp_src != null)
