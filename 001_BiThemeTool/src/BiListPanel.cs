@@ -83,7 +83,7 @@ namespace BiThemeTool
             // Uses the current size. A later resize needs SetList again to rebuild the bitmap at
             // the new size.
             _listImg = new Bitmap(this.Width, this.Height);
-            Graphics image = Graphics.FromImage(_listImg);
+            Graphics g = Graphics.FromImage(_listImg);
             //候选区--列表框背景
             Rectangle backRect = this.Bounds;
             backRect.X = backRect.Y = 0;
@@ -94,8 +94,8 @@ namespace BiThemeTool
                 borderColor = Color.Black;
             }
 
-            BiKeyLable.DrawForeStyle(backRect, image, _backStyle + "", true, borderColor);
-            image.Dispose();
+            BiKeyLable.DrawForeStyle(backRect, g, _backStyle + "", true, borderColor);
+            g.Dispose();
             for (int i = 0; i < rects.Length; i++)
             {
                 this.Controls.Add(labels[i]);
