@@ -271,7 +271,7 @@ namespace BiThemeTool
                     }
                     if (barInnerR.Width != 0)
                     {
-                        int top2 = barInnerR.Y * _candRect.Height / srcHWithoutTop;
+                        int barInnerY = barInnerR.Y * _candRect.Height / srcHWithoutTop;
                         int barInnerH = barInnerR.Height * _candRect.Height / srcHWithoutTop;
                         // Keeps at least 1 px so a small inner area does not vanish through
                         // integer division.
@@ -279,13 +279,13 @@ namespace BiThemeTool
                         {
                             barInnerH = 1;
                         }
-                        int le = barInnerR.X * _candRect.Height / srcHWithoutTop;
+                        int barInnerX = barInnerR.X * _candRect.Height / srcHWithoutTop;
                         int barInnerW = barInnerR.Width * _candRect.Height / srcHWithoutTop;
                         if (barInnerW == 0 && barInnerR.Width > 0)
                         {
                             barInnerW = 1;
                         }
-                        _themeLoader.BAR.B_INNER_n = new Rectangle(le, top2, barInnerW, barInnerH);
+                        _themeLoader.BAR.B_INNER_n = new Rectangle(barInnerX, barInnerY, barInnerW, barInnerH);
                     }
                 }
                 else
