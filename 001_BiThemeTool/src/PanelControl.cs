@@ -17,14 +17,14 @@ namespace BiThemeTool
             InitializeComponent();
             j = proxy;
             _panelPics = new PanelPics(j);
-            var Control = new BiCustomBoxControl(_panelPics);
+            var customBox = new BiCustomBoxControl(_panelPics);
             // PanelPics gets the same colour box instance the control shows.
-            _panelPics.biColorBoxControl = Control.biColorBoxControl;
-            Control.proxy = proxy;
-            Control.biColorBoxControl.proxy = j;
+            _panelPics.biColorBoxControl = customBox.biColorBoxControl;
+            customBox.proxy = proxy;
+            customBox.biColorBoxControl.proxy = j;
             
-            Control.SetCurColor(proxy.ThemeLoader.PANEL.P_BACK_NM);
-            Controls.Add(Control);
+            customBox.SetCurColor(proxy.ThemeLoader.PANEL.P_BACK_NM);
+            Controls.Add(customBox);
         }
         public void UpdateConf()
         {
