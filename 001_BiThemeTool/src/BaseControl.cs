@@ -9,7 +9,7 @@ using CNPOPSOFT.Controls;
 namespace BiThemeTool
 {
     /// <summary>
-    /// Base for the settings pages. Subclasses assign j and use these helpers for colour pickers
+    /// Base for the settings pages. Subclasses assign _proxy and use these helpers for colour pickers
     /// and alpha sliders.
     /// </summary>
     public class BaseControl : UserControl
@@ -40,10 +40,10 @@ namespace BiThemeTool
 
         protected void KeyboardRefresh()
         {
-            // j is null until a subclass assigns it.
-            if (j != null)
+            // _proxy is null until a subclass assigns it.
+            if (_proxy != null)
             {
-                j.Main.RefreshKeyboard();
+                _proxy.Main.RefreshKeyboard();
             }
         }
 
@@ -60,7 +60,7 @@ namespace BiThemeTool
             bar.Value = AlphaTrackBar.GetTrackBarValue(color.A);
         }
         protected ThemeLoader _theme;
-        protected BiIniOPProxy j;
+        protected BiIniOPProxy _proxy;
 
         private void label4_Click(object sender, EventArgs e)
         {

@@ -15,13 +15,13 @@ namespace BiThemeTool
         public PanelControl(BiIniOPProxy proxy)
         {
             InitializeComponent();
-            j = proxy;
-            _panelPics = new PanelPics(j);
+            _proxy = proxy;
+            _panelPics = new PanelPics(_proxy);
             var customBox = new BiCustomBoxControl(_panelPics);
             // PanelPics gets the same colour box instance the control shows.
             _panelPics.biColorBoxControl = customBox.biColorBoxControl;
             customBox.proxy = proxy;
-            customBox.biColorBoxControl.proxy = j;
+            customBox.biColorBoxControl.proxy = _proxy;
             
             customBox.SetCurColor(proxy.ThemeLoader.PANEL.P_BACK_NM);
             Controls.Add(customBox);
