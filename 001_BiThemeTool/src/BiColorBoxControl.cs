@@ -12,7 +12,7 @@ namespace BiThemeTool
         private ArrayList cNAL;
         private Color curColor;
         private BiIniOPProxy _proxy;
-        private Type _iParent;
+        private Type _ownerType;
 
         public BiColorBoxControl()
         {
@@ -90,7 +90,7 @@ namespace BiThemeTool
                         Color bc = Color.FromArgb(alpaValue, item.Color);
                         this.curColor = item.Color;
                         //更新颜色
-                        if (this._iParent == typeof(BarPics))
+                        if (this._ownerType == typeof(BarPics))
                         {
                             BiBar bb = this._proxy.ThemeLoader.BAR;
                             bb.B_BACK_NM = bc;
@@ -181,11 +181,11 @@ namespace BiThemeTool
                 = new Cyotek.Windows.Forms.ColorPickerDialog())
             {
                 // The dialog starts from the stored colour only when no image is set.
-                if (this._iParent == typeof(BarPics) && _proxy.ThemeLoader.BAR.bar == null)
+                if (this._ownerType == typeof(BarPics) && _proxy.ThemeLoader.BAR.bar == null)
                 {
                     cd.Color = _proxy.ThemeLoader.BAR.B_BACK_NM;
                 }
-                else if (this._iParent == typeof(PanelPics) && _proxy.ThemeLoader.PANEL.back == null)
+                else if (this._ownerType == typeof(PanelPics) && _proxy.ThemeLoader.PANEL.back == null)
                 {
                     cd.Color = _proxy.ThemeLoader.PANEL.P_BACK_NM;
                 }
@@ -196,7 +196,7 @@ namespace BiThemeTool
                     int alpaValue = AlphaTrackBar.GetAlphaValue(alpa);
                     Color bc = Color.FromArgb(alpaValue, cc);
                     this.curColor = cc;
-                    if (this._iParent == typeof(BarPics))
+                    if (this._ownerType == typeof(BarPics))
                     {
                         BiBar bb = this._proxy.ThemeLoader.BAR;
                         bb.B_BACK_NM = bc;
@@ -258,17 +258,17 @@ namespace BiThemeTool
             set { this.curColor = value; }
             get { return this.curColor; }
         }
-        public Type IParent
+        public Type OwnerType
         {
-            set { this._iParent = value; }
-            get { return this._iParent; }
+            set { this._ownerType = value; }
+            get { return this._ownerType; }
         }
         #endregion
 
         private void trackBar1_MouseUp(object sender, MouseEventArgs e)
         {
             // The slider does nothing while an image is set, since then the colour is not in use.
-            if (this._iParent == typeof(BarPics) && _proxy.ThemeLoader.BAR.bar == null)
+            if (this._ownerType == typeof(BarPics) && _proxy.ThemeLoader.BAR.bar == null)
             {
                 int alpa = trackBar1.Value;
                 int alpaValue = AlphaTrackBar.GetAlphaValue(alpa);
@@ -279,7 +279,7 @@ namespace BiThemeTool
                 bb.bar = null;
                 this._proxy.Main.RefreshKeyboard();
             }
-            else if (this._iParent != typeof(BarPics) && _proxy.ThemeLoader.PANEL.back == null)
+            else if (this._ownerType != typeof(BarPics) && _proxy.ThemeLoader.PANEL.back == null)
             {
                 int alpa = trackBar1.Value;
                 int alpaValue = AlphaTrackBar.GetAlphaValue(alpa);
@@ -299,12 +299,12 @@ namespace BiThemeTool
         public void Update()
         {
             // With no proxy, loader or target type, there is nothing to edit.
-            if (proxy == null || proxy.ThemeLoader == null || this.IParent == null)
+            if (proxy == null || proxy.ThemeLoader == null || this.OwnerType == null)
             {
                 trackBar1.Enabled = false;
                 return;
             }
-            if (this.IParent == typeof(BarPics))
+            if (this.OwnerType == typeof(BarPics))
             {
                 if (proxy.ThemeLoader.BAR.bar != null)
                 {

@@ -18,7 +18,7 @@ namespace BiThemeTool
         {
             InitializeComponent(owner);
             // The palette edits the bar for a BarPics page and the panel otherwise.
-            _biColorBoxControl.IParent = owner.GetType();
+            _biColorBoxControl.OwnerType = owner.GetType();
         }
 
         public BiColorBoxControl biColorBoxControl
