@@ -291,7 +291,7 @@ namespace BiThemeTool
         /// react. Moving a top or left edge shifts the position and changes the size by the
         /// opposite amount, so the far edge stays put.
         /// </summary>
-        public void ControlSizeChanged(int tabIndex, Keys keyCode)
+        public void ControlSizeChanged(int handleIndex, Keys keyCode)
         {
             if (!_bSelect)
             {
@@ -301,45 +301,45 @@ namespace BiThemeTool
             switch (keyCode)
             {
                 case Keys.Left:
-                    if (tabIndex == 3)
+                    if (handleIndex == 3)
                     {
                         refCtrl.Left -= 1;
                         refCtrl.Width += 1;
                     }
-                    else if (tabIndex == 4)
+                    else if (handleIndex == 4)
                     {
                         refCtrl.Width -= 1;
                     }
                     break;
                 case Keys.Up:
-                    if (tabIndex == 1)
+                    if (handleIndex == 1)
                     {
                         refCtrl.Top -= 1;
                         refCtrl.Height += 1;
                     }
-                    else if (tabIndex == 6)
+                    else if (handleIndex == 6)
                     {
                         refCtrl.Height -= 1;
                     }
                     break;
                 case Keys.Right:
-                    if (tabIndex == 3)
+                    if (handleIndex == 3)
                     {
                         refCtrl.Left += 1;
                         refCtrl.Width -= 1;
                     }
-                    else if (tabIndex == 4)
+                    else if (handleIndex == 4)
                     {
                         refCtrl.Width += 1;
                     }
                     break;
                 case Keys.Down:
-                    if (tabIndex == 1)
+                    if (handleIndex == 1)
                     {
                         refCtrl.Top += 1;
                         refCtrl.Height -= 1;
                     }
-                    else if (tabIndex == 6)
+                    else if (handleIndex == 6)
                     {
                         refCtrl.Height += 1;
                     }
@@ -353,7 +353,7 @@ namespace BiThemeTool
         /// Mouse resize by handle index: 0 top-left, 1 top, 2 top-right, 3 left, 4 right, 5
         /// bottom-left, 6 bottom, 7 bottom-right. Width and height never drop below MIN_SIZE.
         /// </summary>
-        public void ControlSizeChanged(int tabIndex, Point oldPt, Point newPt)
+        public void ControlSizeChanged(int handleIndex, Point oldPt, Point newPt)
         {
             if (!_bSelect)
             {
@@ -365,7 +365,7 @@ namespace BiThemeTool
             int newWidth = rect.Width;
             int newHeight = rect.Height;
 
-            switch (tabIndex)
+            switch (handleIndex)
             {
                 case 0:
                     newWidth -= (newPt.X - oldPt.X);
