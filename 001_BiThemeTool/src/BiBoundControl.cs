@@ -163,20 +163,17 @@ namespace BiThemeTool
         /// </summary>
         private void ControlLocality()
         {
-            Point newPoint = _refCtrl.Location;
-            if (newPoint.X < 0)
+            if (_refCtrl.Location.X < 0)
             {
                 _refCtrl.Visible = false;
                 _refCtrl.Left = 0;
             }
-            Point newPoint2 = _refCtrl.Location;
-            if (newPoint2.Y < 0)
+            if (_refCtrl.Location.Y < 0)
             {
                 _refCtrl.Visible = false;
                 _refCtrl.Top = 0;
             }
-            Point newPoint3 = _refCtrl.Location;
-            if (newPoint3.X + _refCtrl.Width > _refCtrl.Parent.Width)
+            if (_refCtrl.Location.X + _refCtrl.Width > _refCtrl.Parent.Width)
             {
                 _refCtrl.Visible = false;
                 _refCtrl.Left = _refCtrl.Parent.Width - _refCtrl.Width;
