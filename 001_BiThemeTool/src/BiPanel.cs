@@ -36,8 +36,7 @@ namespace BiThemeTool
                 // An inner area with zero width or height counts as unset.
                 if ((this.P_INNER_RECT.Width != 0) && (this.P_INNER_RECT.Height != 0))
                 {
-                    object obj2 = conf;
-                    conf = string.Concat(new object[] { obj2, "INNER_RECT=", this.P_INNER_RECT.X, ",", this.P_INNER_RECT.Y, ",", this.P_INNER_RECT.Width, ",", this.P_INNER_RECT.Height, "\r\n" });
+                    conf = conf + "INNER_RECT=" + this.P_INNER_RECT.X + "," + this.P_INNER_RECT.Y + "," + this.P_INNER_RECT.Width + "," + this.P_INNER_RECT.Height + "\r\n";
                 }
             }
             else if (File.Exists(backPath))
