@@ -196,7 +196,7 @@ namespace BiThemeTool
             _input = new InputLabel(_theme, input);
             _input.Bounds = rt;
             int length = cands.Length;
-            int width = (int)(cand_size.Width / 5);
+            int width = cand_size.Width / 5;
 
             int height =  cand_size.Height;
             _labels = new CandLabel[length];

@@ -137,7 +137,7 @@ namespace BiThemeTool
                 if (!color.IsSystemColor)
                 {
                     cAL.Add(color);
-                    cNAL.Add(color.Name.ToString());
+                    cNAL.Add(color.Name);
                 }
             }
             // Six Color.Empty cells are appended after the named colours. Clicks ignore them, and
