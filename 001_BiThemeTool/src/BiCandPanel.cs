@@ -99,8 +99,6 @@ namespace BiThemeTool
             }
             for (int i = 0; i < _arrRects.Length; i++)
             {
-                Rectangle rt = _arrRects[i];
-
                 BiKeyLable.DrawStyle(_arrRects[i], g, _arrStyles[i].Key.ToString(), true);
                 // The second icon slot under S_TYPE 2 is the only call that passes false as the
                 // last argument.
@@ -150,8 +148,6 @@ namespace BiThemeTool
             }
             for (int i = 0; i < _arrRects.Length; i++)
             {
-                Rectangle rt = _arrRects[i];
-
                 BiKeyLable.DrawStyle(_arrRects[i], g, _arrStyles[i].Key.ToString(), true);
                 // Slot 0 draws its fore style with DrawStyle. The other slots use DrawForeStyle,
                 // and slot 1 under S_TYPE 2 gets no foreground at all.
