@@ -97,37 +97,37 @@ namespace BiThemeTool
                 Run(ExeFilePATH, cmd, out output, out error);
                 if (string.IsNullOrEmpty(error))
                 {
-                    string name = "[ro.product.brand]";
-                    string brand = "[ro.product.manufacturer]";
-                    string product = "[ro.build.product]";
-                    string model = "[ro.product.model]";
-                    string _model = "[ro.product.device]";
-                    string _model_ = "[ro.product.name]";
+                    string brandKey = "[ro.product.brand]";
+                    string manufacturerKey = "[ro.product.manufacturer]";
+                    string productKey = "[ro.build.product]";
+                    string modelKey = "[ro.product.model]";
+                    string deviceKey = "[ro.product.device]";
+                    string productNameKey = "[ro.product.name]";
                     string nameResult = "";
                     string productResult = "";
-                    if (output.Contains(name))
+                    if (output.Contains(brandKey))
                     {
-                        nameResult = GetContent(output, name);
+                        nameResult = GetContent(output, brandKey);
                     }
-                    else if(output.Contains(brand))
+                    else if(output.Contains(manufacturerKey))
                     {
-                        nameResult = GetContent(output, brand);
+                        nameResult = GetContent(output, manufacturerKey);
                     }
-                    if (output.Contains(product))
+                    if (output.Contains(productKey))
                     {
-                        productResult = GetContent(output, product);
+                        productResult = GetContent(output, productKey);
                     }
-                    if (output.Contains(model))
+                    if (output.Contains(modelKey))
                     {
-                        productResult = GetContent(output, model);
+                        productResult = GetContent(output, modelKey);
                     }
-                    else if (output.Contains(_model))
+                    else if (output.Contains(deviceKey))
                     {
-                        productResult = GetContent(output, _model);
+                        productResult = GetContent(output, deviceKey);
                     }
-                    else if (output.Contains(_model_))
+                    else if (output.Contains(productNameKey))
                     {
-                        productResult = GetContent(output, _model_);
+                        productResult = GetContent(output, productNameKey);
                     }
                     return (nameResult +" "+ productResult);
                 }
