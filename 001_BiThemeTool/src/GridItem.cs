@@ -59,15 +59,15 @@ namespace BiThemeTool
             if (File.Exists(picurl))
             {
                 picBox.Image = Image.FromFile(picurl);
-                int temp = bdtDir.LastIndexOf(Path.DirectorySeparatorChar);
-                String str = bdtDir.Substring(temp + 1);
+                int separatorIndex = bdtDir.LastIndexOf(Path.DirectorySeparatorChar);
+                String folderName = bdtDir.Substring(separatorIndex + 1);
                 // Names of six or more characters are cut to four plus "..": "abcdef" shows as
                 // "abcd..". Five-character names are shown whole.
-                if (str.Length >= 6)
+                if (folderName.Length >= 6)
                 {
-                    str = str.Substring(0, 4) + "..";
+                    folderName = folderName.Substring(0, 4) + "..";
                 }
-                this.Classic_label.Text = str;
+                this.Classic_label.Text = folderName;
             }
             else
             {
@@ -80,8 +80,8 @@ namespace BiThemeTool
             Graphics g = this.CreateGraphics();
             SizeF sf = g.MeasureString(this.Classic_label.Text, this.Classic_label.Font);
             g.Dispose();
-            Int32 width = (this.Width - sf.ToSize().Width) / 2;
-            this.Classic_label.Location = new Point(this.Location.X + width + 3, this.Classic_label.Location.Y);
+            Int32 offset = (this.Width - sf.ToSize().Width) / 2;
+            this.Classic_label.Location = new Point(this.Location.X + offset + 3, this.Classic_label.Location.Y);
         }
 
         private void picBox_Click(object sender, EventArgs e)
