@@ -203,10 +203,10 @@ namespace BiThemeTool
         /// <returns>bdt文件名</returns>
         public String PC2Phone(String dir)
         {
-            // Substring(t) keeps the leading separator, so appending the name to a folder path
-            // needs no extra separator.
-            int t = dir.LastIndexOf(Path.DirectorySeparatorChar);
-            String bdtName = dir.Substring(t);
+            // Substring(separatorIndex) keeps the leading separator, so appending the name to a
+            // folder path needs no extra separator.
+            int separatorIndex = dir.LastIndexOf(Path.DirectorySeparatorChar);
+            String bdtName = dir.Substring(separatorIndex);
 
             String bpsPath = GRID_BPS2BDT_BPS_DIR;
             String bdtPath = GRID_BPS2BDT_BDT_DIR;
@@ -264,8 +264,8 @@ namespace BiThemeTool
 
         public String Sougou2Phone(String dir)
         {
-            int t = dir.LastIndexOf(Path.DirectorySeparatorChar);
-            String bdtName = dir.Substring(t);
+            int separatorIndex = dir.LastIndexOf(Path.DirectorySeparatorChar);
+            String bdtName = dir.Substring(separatorIndex);
 
             String ssfPath = GRID_SSF2BDT_SSF_DIR;
             String bdtPath = GRID_SSF2BDT_BDT_DIR;
