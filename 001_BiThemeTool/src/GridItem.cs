@@ -133,33 +133,33 @@ namespace BiThemeTool
             if (ofd.FileName != "")
             {
                 ShowLoadingCircle();
-                String dir = null;
+                String themeFile = null;
                 if (ofd.FileName.EndsWith(".bps", StringComparison.OrdinalIgnoreCase))
                 {
                     // The converted file keeps the source name with a .bdt extension:
                     // "C:\skins\x.bps" gives "\x.bps", so this path is the base directory plus
                     // "bdt\x.bdt".
-                    dir = GRID_BPS2BDT_BDT_DIR + Path.ChangeExtension(PC2Phone(ofd.FileName), ".bdt");
+                    themeFile = GRID_BPS2BDT_BDT_DIR + Path.ChangeExtension(PC2Phone(ofd.FileName), ".bdt");
                 }
                 else if (ofd.FileName.EndsWith(".ssf", StringComparison.OrdinalIgnoreCase))
                 {
-                    dir = GRID_SSF2BDT_BDT_DIR + Path.ChangeExtension(Sougou2Phone(ofd.FileName), ".bdt");
+                    themeFile = GRID_SSF2BDT_BDT_DIR + Path.ChangeExtension(Sougou2Phone(ofd.FileName), ".bdt");
                 }
                 else
                 {
-                    dir = ofd.FileName;
+                    themeFile = ofd.FileName;
                 }
                 String backup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup.zip");
                 String project = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
 
-                if (File.Exists(dir))
+                if (File.Exists(themeFile))
                 {
                     // The project folder is emptied before extracting, so files from a previous
                     // skin do not mix with the new one.
                     BiUtil.DeleteFolder(project);
-                    BackEdit.ExtractZip(dir, project);
+                    BackEdit.ExtractZip(themeFile, project);
                     // Keeps a copy of the loaded package at work\backup\backup.zip.
-                    BiUtil.BackUp(dir, backup);
+                    BiUtil.BackUp(themeFile, backup);
                     InitBiFonts();
                     content.beautifyTab._nameImport = ofd.SafeFileName;
                     content.beautifyTab.SkinDir = project;
@@ -199,26 +199,26 @@ namespace BiThemeTool
         /// <summary>
         /// PC-bps转换为手机-bdt
         /// </summary>
-        /// <param name="dir">bps路径</param>
+        /// <param name="bpsFile">bps路径</param>
         /// <returns>bdt文件名</returns>
-        public String PC2Phone(String dir)
+        public String PC2Phone(String bpsFile)
         {
             // Substring(separatorIndex) keeps the leading separator, so appending the name to a
             // folder path needs no extra separator.
-            int separatorIndex = dir.LastIndexOf(Path.DirectorySeparatorChar);
-            String bdtName = dir.Substring(separatorIndex);
+            int separatorIndex = bpsFile.LastIndexOf(Path.DirectorySeparatorChar);
+            String bdtName = bpsFile.Substring(separatorIndex);
 
             String bpsPath = GRID_BPS2BDT_BPS_DIR;
             String bdtPath = GRID_BPS2BDT_BDT_DIR;
 
             //将原来的主题复制到指定文件夹下
-            if (File.Exists(dir))
+            if (File.Exists(bpsFile))
             {
                 // Both work folders are emptied first, so the tool sees only this file and its
                 // output folder holds only this result.
                 FileUtils.ClearFolder(bpsPath);
                 FileUtils.ClearFolder(bdtPath);
-                File.Copy(dir, bpsPath + Path.ChangeExtension(bdtName, ".bps"), true);
+                File.Copy(bpsFile, bpsPath + Path.ChangeExtension(bdtName, ".bps"), true);
             }
             else
             {
@@ -262,20 +262,20 @@ namespace BiThemeTool
             return bdtName;
         }
 
-        public String Sougou2Phone(String dir)
+        public String Sougou2Phone(String ssfFile)
         {
-            int separatorIndex = dir.LastIndexOf(Path.DirectorySeparatorChar);
-            String bdtName = dir.Substring(separatorIndex);
+            int separatorIndex = ssfFile.LastIndexOf(Path.DirectorySeparatorChar);
+            String bdtName = ssfFile.Substring(separatorIndex);
 
             String ssfPath = GRID_SSF2BDT_SSF_DIR;
             String bdtPath = GRID_SSF2BDT_BDT_DIR;
 
             //将原来的主题复制到指定文件夹下
-            if (File.Exists(dir))
+            if (File.Exists(ssfFile))
             {
                 FileUtils.ClearFolder(ssfPath);
                 FileUtils.ClearFolder(bdtPath);
-                File.Copy(dir, ssfPath + Path.ChangeExtension(bdtName, ".ssf"), true);
+                File.Copy(ssfFile, ssfPath + Path.ChangeExtension(bdtName, ".ssf"), true);
             }
             else
             {
