@@ -14,7 +14,7 @@ namespace BiThemeTool
 {
     public partial class SelectTab : UserControl
     {
-        Dictionary<string, GridItem> biGridAttrs;
+        Dictionary<string, GridItem> gridItems;
         /// <summary>
         /// Keyed by the extracted skin folder path, plus one "本地导入" entry; a duplicate key would
         /// make Add throw.
@@ -33,14 +33,14 @@ namespace BiThemeTool
         private void Init(MainForm _content)
         {
             content = _content;
-            if (biGridAttrs == null)
+            if (gridItems == null)
             {
-                biGridAttrs = new Dictionary<string, GridItem>();
+                gridItems = new Dictionary<string, GridItem>();
             }
             string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "skin");
-            FileManager sy = new FileManager();
+            FileManager fileManager = new FileManager();
 
-            List<FileInfo> skinFileInfos = sy.getFile(bdtDir, ".bdt");
+            List<FileInfo> skinFileInfos = fileManager.getFile(bdtDir, ".bdt");
             foreach (var file in skinFileInfos)
             {
                 var filePath = file.FullName;
@@ -48,18 +48,18 @@ namespace BiThemeTool
                 // extension, e.g. res\skin\a.bdt becomes res\skin\a.
                 var _bdtDir = filePath.Substring(0, filePath.LastIndexOf("."));
                 BackEdit.ExtractZip(filePath, _bdtDir);
-                biGridAttrs.Add(_bdtDir, GetGrid(_bdtDir, _content));
+                gridItems.Add(_bdtDir, GetGrid(_bdtDir, _content));
             }
-            biGridAttrs.Add("本地导入", GetGrid("_local", _content));
+            gridItems.Add("本地导入", GetGrid("_local", _content));
         }
         private void Show()
         {
-            var gridCount = biGridAttrs.Count;
+            var gridCount = gridItems.Count;
             if (gridCount > 0)
             {
                 var curCol = 0;
                 var curRow = 0;
-                foreach (GridItem gridItem in biGridAttrs.Values)
+                foreach (GridItem gridItem in gridItems.Values)
                 {
                     // Only a 4×4 block of cells is filled. Items past the 16th are skipped.
                     if (curCol <= 3 && curRow <= 3)
