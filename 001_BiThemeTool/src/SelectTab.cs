@@ -46,9 +46,9 @@ namespace BiThemeTool
                 var filePath = file.FullName;
                 // The archive is unpacked beside itself into a folder named by its path minus the
                 // extension, e.g. res\skin\a.bdt becomes res\skin\a.
-                var _bdtDir = filePath.Substring(0, filePath.LastIndexOf("."));
-                BackEdit.ExtractZip(filePath, _bdtDir);
-                gridItems.Add(_bdtDir, GetGrid(_bdtDir, _content));
+                var themeDir = filePath.Substring(0, filePath.LastIndexOf("."));
+                BackEdit.ExtractZip(filePath, themeDir);
+                gridItems.Add(themeDir, GetGrid(themeDir, _content));
             }
             gridItems.Add("本地导入", GetGrid("_local", _content));
         }
@@ -97,16 +97,16 @@ namespace BiThemeTool
             if (ofd.FileName != "")
             {
                 string backupFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup.zip");
-                string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
+                string projectDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
                 var filePath = ofd.FileName;
                 // The old project folder is cleared before extracting, so files from the previous
                 // skin do not mix with the new one.
-                BiUtil.DeleteFolder(bdtDir);
-                BackEdit.ExtractZip(filePath, bdtDir);
+                BiUtil.DeleteFolder(projectDir);
+                BackEdit.ExtractZip(filePath, projectDir);
                 BiUtil.BackUp(filePath, backupFile);
                 content.beautifyTab._nameImport = ofd.SafeFileName;
                 // These are assigned before InitBoard and before the tab is shown.
-                content.beautifyTab.SkinDir = bdtDir;
+                content.beautifyTab.SkinDir = projectDir;
                 content.beautifyTab.Proxy.Main.InitBoard();
                 content.ShowBeautifyTab();
             }
