@@ -50,7 +50,7 @@ namespace BiThemeTool
                 BackEdit.ExtractZip(filePath, themeDir);
                 gridItems.Add(themeDir, GetGrid(themeDir, _content));
             }
-            gridItems.Add("本地导入", GetGrid("_local", _content));
+            gridItems.Add(GridItem.GRID_LOCAL_TEXT, GetGrid(GridItem.GRID_LOCAL, _content));
         }
         private void Show()
         {
