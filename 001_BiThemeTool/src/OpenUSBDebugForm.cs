@@ -36,13 +36,9 @@ namespace BiThemeTool
             // Guide images in cycling order. curIndex starts at 0, so the first click shows the
             // second image.
             bitmaps = new List<Image>();
-            var nowDir = AppDomain.CurrentDomain.BaseDirectory;
-            Image img1 = Properties.Resources.example1;
-            Image img2 = Properties.Resources.example2;
-            Image img3 = Properties.Resources.example3;
-            bitmaps.Add(img1);
-            bitmaps.Add(img2);
-            bitmaps.Add(img3);
+            bitmaps.Add(Properties.Resources.example1);
+            bitmaps.Add(Properties.Resources.example2);
+            bitmaps.Add(Properties.Resources.example3);
         }
 
         private void OpenUSBDebugForm_Load(object sender, EventArgs e)
