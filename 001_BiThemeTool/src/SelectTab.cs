@@ -54,8 +54,7 @@ namespace BiThemeTool
         }
         private void Show()
         {
-            var gridCount = gridItems.Count;
-            if (gridCount > 0)
+            if (gridItems.Count > 0)
             {
                 var curCol = 0;
                 var curRow = 0;
