@@ -121,8 +121,7 @@ namespace BiThemeTool
                 MemoryStream ms = new MemoryStream();
                 fs.CopyTo(ms);
                 fs.Close();
-                Image tmp = Image.FromStream(ms);
-                BAR.bar = tmp;
+                BAR.bar = Image.FromStream(ms);
             }
 
             if (File.Exists(imgPath))
