@@ -110,7 +110,7 @@ namespace BiThemeTool
 
             // The images are read after css.ini. A missing back.png or bar.png leaves PANEL.back
             // or BAR.bar as it was.
-            string imgPath = Path.Combine(_dir, back_png);
+            string backPath = Path.Combine(_dir, back_png);
             string barPath = Path.Combine(_dir, bar_png);
             if (File.Exists(barPath))
             {
@@ -124,9 +124,9 @@ namespace BiThemeTool
                 BAR.bar = Image.FromStream(ms);
             }
 
-            if (File.Exists(imgPath))
+            if (File.Exists(backPath))
             {
-                FileStream fs = new FileStream(imgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite); 
+                FileStream fs = new FileStream(backPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite); 
                 MemoryStream ms = new MemoryStream();
                 fs.CopyTo(ms);
                 fs.Close();
