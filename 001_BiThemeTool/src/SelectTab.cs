@@ -14,7 +14,7 @@ namespace BiThemeTool
 {
     public partial class SelectTab : UserControl
     {
-        Dictionary<string, GridItem> biGridAttrs;
+        Dictionary<string, GridItem> gridItems;
         /// <summary>
         /// Keyed by the extracted skin folder path, plus one "本地导入" entry; a duplicate key would
         /// make Add throw.
@@ -33,33 +33,32 @@ namespace BiThemeTool
         private void Init(MainForm _content)
         {
             content = _content;
-            if (biGridAttrs == null)
+            if (gridItems == null)
             {
-                biGridAttrs = new Dictionary<string, GridItem>();
+                gridItems = new Dictionary<string, GridItem>();
             }
             string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "res", "skin");
-            FileManager sy = new FileManager();
+            FileManager fileManager = new FileManager();
 
-            List<FileInfo> skinFileInfos = sy.getFile(bdtDir, ".bdt");
+            List<FileInfo> skinFileInfos = fileManager.getFile(bdtDir, ".bdt");
             foreach (var file in skinFileInfos)
             {
                 var filePath = file.FullName;
                 // The archive is unpacked beside itself into a folder named by its path minus the
                 // extension, e.g. res\skin\a.bdt becomes res\skin\a.
-                var _bdtDir = filePath.Substring(0, filePath.LastIndexOf("."));
-                BackEdit.ExtractZip(filePath, _bdtDir);
-                biGridAttrs.Add(_bdtDir, GetGrid(_bdtDir, _content));
+                var themeDir = filePath.Substring(0, filePath.LastIndexOf("."));
+                BackEdit.ExtractZip(filePath, themeDir);
+                gridItems.Add(themeDir, GetGrid(themeDir, _content));
             }
-            biGridAttrs.Add("本地导入", GetGrid("_local", _content));
+            gridItems.Add(GridItem.GRID_LOCAL_TEXT, GetGrid(GridItem.GRID_LOCAL, _content));
         }
         private void Show()
         {
-            var gridCount = biGridAttrs.Count;
-            if (gridCount > 0)
+            if (gridItems.Count > 0)
             {
                 var curCol = 0;
                 var curRow = 0;
-                foreach (GridItem gridItem in biGridAttrs.Values)
+                foreach (GridItem gridItem in gridItems.Values)
                 {
                     // Only a 4×4 block of cells is filled. Items past the 16th are skipped.
                     if (curCol <= 3 && curRow <= 3)
@@ -97,16 +96,16 @@ namespace BiThemeTool
             if (ofd.FileName != "")
             {
                 string backupFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "backup", "backup.zip");
-                string bdtDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
+                string projectDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "CurrentProject");
                 var filePath = ofd.FileName;
                 // The old project folder is cleared before extracting, so files from the previous
                 // skin do not mix with the new one.
-                BiUtil.DeleteFolder(bdtDir);
-                BackEdit.ExtractZip(filePath, bdtDir);
+                BiUtil.DeleteFolder(projectDir);
+                BackEdit.ExtractZip(filePath, projectDir);
                 BiUtil.BackUp(filePath, backupFile);
                 content.beautifyTab._nameImport = ofd.SafeFileName;
                 // These are assigned before InitBoard and before the tab is shown.
-                content.beautifyTab.SkinDir = bdtDir;
+                content.beautifyTab.SkinDir = projectDir;
                 content.beautifyTab.Proxy.Main.InitBoard();
                 content.ShowBeautifyTab();
             }
