@@ -18,8 +18,7 @@ namespace BiThemeTool
                 // Only XmlException is caught below. A missing or unreadable file throws to the
                 // caller, while malformed XML shows the message and ends the process with exit
                 // code 0.
-                string asd = System.IO.File.ReadAllText(strFile);
-                doc.LoadXml(asd);
+                doc.LoadXml(System.IO.File.ReadAllText(strFile));
             }
             catch (XmlException e)
             {
