@@ -99,10 +99,10 @@ namespace BiThemeTool
             // Sorted, so that an index names the same file on every system.
             Array.Sort(confFiles, StringComparer.Ordinal);
 
-            foreach (string className in confFiles)
+            foreach (string confFile in confFiles)
             {
                 BiConfFileItem item = new BiConfFileItem(styleList, _skinCHs);
-                item.fileName = className;
+                item.fileName = confFile;
                 _confFileList.Add(item);
             }
             // Cache the new list under the orientation it was loaded for.
