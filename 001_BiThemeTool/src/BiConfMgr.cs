@@ -32,8 +32,7 @@ namespace BiThemeTool
             {
                 // Both paths are joined straight onto the startup folder, so they start with a
                 // separator.
-                string strDir = System.Windows.Forms.Application.StartupPath + BiConfMgr.s_strXml;
-                IniTypeInfo(strDir);
+                IniTypeInfo(System.Windows.Forms.Application.StartupPath + BiConfMgr.s_strXml);
             }
             catch (Exception err)
             {
@@ -48,8 +47,7 @@ namespace BiThemeTool
             BiXmlParser xmlParser = new BiXmlParser();
             _xmlFileList = xmlParser.Load(strXml);
 
-            string typeCH = System.Windows.Forms.Application.StartupPath + BiConfMgr.s_skinCH;
-            BiIni conf_ini = new BiIni(typeCH);
+            BiIni conf_ini = new BiIni(System.Windows.Forms.Application.StartupPath + BiConfMgr.s_skinCH);
             // conf.ini must have a SKIN_CH section, or the lookup throws.
             _skinCHs = conf_ini.ListMainKey["SKIN_CH"].subKeys;
         }
