@@ -186,9 +186,9 @@ namespace BiThemeTool
         public BiConfFileItem AddConfFile(String file, Dictionary<string, string> styleList)
         {
             // A file name already in the list returns null, and nothing is added.
-            foreach (BiConfFileItem lf in _confFileList)
+            foreach (BiConfFileItem existing in _confFileList)
             {
-                if (lf.fileName == file)
+                if (existing.fileName == file)
                 {
                     return null;
                 }
@@ -213,8 +213,8 @@ namespace BiThemeTool
                     {
                         item.LoadConfFile();
                     }
-                    BiConfCategoryItem proc = item.categoryList[panelType];
-                    BiAttrType attrType = proc.attrList[styleType];
+                    BiConfCategoryItem bgCategoryItem = item.categoryList[panelType];
+                    BiAttrType attrType = bgCategoryItem.attrList[styleType];
                     attrType.Value = styleName;
                     attrType.belongTo = BiBelongTo.eSubFile;
 
