@@ -220,11 +220,11 @@ namespace BiThemeTool
 			}
 			if(Directory.Exists(strConfDir))
 			{
-				string[] tmp = Directory.GetFiles(strConfDir, "*.css");
+				string[] cssFiles = Directory.GetFiles(strConfDir, "*.css");
 				//有多个不管，有0个返回null
-				if(tmp.Length == 1)
+				if(cssFiles.Length == 1)
 				{
-					filepath = tmp[0];
+					filepath = cssFiles[0];
 				}
 			}
 			return filepath;
