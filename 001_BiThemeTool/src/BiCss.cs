@@ -194,8 +194,7 @@ namespace BiThemeTool
 				// For example "C:\skin" with port gives "C:\skin\port", and then
 				// "C:\skin\port\res" is searched.
 				string strConfDir = Path.Combine(_skinDir, screenType.ToString());
-				string filepath = GetCssFilePath(strConfDir);
-				_cssPath[screenType] = filepath;
+				_cssPath[screenType] = GetCssFilePath(strConfDir);
 			}
 			return _cssPath[screenType];
 		}
