@@ -200,21 +200,21 @@ namespace BiThemeTool
                                             // from keys.til. A missing or out-of-range index
                                             // throws.
                                             string[] arrNmImg = ini.GetKeyValue(strMainKey, "NM_IMG").Split(",".ToCharArray());
-                                            string iniXmlPath = null;
+                                            string slicesName = null;
                                             string tilName = prefix + arrNmImg[0];
                                             // Normal and highlight entries share one cache, so a
                                             // file named by both is loaded once.
                                             if (!dictImgSlices.ContainsKey(tilName))
                                             {
 
-                                                int currentIndex = 0;
+                                                int useAlpha = 0;
                                                 Image slicesImage =null;
                                                 string namePath = iniFolder + arrNmImg[0] + ".til";
                                                 if (!File.Exists(namePath))
                                                 {
                                                     namePath = parentPath  + arrNmImg[0] + ".til";
                                                 }
-                                                dictImgSlices[tilName] = BiImgSlice.LoadSlices(namePath,getImage,out currentIndex, out iniXmlPath, out slicesImage);
+                                                dictImgSlices[tilName] = BiImgSlice.LoadSlices(namePath,getImage,out useAlpha, out slicesName, out slicesImage);
 
                                                 if (getImage)
                                                 {
@@ -231,25 +231,25 @@ namespace BiThemeTool
                                         case "HL_IMG":
                                             #region 从TIL文件中分解读取切片
                                             string[] arrHlImg = ini.GetKeyValue(strMainKey, "HL_IMG").Split(",".ToCharArray());
-                                            string iniXmlPath2 = null;
-                                            string tilName2 =prefix + arrHlImg[0];
-                                            if (!dictImgSlices.ContainsKey(tilName2))
+                                            string hlSlicesName = null;
+                                            string hlTilName =prefix + arrHlImg[0];
+                                            if (!dictImgSlices.ContainsKey(hlTilName))
                                             {
-                                                int currentIndex2 = 0;
-                                                Image slicesImage2 = null;
+                                                int useAlpha = 0;
+                                                Image slicesImage = null;
                                                 string namePath = iniFolder + arrHlImg[0] + ".til";
                                                 if (!File.Exists(namePath))
                                                 {
                                                     namePath = parentPath + arrHlImg[0] + ".til";
                                                 }
-                                                dictImgSlices[tilName2] = BiImgSlice.LoadSlices(namePath, getImage, out currentIndex2, out iniXmlPath2, out slicesImage2);
+                                                dictImgSlices[hlTilName] = BiImgSlice.LoadSlices(namePath, getImage, out useAlpha, out hlSlicesName, out slicesImage);
                                                 if (getImage)
                                                 {
-                                                    dictImages[tilName2] = slicesImage2;
+                                                    dictImages[hlTilName] = slicesImage;
                                                 }
                                             }
-                                            style.sliceHighLight = dictImgSlices[tilName2][(style.imgIndexHighLight = int.Parse(arrHlImg[1])) - 1];
-                                            style.refSliceNameHighLight = tilName2;
+                                            style.sliceHighLight = dictImgSlices[hlTilName][(style.imgIndexHighLight = int.Parse(arrHlImg[1])) - 1];
+                                            style.refSliceNameHighLight = hlTilName;
                                             #endregion
                                             break;
 
