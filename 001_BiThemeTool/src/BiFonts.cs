@@ -226,7 +226,7 @@ namespace BiThemeTool
                 string path = Application.StartupPath;
                
                 // Collects the .ttf files under res\font beside the executable.
-                List<String> pathS = Sougou2Baidu.FileUtils.getFileName(System.IO.Path.Combine(path, "res", "font"), ".ttf");
+                List<String> ttfPaths = Sougou2Baidu.FileUtils.getFileName(System.IO.Path.Combine(path, "res", "font"), ".ttf");
 
                 //设置当前字体
                 fontFamilies = new PrivateFontCollection();
@@ -239,7 +239,7 @@ namespace BiThemeTool
                 candFont = new Font("微软雅黑", 20);
                 //把微软雅黑加入字体列表
                 fonts.Add(currentFont);
-                foreach (string pathTTF in pathS)
+                foreach (string pathTTF in ttfPaths)
                 {
                     fontFamilies.AddFontFile(pathTTF);
                 }
