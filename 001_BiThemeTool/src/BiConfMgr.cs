@@ -32,8 +32,7 @@ namespace BiThemeTool
             {
                 // Both paths are joined straight onto the startup folder, so they start with a
                 // separator.
-                string strDir = System.Windows.Forms.Application.StartupPath + BiConfMgr.s_strXml;
-                IniTypeInfo(strDir);
+                IniTypeInfo(System.Windows.Forms.Application.StartupPath + BiConfMgr.s_strXml);
             }
             catch (Exception err)
             {
@@ -48,8 +47,7 @@ namespace BiThemeTool
             BiXmlParser xmlParser = new BiXmlParser();
             _xmlFileList = xmlParser.Load(strXml);
 
-            string typeCH = System.Windows.Forms.Application.StartupPath + BiConfMgr.s_skinCH;
-            BiIni conf_ini = new BiIni(typeCH);
+            BiIni conf_ini = new BiIni(System.Windows.Forms.Application.StartupPath + BiConfMgr.s_skinCH);
             // conf.ini must have a SKIN_CH section, or the lookup throws.
             _skinCHs = conf_ini.ListMainKey["SKIN_CH"].subKeys;
         }
@@ -99,10 +97,10 @@ namespace BiThemeTool
             // Sorted, so that an index names the same file on every system.
             Array.Sort(confFiles, StringComparer.Ordinal);
 
-            foreach (string className in confFiles)
+            foreach (string confFile in confFiles)
             {
                 BiConfFileItem item = new BiConfFileItem(styleList, _skinCHs);
-                item.fileName = className;
+                item.fileName = confFile;
                 _confFileList.Add(item);
             }
             // Cache the new list under the orientation it was loaded for.
@@ -188,9 +186,9 @@ namespace BiThemeTool
         public BiConfFileItem AddConfFile(String file, Dictionary<string, string> styleList)
         {
             // A file name already in the list returns null, and nothing is added.
-            foreach (BiConfFileItem lf in _confFileList)
+            foreach (BiConfFileItem existing in _confFileList)
             {
-                if (lf.fileName == file)
+                if (existing.fileName == file)
                 {
                     return null;
                 }
@@ -215,8 +213,8 @@ namespace BiThemeTool
                     {
                         item.LoadConfFile();
                     }
-                    BiConfCategoryItem proc = item.categoryList[panelType];
-                    BiAttrType attrType = proc.attrList[styleType];
+                    BiConfCategoryItem bgCategoryItem = item.categoryList[panelType];
+                    BiAttrType attrType = bgCategoryItem.attrList[styleType];
                     attrType.Value = styleName;
                     attrType.belongTo = BiBelongTo.eSubFile;
 

@@ -194,8 +194,7 @@ namespace BiThemeTool
 				// For example "C:\skin" with port gives "C:\skin\port", and then
 				// "C:\skin\port\res" is searched.
 				string strConfDir = Path.Combine(_skinDir, screenType.ToString());
-				string filepath = GetCssFilePath(strConfDir);
-				_cssPath[screenType] = filepath;
+				_cssPath[screenType] = GetCssFilePath(strConfDir);
 			}
 			return _cssPath[screenType];
 		}
@@ -220,11 +219,11 @@ namespace BiThemeTool
 			}
 			if(Directory.Exists(strConfDir))
 			{
-				string[] tmp = Directory.GetFiles(strConfDir, "*.css");
+				string[] cssFiles = Directory.GetFiles(strConfDir, "*.css");
 				//有多个不管，有0个返回null
-				if(tmp.Length == 1)
+				if(cssFiles.Length == 1)
 				{
-					filepath = tmp[0];
+					filepath = cssFiles[0];
 				}
 			}
 			return filepath;
