@@ -222,7 +222,7 @@ namespace BiThemeTool
             finally
             {
                 if (g != null)
-                    ((IDisposable)g).Dispose();
+                    g.Dispose();
             }
 
             return bitmap;

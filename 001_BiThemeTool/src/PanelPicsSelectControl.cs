@@ -213,7 +213,7 @@ namespace BiThemeTool
             finally
             {
                 if (g != null)
-                    ((IDisposable)g).Dispose();
+                    g.Dispose();
             }
             return screen;
         }
