@@ -261,10 +261,10 @@ namespace BiThemeTool
             // All four values use one width ratio because baseImg was scaled uniformly.
             // Multiplying before dividing truncates only once. For example, with a 1000-wide
             // source and a 500-wide CropImg, a selection X of 100 maps to source pixel 200.
-            int x = (int)(bmpSelectRect.X * sourceImg.Width / CropImg.Width);
-            int y = (int)(bmpSelectRect.Y * sourceImg.Width / CropImg.Width);
-            int width = (int)(bmpSelectRect.Width * sourceImg.Width / CropImg.Width);
-            int height = (int)(bmpSelectRect.Height * sourceImg.Width / CropImg.Width);
+            int x = bmpSelectRect.X * sourceImg.Width / CropImg.Width;
+            int y = bmpSelectRect.Y * sourceImg.Width / CropImg.Width;
+            int width = bmpSelectRect.Width * sourceImg.Width / CropImg.Width;
+            int height = bmpSelectRect.Height * sourceImg.Width / CropImg.Width;
 
             Rectangle rect = new Rectangle(x, y, width, height);
 
