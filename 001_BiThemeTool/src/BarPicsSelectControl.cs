@@ -358,17 +358,17 @@ namespace BiThemeTool
             Rectangle rec = new Rectangle(x, y, width, height);
 
             //按拉伸比率换算回截取图像的内部区域
-            BiBar bbp = new BiBar(skinDir);
+            BiBar bar = new BiBar(skinDir);
             // "拉伸" maps to 9 and "平铺" to 3. Any other text falls back to 9.
-            bbp.B_SCALE = GetSchemeNum((String)Scheme_Cb.SelectedItem);
-            bbp.bar = targetImg;
-            bbp.B_INNER = rec;
+            bar.B_SCALE = GetSchemeNum((String)Scheme_Cb.SelectedItem);
+            bar.bar = targetImg;
+            bar.B_INNER = rec;
             // The bulge height of the cropped image goes in the second padding slot, which is the
             // top padding.
-            int height1 = PicUtil.GetBulgeHeight(targetImg);
-            bbp.B_PADDING = new int[] { 0, height1, 0, 0 };
+            int bulgeHeight = PicUtil.GetBulgeHeight(targetImg);
+            bar.B_PADDING = new int[] { 0, bulgeHeight, 0, 0 };
             //添加候选部件到
-            parent.Add(bbp);
+            parent.Add(bar);
             // Callers read this through GetFlag after the dialog closes to learn whether an
             // element was added.
             flag = true;
