@@ -360,11 +360,11 @@ namespace BiThemeTool
             if (selectNum == 9)
             {
                 //图片显示位置转为实际位置
-                int X1 = (int)(_innerRec.X*SCALE_STRETCH);
-                int Y1 = (int)(_innerRec.Y*SCALE_STRETCH);
-                int width1 = (int)(_innerRec.Width*SCALE_STRETCH);
-                int height1 = (int)(_innerRec.Height*SCALE_STRETCH);
-                Rectangle newRect = new Rectangle(X1,Y1,width1,height1);
+                int x = (int)(_innerRec.X*SCALE_STRETCH);
+                int y = (int)(_innerRec.Y*SCALE_STRETCH);
+                int width = (int)(_innerRec.Width*SCALE_STRETCH);
+                int height = (int)(_innerRec.Height*SCALE_STRETCH);
+                Rectangle newRect = new Rectangle(x,y,width,height);
                 pic.P_INNER_RECT = newRect;
              }
             parent.Add(pic);
