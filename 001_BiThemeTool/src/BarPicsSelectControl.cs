@@ -44,13 +44,13 @@ namespace BiThemeTool
         private Rectangle _innerRec;
         private UserControl _parent;
 
-        public BarPicsSelectControl(UserControl parent, Bitmap _bitmap)
+        public BarPicsSelectControl(UserControl parent, Bitmap bitmap)
         {
             InitializeComponent();
             _parent = parent;
 
-            sourceImg = _bitmap;
-            Init(_bitmap);
+            sourceImg = bitmap;
+            Init(bitmap);
         }
         /// <summary>
         /// 候选条选取图像初始化

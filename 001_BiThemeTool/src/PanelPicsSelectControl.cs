@@ -49,12 +49,12 @@ namespace BiThemeTool
         private Bitmap targetImg;
 
 
-        public PanelPicsSelectControl(UserControl parent, Bitmap _bitmap)
+        public PanelPicsSelectControl(UserControl parent, Bitmap bitmap)
         {
             InitializeComponent();
             _parent = parent;
-            sourceImg = _bitmap;
-            Init(_bitmap);
+            sourceImg = bitmap;
+            Init(bitmap);
         }
 
 

@@ -13,16 +13,16 @@ namespace BiThemeTool
         /// For a 100x50 image with left 10, right 5 and bottom 8, the result is 85x42 taken from
         /// (10,0). A width or height of zero or less throws.
         /// </summary>
-        public static Bitmap Crop(Bitmap _bitmap, int left, int right, int bottom)
+        public static Bitmap Crop(Bitmap bitmap, int left, int right, int bottom)
         {
-            Rectangle _rect = new Rectangle(left, 0, _bitmap.Width - left - right, _bitmap.Height - bottom);
-            Bitmap destinationBitmap = new Bitmap(_rect.Width, _rect.Height, PixelFormat.Format32bppArgb);
+            Rectangle rect = new Rectangle(left, 0, bitmap.Width - left - right, bitmap.Height - bottom);
+            Bitmap destinationBitmap = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppArgb);
 
             Graphics graphicsObject = Graphics.FromImage(destinationBitmap);
-            graphicsObject.DrawImage(_bitmap, 0, 0, _rect, GraphicsUnit.Pixel);
+            graphicsObject.DrawImage(bitmap, 0, 0, rect, GraphicsUnit.Pixel);
             graphicsObject.Dispose();
 
-            _bitmap.Dispose();
+            bitmap.Dispose();
             return destinationBitmap;
         }
         public delegate TResult Func<T, TResult>(T arg);
@@ -31,13 +31,13 @@ namespace BiThemeTool
         /// Unlike the overload above, the source stays undisposed and owned by the caller. For
         /// 100x50 with left 10, right 5, bottom 8 and up 4, the result is 85x38 taken from (10,4).
         /// </summary>
-        public static Bitmap Crop(Bitmap _bitmap, int left, int right, int bottom, int up)
+        public static Bitmap Crop(Bitmap bitmap, int left, int right, int bottom, int up)
         {
-            Rectangle _rect = new Rectangle(left, up, _bitmap.Width - left - right, _bitmap.Height - bottom - up);
-            Bitmap destinationBitmap = new Bitmap(_rect.Width, _rect.Height, PixelFormat.Format32bppArgb);
+            Rectangle rect = new Rectangle(left, up, bitmap.Width - left - right, bitmap.Height - bottom - up);
+            Bitmap destinationBitmap = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppArgb);
 
             Graphics graphicsObject = Graphics.FromImage(destinationBitmap);
-            graphicsObject.DrawImage(_bitmap, 0, 0, _rect, GraphicsUnit.Pixel);
+            graphicsObject.DrawImage(bitmap, 0, 0, rect, GraphicsUnit.Pixel);
             graphicsObject.Dispose();
             return destinationBitmap;
         }
