@@ -16,11 +16,11 @@ namespace BiThemeTool
         public Image ChangeColor(Image imgName,Color newcolor)
         {
             Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap result;
             int i, j;
             Color pixel;
             Color newcolorR;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
                 for (j = 0; j < bitmap.Width; j++)
@@ -33,12 +33,12 @@ namespace BiThemeTool
                         // Keeps the source alpha and replaces only the colour, so soft edges keep
                         // their shape.
                         newcolorR = Color.FromArgb(pixel.A, newcolor.R, newcolor.G, newcolor.B);
-                        bitmap2.SetPixel(j, i, newcolorR);
+                        result.SetPixel(j, i, newcolorR);
                     }
                 }
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
         /// <summary>
         /// 改变Alph通道颜色
@@ -49,11 +49,11 @@ namespace BiThemeTool
         public Image ChangeColor_A(Image imgName, Color newcolor)
         {
             Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap result;
             int i, j;
             Color pixel;
             Color newcolorR;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
                 for (j = 0; j < bitmap.Width; j++)
@@ -63,12 +63,12 @@ namespace BiThemeTool
                     {
                         // Integer scaling of alpha, e.g. 200 * 128 / 255 = 100.
                         newcolorR = Color.FromArgb(pixel.A*newcolor.A/255, newcolor.R, newcolor.G, newcolor.B);
-                        bitmap2.SetPixel(j, i, newcolorR);
+                        result.SetPixel(j, i, newcolorR);
                     }
                 }
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
 
 
@@ -80,12 +80,12 @@ namespace BiThemeTool
         public Image ChangeBackColor(Image imgName, Color newcolor)
         {
             Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap result;
             int i,k,C;
             bool isBack;
             ArrayList ary;
             Color pixel;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             //第一步选出四联通区
             for (i = 0; i < bitmap.Height; i++)
             {
@@ -96,7 +96,7 @@ namespace BiThemeTool
                     pixel = bitmap.GetPixel(k, i);
                     if (pixel.A > 0)
                     {
-                        bitmap2.SetPixel(k, i, pixel);
+                        result.SetPixel(k, i, pixel);
                         if (isBack)
                         {
                             ary.Add(k);
@@ -117,13 +117,13 @@ namespace BiThemeTool
                 {
                     for (C = (int)ary[1]; C < (int)ary[2]; C++)
                     {
-                        bitmap2.SetPixel(C, i, newcolor);
+                        result.SetPixel(C, i, newcolor);
                     }
                 }
             
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
     }
 }
