@@ -13,9 +13,9 @@ namespace BiThemeTool
         {
         }
 
-        public Image ChangeColor(Image imgName,Color newcolor)
+        public Image ChangeColor(Image image,Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
+            Bitmap bitmap = new Bitmap(image);
             Bitmap result;
             int i, j;
             Color pixel;
@@ -43,12 +43,12 @@ namespace BiThemeTool
         /// <summary>
         /// 改变Alph通道颜色
         /// </summary>
-        /// <param name="imgName"></param>
+        /// <param name="image"></param>
         /// <param name="newcolor"></param>
         /// <returns></returns>
-        public Image ChangeColor_A(Image imgName, Color newcolor)
+        public Image ChangeColor_A(Image image, Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
+            Bitmap bitmap = new Bitmap(image);
             Bitmap result;
             int i, j;
             Color pixel;
@@ -77,9 +77,9 @@ namespace BiThemeTool
         /// it. With exactly four entries, pixels from ary[1] up to ary[2] get newcolor. Example:
         /// runs at 2-4 and 10-12 give 2, 5, 10, 13 and fill 5 to 9.
         /// </summary>
-        public Image ChangeBackColor(Image imgName, Color newcolor)
+        public Image ChangeBackColor(Image image, Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
+            Bitmap bitmap = new Bitmap(image);
             Bitmap result;
             int i,k,C;
             bool isBack;
