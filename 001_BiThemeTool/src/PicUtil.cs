@@ -25,7 +25,6 @@ namespace BiThemeTool
             bitmap.Dispose();
             return destinationBitmap;
         }
-        public delegate TResult Func<T, TResult>(T arg);
 
         /// <summary>
         /// Unlike the overload above, the source stays undisposed and owned by the caller. For
