@@ -169,10 +169,9 @@ namespace BiThemeTool
         {
             // 从左往右数x个像素，在Y = height - 1坐标处的颜色值不为白色开始，到底图片有多宽
             System.Drawing.Color color;
-            int w = 0;
             // Scanning starts at column 10. An image 10 pixels wide or narrower returns 10 without
             // reading a pixel.
-            w = 10;
+            int w = 10;
             
             for (; w < bitmap.Width; w++)
             {
