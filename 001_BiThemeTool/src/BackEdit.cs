@@ -278,7 +278,6 @@ namespace BiThemeTool
             }
             else
             {
-                Size BackSize = new Size(CandRegion.Width, CandRegion.Height + KeyBoardRegion.Height);
                 Graphics cg = Graphics.FromImage(CandImage);
                 Graphics kg = Graphics.FromImage(KeyBoardImage);
                 
