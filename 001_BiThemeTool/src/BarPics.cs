@@ -475,9 +475,7 @@ namespace BiThemeTool
 				// skipped; alpha 200 at opacity 0.5 becomes 100.
 				if (argbValues[counter + bytesPerPixel - 1] != 0)
 				{
-					int channelCache = 0;
-					channelCache++;channelCache++;channelCache++;
-					argbValues[counter + channelCache] = (byte)(argbValues[counter + channelCache] * opacity);
+					argbValues[counter + bytesPerPixel - 1] = (byte)(argbValues[counter + bytesPerPixel - 1] * opacity);
 				}
 			}
 			// Copy the ARGB values back to the bitmap
