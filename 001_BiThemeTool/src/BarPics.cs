@@ -12,7 +12,7 @@ namespace BiThemeTool
   public partial class BarPics : UserControl
     {
 		private static int HEIGHT = 80;
-		private float AlphaValue = (float)255;
+		private float AlphaValue = 255;
 		private static BiCustomBoxControl _barBoxControl = null;
 
 		private BiIniOPProxy _proxy;
@@ -157,12 +157,12 @@ namespace BiThemeTool
 
 			if (!string.IsNullOrEmpty(BarPicDir_Txt.Text))
 			{
-				int last = BarPicDir_Txt.Text.ToString().LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+				int last = BarPicDir_Txt.Text.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				// A path with no backslash after the first character leaves the start folder
 				// unset.
 				if (last > 0)
 				{
-					string dir = BarPicDir_Txt.Text.ToString().Substring(0, last);
+					string dir = BarPicDir_Txt.Text.Substring(0, last);
 					dialog.InitialDirectory = dir;
 				}
 
