@@ -19,7 +19,7 @@ namespace BiThemeTool
             Bitmap result;
             int i, j;
             Color pixel;
-            Color newcolorR;
+            Color recoloured;
             result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
@@ -32,8 +32,8 @@ namespace BiThemeTool
                     {
                         // Keeps the source alpha and replaces only the colour, so soft edges keep
                         // their shape.
-                        newcolorR = Color.FromArgb(pixel.A, newcolor.R, newcolor.G, newcolor.B);
-                        result.SetPixel(j, i, newcolorR);
+                        recoloured = Color.FromArgb(pixel.A, newcolor.R, newcolor.G, newcolor.B);
+                        result.SetPixel(j, i, recoloured);
                     }
                 }
             }
@@ -52,7 +52,7 @@ namespace BiThemeTool
             Bitmap result;
             int i, j;
             Color pixel;
-            Color newcolorR;
+            Color recoloured;
             result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
@@ -62,8 +62,8 @@ namespace BiThemeTool
                     if (pixel.R > 0 || pixel.G > 0 || pixel.B > 0 || pixel.A > 0)
                     {
                         // Integer scaling of alpha, e.g. 200 * 128 / 255 = 100.
-                        newcolorR = Color.FromArgb(pixel.A*newcolor.A/255, newcolor.R, newcolor.G, newcolor.B);
-                        result.SetPixel(j, i, newcolorR);
+                        recoloured = Color.FromArgb(pixel.A*newcolor.A/255, newcolor.R, newcolor.G, newcolor.B);
+                        result.SetPixel(j, i, recoloured);
                     }
                 }
             }
