@@ -12,7 +12,7 @@ namespace BiThemeTool
   public partial class BarPics : UserControl
     {
 		private static int HEIGHT = 80;
-		private float AlphaValue = (float)255;
+		private float AlphaValue = 255;
 		private static BiCustomBoxControl _barBoxControl = null;
 
 		private BiIniOPProxy _proxy;
@@ -157,12 +157,12 @@ namespace BiThemeTool
 
 			if (!string.IsNullOrEmpty(BarPicDir_Txt.Text))
 			{
-				int last = BarPicDir_Txt.Text.ToString().LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+				int last = BarPicDir_Txt.Text.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				// A path with no backslash after the first character leaves the start folder
 				// unset.
 				if (last > 0)
 				{
-					string dir = BarPicDir_Txt.Text.ToString().Substring(0, last);
+					string dir = BarPicDir_Txt.Text.Substring(0, last);
 					dialog.InitialDirectory = dir;
 				}
 
@@ -475,9 +475,7 @@ namespace BiThemeTool
 				// skipped; alpha 200 at opacity 0.5 becomes 100.
 				if (argbValues[counter + bytesPerPixel - 1] != 0)
 				{
-					int channelCache = 0;
-					channelCache++;channelCache++;channelCache++;
-					argbValues[counter + channelCache] = (byte)(argbValues[counter + channelCache] * opacity);
+					argbValues[counter + bytesPerPixel - 1] = (byte)(argbValues[counter + bytesPerPixel - 1] * opacity);
 				}
 			}
 			// Copy the ARGB values back to the bitmap

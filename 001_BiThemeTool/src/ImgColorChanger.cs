@@ -13,14 +13,14 @@ namespace BiThemeTool
         {
         }
 
-        public Image ChangeColor(Image imgName,Color newcolor)
+        public Image ChangeColor(Image image,Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap bitmap = new Bitmap(image);
+            Bitmap result;
             int i, j;
             Color pixel;
-            Color newcolorR;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            Color recoloured;
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
                 for (j = 0; j < bitmap.Width; j++)
@@ -32,28 +32,28 @@ namespace BiThemeTool
                     {
                         // Keeps the source alpha and replaces only the colour, so soft edges keep
                         // their shape.
-                        newcolorR = Color.FromArgb(pixel.A, newcolor.R, newcolor.G, newcolor.B);
-                        bitmap2.SetPixel(j, i, newcolorR);
+                        recoloured = Color.FromArgb(pixel.A, newcolor.R, newcolor.G, newcolor.B);
+                        result.SetPixel(j, i, recoloured);
                     }
                 }
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
         /// <summary>
         /// 改变Alph通道颜色
         /// </summary>
-        /// <param name="imgName"></param>
+        /// <param name="image"></param>
         /// <param name="newcolor"></param>
         /// <returns></returns>
-        public Image ChangeColor_A(Image imgName, Color newcolor)
+        public Image ChangeColor_A(Image image, Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap bitmap = new Bitmap(image);
+            Bitmap result;
             int i, j;
             Color pixel;
-            Color newcolorR;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            Color recoloured;
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             for (i = 0; i < bitmap.Height; i++)
             {
                 for (j = 0; j < bitmap.Width; j++)
@@ -62,13 +62,13 @@ namespace BiThemeTool
                     if (pixel.R > 0 || pixel.G > 0 || pixel.B > 0 || pixel.A > 0)
                     {
                         // Integer scaling of alpha, e.g. 200 * 128 / 255 = 100.
-                        newcolorR = Color.FromArgb(pixel.A*newcolor.A/255, newcolor.R, newcolor.G, newcolor.B);
-                        bitmap2.SetPixel(j, i, newcolorR);
+                        recoloured = Color.FromArgb(pixel.A*newcolor.A/255, newcolor.R, newcolor.G, newcolor.B);
+                        result.SetPixel(j, i, recoloured);
                     }
                 }
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
 
 
@@ -77,15 +77,15 @@ namespace BiThemeTool
         /// it. With exactly four entries, pixels from ary[1] up to ary[2] get newcolor. Example:
         /// runs at 2-4 and 10-12 give 2, 5, 10, 13 and fill 5 to 9.
         /// </summary>
-        public Image ChangeBackColor(Image imgName, Color newcolor)
+        public Image ChangeBackColor(Image image, Color newcolor)
         {
-            Bitmap bitmap = new Bitmap(imgName);
-            Bitmap bitmap2;
+            Bitmap bitmap = new Bitmap(image);
+            Bitmap result;
             int i,k,C;
             bool isBack;
             ArrayList ary;
             Color pixel;
-            bitmap2 = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
+            result = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
             //第一步选出四联通区
             for (i = 0; i < bitmap.Height; i++)
             {
@@ -96,7 +96,7 @@ namespace BiThemeTool
                     pixel = bitmap.GetPixel(k, i);
                     if (pixel.A > 0)
                     {
-                        bitmap2.SetPixel(k, i, pixel);
+                        result.SetPixel(k, i, pixel);
                         if (isBack)
                         {
                             ary.Add(k);
@@ -117,13 +117,13 @@ namespace BiThemeTool
                 {
                     for (C = (int)ary[1]; C < (int)ary[2]; C++)
                     {
-                        bitmap2.SetPixel(C, i, newcolor);
+                        result.SetPixel(C, i, newcolor);
                     }
                 }
             
             }
             bitmap.Dispose();
-            return bitmap2;
+            return result;
         }
     }
 }

@@ -44,13 +44,13 @@ namespace BiThemeTool
         private Rectangle _innerRec;
         private UserControl _parent;
 
-        public BarPicsSelectControl(UserControl parent, Bitmap _bitmap)
+        public BarPicsSelectControl(UserControl parent, Bitmap bitmap)
         {
             InitializeComponent();
             _parent = parent;
 
-            sourceImg = _bitmap;
-            Init(_bitmap);
+            sourceImg = bitmap;
+            Init(bitmap);
         }
         /// <summary>
         /// 候选条选取图像初始化
@@ -222,7 +222,7 @@ namespace BiThemeTool
             finally
             {
                 if (g != null)
-                    ((IDisposable)g).Dispose();
+                    g.Dispose();
             }
 
             return bitmap;
@@ -261,10 +261,10 @@ namespace BiThemeTool
             // All four values use one width ratio because baseImg was scaled uniformly.
             // Multiplying before dividing truncates only once. For example, with a 1000-wide
             // source and a 500-wide CropImg, a selection X of 100 maps to source pixel 200.
-            int x = (int)(bmpSelectRect.X * sourceImg.Width / CropImg.Width);
-            int y = (int)(bmpSelectRect.Y * sourceImg.Width / CropImg.Width);
-            int width = (int)(bmpSelectRect.Width * sourceImg.Width / CropImg.Width);
-            int height = (int)(bmpSelectRect.Height * sourceImg.Width / CropImg.Width);
+            int x = bmpSelectRect.X * sourceImg.Width / CropImg.Width;
+            int y = bmpSelectRect.Y * sourceImg.Width / CropImg.Width;
+            int width = bmpSelectRect.Width * sourceImg.Width / CropImg.Width;
+            int height = bmpSelectRect.Height * sourceImg.Width / CropImg.Width;
 
             Rectangle rect = new Rectangle(x, y, width, height);
 
@@ -358,17 +358,17 @@ namespace BiThemeTool
             Rectangle rec = new Rectangle(x, y, width, height);
 
             //按拉伸比率换算回截取图像的内部区域
-            BiBar bbp = new BiBar(skinDir);
+            BiBar bar = new BiBar(skinDir);
             // "拉伸" maps to 9 and "平铺" to 3. Any other text falls back to 9.
-            bbp.B_SCALE = GetSchemeNum((String)Scheme_Cb.SelectedItem);
-            bbp.bar = targetImg;
-            bbp.B_INNER = rec;
+            bar.B_SCALE = GetSchemeNum((String)Scheme_Cb.SelectedItem);
+            bar.bar = targetImg;
+            bar.B_INNER = rec;
             // The bulge height of the cropped image goes in the second padding slot, which is the
             // top padding.
-            int height1 = PicUtil.GetBulgeHeight(targetImg);
-            bbp.B_PADDING = new int[] { 0, height1, 0, 0 };
+            int bulgeHeight = PicUtil.GetBulgeHeight(targetImg);
+            bar.B_PADDING = new int[] { 0, bulgeHeight, 0, 0 };
             //添加候选部件到
-            parent.Add(bbp);
+            parent.Add(bar);
             // Callers read this through GetFlag after the dialog closes to learn whether an
             // element was added.
             flag = true;
