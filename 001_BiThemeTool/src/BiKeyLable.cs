@@ -258,7 +258,7 @@ namespace BiThemeTool
 					// the dictionaries throws KeyNotFoundException.
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameHighLight][style.imgIndexHighLight - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameHighLight][style.imgIndexHighLight - 1].innerRect;
-					Image img_hl = GetPart((Image)css.GetImage()[style.refSliceNameHighLight],
+					Image img_hl = GetPart(css.GetImage()[style.refSliceNameHighLight],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -283,7 +283,7 @@ namespace BiThemeTool
 					// colour, so it lands on top of it.
 					Rectangle srcRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
-					Image img_normal = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img_normal = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect_normal.Width, srcRect_normal.Height,
 										   srcRect_normal.X, srcRect_normal.Y);
@@ -330,7 +330,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetKeyPart((Image)css.GetImage()[style.refSliceNameNormal], theme_color,
+					Image img = GetKeyPart(css.GetImage()[style.refSliceNameNormal], theme_color,
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -688,7 +688,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -729,7 +729,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -769,7 +769,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -1096,7 +1096,7 @@ namespace BiThemeTool
 					Rectangle srcRect =css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect =css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image) css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
