@@ -604,16 +604,16 @@ namespace BiThemeTool
 						SizeF leftRowStrSize = gPart.MeasureString(leftRow, BiFonts.KeyFont);
 						SizeF rightRowStrSize = gPart.MeasureString(rightRow, BiFonts.KeyFont);
 						float y = (pPartHeight-firstRowStrSize.Height)/2;
-						float z2 = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
-						float z3 = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
+						float leftX = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
+						float rightX = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
 						// The left text is centred vertically, 2 pixels high. The right text goes
 						// midway between it and the bottom, 4 pixels high. E.g. height 68 and text
 						// height 20 at Y 0 give 22 and (68-22)/2 + 22 - 4 = 41.
-						float z4 = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
-						float z5 = ( pPartHeight + distRect.Y - z4 ) / 2 + z4 -4 ;
+						float leftY = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
+						float rightY = ( pPartHeight + distRect.Y - leftY ) / 2 + leftY -4 ;
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
-						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), z2, z4);
-						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), z3, z5);
+						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), leftX, leftY);
+						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), rightX, rightY);
 						gPart.Dispose();
 						font.Dispose();
 						return imgPart;
@@ -629,13 +629,13 @@ namespace BiThemeTool
 						String rightRow = "Z";
 						SizeF leftRowStrSize = gPart.MeasureString(leftRow, BiFonts.KeyFont);
 						SizeF rightRowStrSize = gPart.MeasureString(rightRow, BiFonts.KeyFont);
-						float xx = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
-						float xx1 = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
-						float yy = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
-						float yy1 = (pPartHeight + distRect.Y - yy)/2+yy - 4;
+						float leftX = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
+						float rightX = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
+						float leftY = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
+						float rightY = (pPartHeight + distRect.Y - leftY)/2+leftY - 4;
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
-						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx, yy);
-						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx1, yy1);
+						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), leftX, leftY);
+						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), rightX, rightY);
 						gPart.Dispose();
 						font.Dispose();
 						return imgPart;
