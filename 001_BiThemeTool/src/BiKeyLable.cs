@@ -87,13 +87,13 @@ namespace BiThemeTool
 		public void DrawStyles(System.Drawing.Graphics g)
 		{
 			BiConfCategoryItem catItem = this.Tag as BiConfCategoryItem;
-			string backgroundStyleName = catItem.attrList["BACK_STYLE"].ToRawString();
+			string styleName = catItem.attrList["BACK_STYLE"].ToRawString();
 			string CENTER = catItem.attrList["CENTER"].ToRawString();
 			Rectangle r = this.Bounds;
 			r.X = 0;
 			r.Y = 0;
-			DrawBackStyle(r,g,backgroundStyleName,true,showHightLight,_theme);
-			backgroundStyleName = catItem.attrList["FORE_STYLE"].ToRawString();
+			DrawBackStyle(r,g,styleName,true,showHightLight,_theme);
+			styleName = catItem.attrList["FORE_STYLE"].ToRawString();
 			// These CENTER values replace the fore style with one fixed character in the theme
 			// font colour. An Empty colour falls back to the style's own, uncoloured image.
 			if(CENTER == "F16")
@@ -109,7 +109,7 @@ namespace BiThemeTool
 				}
 				
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("中", BiFonts.KeyFont, brush, r, format);
@@ -128,7 +128,7 @@ namespace BiThemeTool
 					theme_color = this._theme.K_FONT_NM;
 				}
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("符", BiFonts.KeyFont, brush, r, format);
@@ -147,7 +147,7 @@ namespace BiThemeTool
 					theme_color = this._theme.K_FONT_NM;
 				}
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("数", BiFonts.KeyFont, brush, r, format);
@@ -160,17 +160,17 @@ namespace BiThemeTool
 				if(showHightLight)
 				{
 					if(this._theme.K_FONT_HL.Equals(Color.Empty)){
-						DrawStyle(r,g, backgroundStyleName,true);
+						DrawStyle(r,g, styleName,true);
 					}else{
-						DrawForeStyle(r, g, backgroundStyleName, true, this._theme.K_FONT_HL);
+						DrawForeStyle(r, g, styleName, true, this._theme.K_FONT_HL);
 					}
 				}
 				else
 				{
 					if(this._theme.K_FONT_NM.Equals(Color.Empty)){
-						DrawStyle(r,g, backgroundStyleName,true);
+						DrawStyle(r,g, styleName,true);
 					}else{
-						DrawForeStyle(r, g, backgroundStyleName, true, this._theme.K_FONT_NM);
+						DrawForeStyle(r, g, styleName, true, this._theme.K_FONT_NM);
 					}
 				}
 			}
