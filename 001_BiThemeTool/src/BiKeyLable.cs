@@ -1198,7 +1198,7 @@ namespace BiThemeTool
 			int startYPos =(destRect.Height - imgFirst.Height) / 2;
 			int paddingX = (destRect.Width- imgFirst.Width-imgSecond.Width-imgThird.Width- imgForth.Width) / 5;
 			// This holds the shared vertical position of all four icons.
-			int startX = destRect.Y + startYPos;
+			int startY = destRect.Y + startYPos;
 			int startX1 = destRect.X+paddingX; 
 			int startX2 = startX1+imgFirst.Width+paddingX; 
 			int startX3 = startX2+imgSecond.Width+paddingX; 
@@ -1206,19 +1206,19 @@ namespace BiThemeTool
 			
 			imgFirst = changer.ChangeColor_A(imgFirst, theme_color);
 
-			Point distPoint = new Point(startX1, startX);
+			Point distPoint = new Point(startX1, startY);
 			g.DrawImage(imgFirst, distPoint);
 			
 			imgSecond = changer.ChangeColor_A(imgSecond, theme_color);
 
-			Point distPoint2 = new Point(startX2, startX);
+			Point distPoint2 = new Point(startX2, startY);
 			g.DrawImage(imgSecond, distPoint2);
 			
-			Point distPoint3 = new Point(startX3, startX);
+			Point distPoint3 = new Point(startX3, startY);
 			imgThird = changer.ChangeColor_A(imgThird, theme_color);
 			g.DrawImage(imgThird, distPoint3);
 			
-			Point distPoint4 = new Point(startX4, startX);
+			Point distPoint4 = new Point(startX4, startY);
 			imgForth = changer.ChangeColor_A(imgForth, theme_color);
 			g.DrawImage(imgForth, distPoint4);
 			pen.Dispose();
