@@ -263,7 +263,7 @@ namespace BiThemeTool
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
 					ImgColorChanger changer = new ImgColorChanger();
-					Image img_increase_hl = changer.ChangeColor(img_hl, theme_color);
+					Image img_change_hl = changer.ChangeColor(img_hl, theme_color);
 					// innerRect is stored in atlas coordinates. Rebasing it against srcRect puts
 					// it in the cut-out part's coordinates, e.g. srcRect (100,40,30,20) and
 					// innerRect (105,45,20,10) become (0,0,30,20) and (5,5,20,10). A zero width
@@ -276,9 +276,9 @@ namespace BiThemeTool
 					srcRect.X = 0;
 					srcRect.Y = 0;
 					
-					DrawStretchedImage(destRect, g, srcRect, innerRect, img_increase_hl);
+					DrawStretchedImage(destRect, g, srcRect, innerRect, img_change_hl);
 					img_hl.Dispose();
-					img_increase_hl.Dispose();
+					img_change_hl.Dispose();
 					// The normal slice is drawn after the highlight slice, with the same theme
 					// colour, so it lands on top of it.
 					Rectangle srcRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
@@ -287,16 +287,16 @@ namespace BiThemeTool
 					                       0,0,
 										   srcRect_normal.Width, srcRect_normal.Height,
 										   srcRect_normal.X, srcRect_normal.Y);
-					Image img_reduce_normal = changer.ChangeColor(img_normal, theme_color);
+					Image img_change_normal = changer.ChangeColor(img_normal, theme_color);
 					if (innerRect_normal.Width != 0) {
 						innerRect_normal.X -= srcRect_normal.X;
 						innerRect_normal.Y -= srcRect_normal.Y;
 					}
 					srcRect_normal.X = 0;
 					srcRect_normal.Y = 0;
-					DrawStretchedImage(destRect, g, srcRect_normal, innerRect_normal, img_reduce_normal);
+					DrawStretchedImage(destRect, g, srcRect_normal, innerRect_normal, img_change_normal);
 					img_normal.Dispose();
-					img_reduce_normal.Dispose();
+					img_change_normal.Dispose();
 				}
 				else if (bDrawColor && style.colorHighLight != Color.Empty)
 				{
