@@ -861,7 +861,7 @@ namespace BiThemeTool
 			}
 		}
 		
-		public static void DrawBarImg(Graphics g, Rectangle dest, ThemeLoader theme, Size candRect){
+		public static void DrawBarImg(Graphics g, Rectangle dest, ThemeLoader theme, Size candSize){
 			BiBar bar = theme.BAR;
 			if (bar.bar != null && bar.B_SCALE != -1 && bar.bar_n != null) {
 				Image img = bar.bar_n;
@@ -911,8 +911,8 @@ namespace BiThemeTool
 			} else {
 				if (bar.B_BACK_NM != Color.Empty) {
 					Color color = bar.B_BACK_NM;
-					// The fallback fill covers only a candRect-sized area at dest's bottom-left.
-					Rectangle candRectIn = new Rectangle(dest.X, dest.Bottom - candRect.Height, candRect.Width, candRect.Height);
+					// The fallback fill covers only a candSize-sized area at dest's bottom-left.
+					Rectangle candRectIn = new Rectangle(dest.X, dest.Bottom - candSize.Height, candSize.Width, candSize.Height);
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, candRectIn);
 					brush.Dispose();
