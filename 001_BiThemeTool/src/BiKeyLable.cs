@@ -821,15 +821,15 @@ namespace BiThemeTool
 						// image's full width or full height, whichever fits. E.g. dest 200x100 on
 						// a 300x300 image gives a 300x150 source. The crop never exceeds the
 						// image.
-						double x = (double) dest.Width / (double) img.Width;
-						double y = (double) dest.Height / (double) img.Height;
-						double z = (double) dest.Width / (double) dest.Height;
-						if (x >= y) {
+						double scaleX = (double) dest.Width / (double) img.Width;
+						double scaleY = (double) dest.Height / (double) img.Height;
+						double aspect = (double) dest.Width / (double) dest.Height;
+						if (scaleX >= scaleY) {
 							rectSrc.Width = img.Width;
-							rectSrc.Height = (int) (rectSrc.Width / z);
+							rectSrc.Height = (int) (rectSrc.Width / aspect);
 						} else {
 							rectSrc.Height = img.Height;
-							rectSrc.Width = (int) (rectSrc.Height * z);
+							rectSrc.Width = (int) (rectSrc.Height * aspect);
 						}
 						g.DrawImage(img, dest, rectSrc, GraphicsUnit.Pixel);
 						break;
