@@ -821,9 +821,9 @@ namespace BiThemeTool
 						// image's full width or full height, whichever fits. E.g. dest 200x100 on
 						// a 300x300 image gives a 300x150 source. The crop never exceeds the
 						// image.
-						double scaleX = (double) dest.Width / (double) img.Width;
-						double scaleY = (double) dest.Height / (double) img.Height;
-						double aspect = (double) dest.Width / (double) dest.Height;
+						double scaleX = (double) dest.Width / img.Width;
+						double scaleY = (double) dest.Height / img.Height;
+						double aspect = (double) dest.Width / dest.Height;
 						if (scaleX >= scaleY) {
 							rectSrc.Width = img.Width;
 							rectSrc.Height = (int) (rectSrc.Width / aspect);
