@@ -815,8 +815,7 @@ namespace BiThemeTool
 						DrawTileX_Y(img, dest, new Rectangle(0, 0, img.Width, img.Height), g);
 						break;
 					case 4:
-						Rectangle rectSrc;
-						rectSrc = new Rectangle();
+						Rectangle rectSrc = new Rectangle();
 						// Crops from the top-left a region with dest's aspect ratio, keeping the
 						// image's full width or full height, whichever fits. E.g. dest 200x100 on
 						// a 300x300 image gives a 300x150 source. The crop never exceeds the
