@@ -94,7 +94,7 @@ namespace BiThemeTool
             // further, by 1.5 times that height.
             if (_noBar)
             {
-                r.Y = (int)((double)cand_size.Height * 0.5);
+                r.Y = (int)(cand_size.Height * 0.5);
                 r.Height -= r.Y;
             }
             else
@@ -241,7 +241,7 @@ namespace BiThemeTool
                     if (NoBar)
                     {
                         // For example, a candidate height of 40 moves each key down 60.
-                        r.Y += (int)((double)cand_size.Height * 1.5);
+                        r.Y += (int)(cand_size.Height * 1.5);
                     }
 
                     _arrKeys[i].Bounds = r;
