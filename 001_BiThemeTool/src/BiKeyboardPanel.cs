@@ -142,8 +142,7 @@ namespace BiThemeTool
             SetKeyboardSize(size);
             this._proxy = proxy;
             _biKeyboardControl = biKeyboardControl;
-            BiConfFileItem fileItem = refFileItem;
-            List<BiConfCategoryItem> listKeys = fileItem.GetCatItemList("KEY");
+            List<BiConfCategoryItem> listKeys = refFileItem.GetCatItemList("KEY");
 
             _arrKeys = new BiKeyLable[listKeys.Count];
             int iIndex = 0;
