@@ -123,9 +123,9 @@ namespace BiThemeTool
 		{
 			// Requires a loaded candidate item whose CAND category has BACK_STYLE. Only the
 			// in-memory value changes; SaveCandFile writes it to disk.
-			BiConfCategoryItem catItem2 = _candFileItem.categoryList["CAND"];
-			BiAttrType attrType2 = catItem2.attrList["BACK_STYLE"];
-			attrType2.Value = styleName;
+			BiConfCategoryItem catItem = _candFileItem.categoryList["CAND"];
+			BiAttrType attrType = catItem.attrList["BACK_STYLE"];
+			attrType.Value = styleName;
 		}
 
 		// 将字典中的候选文件集写入文件，在保存激活配置的时候调用
