@@ -135,11 +135,11 @@ namespace BiThemeTool
 			// nothing is written.
 			if (_candFileItems != null)
 			{
-				foreach (var dicOut1 in _candFileItems)
+				foreach (var screenFiles in _candFileItems)
 				{
-					foreach (var dicOut2 in dicOut1.Value)
+					foreach (var candFile in screenFiles.Value)
 					{
-						BiConfFileItem candFileItem = dicOut2.Value;
+						BiConfFileItem candFileItem = candFile.Value;
 						SaveCandFile(candFileItem);
 					}
 				}
