@@ -139,8 +139,7 @@ namespace BiThemeTool
 				{
 					foreach (var candFile in screenFiles.Value)
 					{
-						BiConfFileItem candFileItem = candFile.Value;
-						SaveCandFile(candFileItem);
+						SaveCandFile(candFile.Value);
 					}
 				}
 			}
