@@ -14,8 +14,8 @@ namespace BiThemeTool
         {
             _theme = theme;
             _fore = fore;
-            this.MouseHover += new EventHandler(BiListPanel_OnMouseHover);
-            this.MouseLeave += new EventHandler(BiListPanel_OnMouseLeave);
+            this.MouseHover += new EventHandler(OnMouseHover);
+            this.MouseLeave += new EventHandler(OnMouseLeave);
         }
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -43,13 +43,13 @@ namespace BiThemeTool
             
         }
 
-        void BiListPanel_OnMouseHover(object sender, EventArgs e)
+        void OnMouseHover(object sender, EventArgs e)
         {
             isHover = true;
             // Repaint now so the new hover state shows at once.
             this.Refresh();
         }
-        void BiListPanel_OnMouseLeave(object sender, EventArgs e)
+        void OnMouseLeave(object sender, EventArgs e)
         {
             isHover = false;
             this.Refresh();

@@ -22,8 +22,8 @@ namespace BiThemeTool
 
             // MouseHover fires only after the pointer rests on the label, so the highlight appears
             // with a delay. MouseLeave clears it.
-            this.MouseHover += new EventHandler(BiListPanel_OnMouseHover);
-            this.MouseLeave += new EventHandler(BiListPanel_OnMouseLeave);
+            this.MouseHover += new EventHandler(OnMouseHover);
+            this.MouseLeave += new EventHandler(OnMouseLeave);
         }
 
         protected override void  OnPaint(System.Windows.Forms.PaintEventArgs e)
@@ -72,13 +72,13 @@ namespace BiThemeTool
             }
         }
 
-        void BiListPanel_OnMouseHover(object sender, EventArgs e)
+        void OnMouseHover(object sender, EventArgs e)
         {
             isHover = true;
             this.Refresh();
         }
 
-        void BiListPanel_OnMouseLeave(object sender, EventArgs e)
+        void OnMouseLeave(object sender, EventArgs e)
         {
             isHover = false;
             this.Refresh();
