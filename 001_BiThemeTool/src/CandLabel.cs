@@ -22,20 +22,20 @@ namespace BiThemeTool
             base.OnPaint(e);
             Rectangle rn = this.Bounds;
             rn.X = rn.Y = 0;
-            Color cn;
+            Color backColor;
             // An empty candidate keeps the normal background even when hovered; only the font
             // colour changes.
             if (_fore == "")
             {
-                cn = _theme.C_BACK_NM;
+                backColor = _theme.C_BACK_NM;
             }
             else
-                cn = isHover ? _theme.C_BACK_HL : _theme.C_BACK_NM;
-            Color fn = isHover ? _theme.C_FONT_HL : _theme.C_FONT_NM;
-            BiKeyLable.DrawColor(rn, e.Graphics, cn);
+                backColor = isHover ? _theme.C_BACK_HL : _theme.C_BACK_NM;
+            Color foreColor = isHover ? _theme.C_FONT_HL : _theme.C_FONT_NM;
+            BiKeyLable.DrawColor(rn, e.Graphics, backColor);
             // Text offset is a sixth of the width and a quarter of the height, e.g. 60x40 starts
             // at (10,10).
-            using (Brush brush = new SolidBrush(fn))
+            using (Brush brush = new SolidBrush(foreColor))
             {
                 e.Graphics.DrawString(_fore, BiFonts.CandFont, brush,new PointF(rn.X + rn.Width / 6, rn.Y + rn.Height / 4));
             }

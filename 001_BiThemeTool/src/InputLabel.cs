@@ -21,11 +21,11 @@ namespace BiThemeTool
             // Bounds is parent-relative; zeroing X and Y turns it into this label's own drawing
             // area.
             rn.X = rn.Y = 0;
-            Color cn = _theme.I_BACK_NM;
-            Color fn = _theme.I_FONT_NM;
-            BiKeyLable.DrawColor(rn, e.Graphics, cn);
+            Color backColor = _theme.I_BACK_NM;
+            Color foreColor = _theme.I_FONT_NM;
+            BiKeyLable.DrawColor(rn, e.Graphics, backColor);
             using (Font font = new Font("", 14))
-            using (Brush brush = new SolidBrush(fn))
+            using (Brush brush = new SolidBrush(foreColor))
             {
                 e.Graphics.DrawString(_fore, font, brush, new PointF(rn.X + 2, rn.Y + 2));
             }
