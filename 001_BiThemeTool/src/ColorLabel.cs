@@ -42,9 +42,9 @@ namespace BiThemeTool
                 Rectangle rectChild;
                 // The fill is inset to leave a gap inside the grey outline.
                 rectChild = new Rectangle(rect.X + 2, Bounds.Y + 2, Width - 3, Height - 3);
-                Brush brushh = new SolidBrush(_color);
-                g.FillRectangle(brushh, rectChild);
-                brushh.Dispose();
+                Brush brush = new SolidBrush(_color);
+                g.FillRectangle(brush, rectChild);
+                brush.Dispose();
             }
             g.DrawRectangle(Pens.Gray, rect);
         }
