@@ -39,9 +39,8 @@ namespace BiThemeTool
             // Color.Empty means no colour, so only the grey outline is drawn.
             if (!_color.Equals(Color.Empty))
             {
-                Rectangle rectChild;
                 // The fill is inset to leave a gap inside the grey outline.
-                rectChild = new Rectangle(rect.X + 2, Bounds.Y + 2, Width - 3, Height - 3);
+                Rectangle rectChild = new Rectangle(rect.X + 2, Bounds.Y + 2, Width - 3, Height - 3);
                 Brush brush = new SolidBrush(_color);
                 g.FillRectangle(brush, rectChild);
                 brush.Dispose();
