@@ -75,9 +75,8 @@ namespace BiThemeTool
             if (this.Parent.Parent != null)
             {
                 Rectangle p = this.Parent.Parent.RectangleToScreen(this.Parent.Bounds);
-                Rectangle p2 = p;
                 Point p3 = this.PointToScreen(new Point(e.X, e.Y));
-                if (!p2.Contains(p3))
+                if (!p.Contains(p3))
                 {
                     return;
                 }
