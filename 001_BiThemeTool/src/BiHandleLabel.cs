@@ -74,9 +74,9 @@ namespace BiThemeTool
             // Moves whose pointer is outside the parent's on-screen bounds are ignored.
             if (this.Parent.Parent != null)
             {
-                Rectangle p = this.Parent.Parent.RectangleToScreen(this.Parent.Bounds);
-                Point p3 = this.PointToScreen(new Point(e.X, e.Y));
-                if (!p.Contains(p3))
+                Rectangle parentRect = this.Parent.Parent.RectangleToScreen(this.Parent.Bounds);
+                Point pointer = this.PointToScreen(new Point(e.X, e.Y));
+                if (!parentRect.Contains(pointer))
                 {
                     return;
                 }
