@@ -99,8 +99,7 @@ namespace BiThemeTool
             // (10,10,100,50) lands at (107,32).
             int halfBox = BOX_SIZE / 2;
             Rectangle bound = _refBoundCtrl.refCtrl.Bounds;
-            Point o;
-            o = new Point();
+            Point o = new Point();
             o.X = bound.X + (int)(s_ptScales[TabIndex].X * bound.Width) - halfBox;
             o.Y = bound.Y + (int)(s_ptScales[TabIndex].Y * bound.Height) - halfBox;
 
