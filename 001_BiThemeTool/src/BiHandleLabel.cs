@@ -99,11 +99,11 @@ namespace BiThemeTool
             // (10,10,100,50) lands at (107,32).
             int halfBox = BOX_SIZE / 2;
             Rectangle bound = _refBoundCtrl.refCtrl.Bounds;
-            Point o = new Point();
-            o.X = bound.X + (int)(s_ptScales[TabIndex].X * bound.Width) - halfBox;
-            o.Y = bound.Y + (int)(s_ptScales[TabIndex].Y * bound.Height) - halfBox;
+            Point topLeft = new Point();
+            topLeft.X = bound.X + (int)(s_ptScales[TabIndex].X * bound.Width) - halfBox;
+            topLeft.Y = bound.Y + (int)(s_ptScales[TabIndex].Y * bound.Height) - halfBox;
 
-            SetBounds(o.X, o.Y, BOX_SIZE, BOX_SIZE);
+            SetBounds(topLeft.X, topLeft.Y, BOX_SIZE, BOX_SIZE);
         }
 
         private void CreateTextBox()
