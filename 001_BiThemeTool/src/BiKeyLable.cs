@@ -646,12 +646,12 @@ namespace BiThemeTool
 				
 				SizeF firstRowStrSize1 = gPart.MeasureString(firstRow, font);
 				SizeF secondRowStrSize = gPart.MeasureString(secondRow, BiFonts.KeyFont);
-				float x11 = distRect.X + (pPartWidth-firstRowStrSize1.Width)/2;
-				float y11 = distRect.Y;
-				float x22 = distRect.X + (pPartWidth-secondRowStrSize.Width)/2;
-				float y22 = distRect.Y + (pPartHeight-secondRowStrSize.Height)/2;
-				gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x11, y11);
-				gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color),x22,y22 );
+				float firstX = distRect.X + (pPartWidth-firstRowStrSize1.Width)/2;
+				float firstY = distRect.Y;
+				float secondX = distRect.X + (pPartWidth-secondRowStrSize.Width)/2;
+				float secondY = distRect.Y + (pPartHeight-secondRowStrSize.Height)/2;
+				gPart.DrawString(firstRow, font, new SolidBrush(theme_color), firstX, firstY);
+				gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color),secondX,secondY );
 				
 				gPart.Dispose();
 				font.Dispose();
