@@ -87,13 +87,13 @@ namespace BiThemeTool
 		public void DrawStyles(System.Drawing.Graphics g)
 		{
 			BiConfCategoryItem catItem = this.Tag as BiConfCategoryItem;
-			string backgroundStyleName = catItem.attrList["BACK_STYLE"].ToRawString();
+			string styleName = catItem.attrList["BACK_STYLE"].ToRawString();
 			string CENTER = catItem.attrList["CENTER"].ToRawString();
 			Rectangle r = this.Bounds;
 			r.X = 0;
 			r.Y = 0;
-			DrawBackStyle(r,g,backgroundStyleName,true,showHightLight,_theme);
-			backgroundStyleName = catItem.attrList["FORE_STYLE"].ToRawString();
+			DrawBackStyle(r,g,styleName,true,showHightLight,_theme);
+			styleName = catItem.attrList["FORE_STYLE"].ToRawString();
 			// These CENTER values replace the fore style with one fixed character in the theme
 			// font colour. An Empty colour falls back to the style's own, uncoloured image.
 			if(CENTER == "F16")
@@ -109,7 +109,7 @@ namespace BiThemeTool
 				}
 				
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("中", BiFonts.KeyFont, brush, r, format);
@@ -128,7 +128,7 @@ namespace BiThemeTool
 					theme_color = this._theme.K_FONT_NM;
 				}
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("符", BiFonts.KeyFont, brush, r, format);
@@ -147,7 +147,7 @@ namespace BiThemeTool
 					theme_color = this._theme.K_FONT_NM;
 				}
 				if (theme_color.Equals(Color.Empty)) {
-					DrawStyle(r, g, backgroundStyleName, true);
+					DrawStyle(r, g, styleName, true);
 				} else {
 					using (Brush brush = new SolidBrush(theme_color)) {
 						g.DrawString("数", BiFonts.KeyFont, brush, r, format);
@@ -160,17 +160,17 @@ namespace BiThemeTool
 				if(showHightLight)
 				{
 					if(this._theme.K_FONT_HL.Equals(Color.Empty)){
-						DrawStyle(r,g, backgroundStyleName,true);
+						DrawStyle(r,g, styleName,true);
 					}else{
-						DrawForeStyle(r, g, backgroundStyleName, true, this._theme.K_FONT_HL);
+						DrawForeStyle(r, g, styleName, true, this._theme.K_FONT_HL);
 					}
 				}
 				else
 				{
 					if(this._theme.K_FONT_NM.Equals(Color.Empty)){
-						DrawStyle(r,g, backgroundStyleName,true);
+						DrawStyle(r,g, styleName,true);
 					}else{
-						DrawForeStyle(r, g, backgroundStyleName, true, this._theme.K_FONT_NM);
+						DrawForeStyle(r, g, styleName, true, this._theme.K_FONT_NM);
 					}
 				}
 			}
@@ -258,12 +258,12 @@ namespace BiThemeTool
 					// the dictionaries throws KeyNotFoundException.
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameHighLight][style.imgIndexHighLight - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameHighLight][style.imgIndexHighLight - 1].innerRect;
-					Image img_hl = GetPart((Image)css.GetImage()[style.refSliceNameHighLight],
+					Image img_hl = GetPart(css.GetImage()[style.refSliceNameHighLight],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
 					ImgColorChanger changer = new ImgColorChanger();
-					Image img_increase_hl = changer.ChangeColor(img_hl, theme_color);
+					Image img_change_hl = changer.ChangeColor(img_hl, theme_color);
 					// innerRect is stored in atlas coordinates. Rebasing it against srcRect puts
 					// it in the cut-out part's coordinates, e.g. srcRect (100,40,30,20) and
 					// innerRect (105,45,20,10) become (0,0,30,20) and (5,5,20,10). A zero width
@@ -276,27 +276,27 @@ namespace BiThemeTool
 					srcRect.X = 0;
 					srcRect.Y = 0;
 					
-					DrawStretchedImage(destRect, g, srcRect, innerRect, img_increase_hl);
+					DrawStretchedImage(destRect, g, srcRect, innerRect, img_change_hl);
 					img_hl.Dispose();
-					img_increase_hl.Dispose();
+					img_change_hl.Dispose();
 					// The normal slice is drawn after the highlight slice, with the same theme
 					// colour, so it lands on top of it.
 					Rectangle srcRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect_normal = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
-					Image img_normal = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img_normal = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect_normal.Width, srcRect_normal.Height,
 										   srcRect_normal.X, srcRect_normal.Y);
-					Image img_reduce_normal = changer.ChangeColor(img_normal, theme_color);
+					Image img_change_normal = changer.ChangeColor(img_normal, theme_color);
 					if (innerRect_normal.Width != 0) {
 						innerRect_normal.X -= srcRect_normal.X;
 						innerRect_normal.Y -= srcRect_normal.Y;
 					}
 					srcRect_normal.X = 0;
 					srcRect_normal.Y = 0;
-					DrawStretchedImage(destRect, g, srcRect_normal, innerRect_normal, img_reduce_normal);
+					DrawStretchedImage(destRect, g, srcRect_normal, innerRect_normal, img_change_normal);
 					img_normal.Dispose();
-					img_reduce_normal.Dispose();
+					img_change_normal.Dispose();
 				}
 				else if (bDrawColor && style.colorHighLight != Color.Empty)
 				{
@@ -330,7 +330,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetKeyPart((Image)css.GetImage()[style.refSliceNameNormal], theme_color,
+					Image img = GetKeyPart(css.GetImage()[style.refSliceNameNormal], theme_color,
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -604,16 +604,16 @@ namespace BiThemeTool
 						SizeF leftRowStrSize = gPart.MeasureString(leftRow, BiFonts.KeyFont);
 						SizeF rightRowStrSize = gPart.MeasureString(rightRow, BiFonts.KeyFont);
 						float y = (pPartHeight-firstRowStrSize.Height)/2;
-						float z2 = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
-						float z3 = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
+						float leftX = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
+						float rightX = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
 						// The left text is centred vertically, 2 pixels high. The right text goes
 						// midway between it and the bottom, 4 pixels high. E.g. height 68 and text
 						// height 20 at Y 0 give 22 and (68-22)/2 + 22 - 4 = 41.
-						float z4 = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
-						float z5 = ( pPartHeight + distRect.Y - z4 ) / 2 + z4 -4 ;
+						float leftY = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
+						float rightY = ( pPartHeight + distRect.Y - leftY ) / 2 + leftY -4 ;
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
-						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), z2, z4);
-						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), z3, z5);
+						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), leftX, leftY);
+						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), rightX, rightY);
 						gPart.Dispose();
 						font.Dispose();
 						return imgPart;
@@ -629,13 +629,13 @@ namespace BiThemeTool
 						String rightRow = "Z";
 						SizeF leftRowStrSize = gPart.MeasureString(leftRow, BiFonts.KeyFont);
 						SizeF rightRowStrSize = gPart.MeasureString(rightRow, BiFonts.KeyFont);
-						float xx = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
-						float xx1 = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
-						float yy = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
-						float yy1 = (pPartHeight + distRect.Y - yy)/2+yy - 4;
+						float leftX = distRect.X + (pPartWidth-leftRowStrSize.Width)/2;
+						float rightX = distRect.X + (pPartWidth-rightRowStrSize.Width)/2;
+						float leftY = distRect.Y + (pPartHeight-leftRowStrSize.Height)/2-2;
+						float rightY = (pPartHeight + distRect.Y - leftY)/2+leftY - 4;
 						gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x1, y1);
-						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx, yy);
-						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), xx1, yy1);
+						gPart.DrawString(leftRow, BiFonts.KeyFont, new SolidBrush(theme_color), leftX, leftY);
+						gPart.DrawString(rightRow, BiFonts.KeyFont, new SolidBrush(theme_color), rightX, rightY);
 						gPart.Dispose();
 						font.Dispose();
 						return imgPart;
@@ -646,12 +646,12 @@ namespace BiThemeTool
 				
 				SizeF firstRowStrSize1 = gPart.MeasureString(firstRow, font);
 				SizeF secondRowStrSize = gPart.MeasureString(secondRow, BiFonts.KeyFont);
-				float x11 = distRect.X + (pPartWidth-firstRowStrSize1.Width)/2;
-				float y11 = distRect.Y;
-				float x22 = distRect.X + (pPartWidth-secondRowStrSize.Width)/2;
-				float y22 = distRect.Y + (pPartHeight-secondRowStrSize.Height)/2;
-				gPart.DrawString(firstRow, font, new SolidBrush(theme_color), x11, y11);
-				gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color),x22,y22 );
+				float firstX = distRect.X + (pPartWidth-firstRowStrSize1.Width)/2;
+				float firstY = distRect.Y;
+				float secondX = distRect.X + (pPartWidth-secondRowStrSize.Width)/2;
+				float secondY = distRect.Y + (pPartHeight-secondRowStrSize.Height)/2;
+				gPart.DrawString(firstRow, font, new SolidBrush(theme_color), firstX, firstY);
+				gPart.DrawString(secondRow, BiFonts.KeyFont, new SolidBrush(theme_color),secondX,secondY );
 				
 				gPart.Dispose();
 				font.Dispose();
@@ -688,7 +688,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -729,7 +729,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -769,7 +769,7 @@ namespace BiThemeTool
 					Rectangle srcRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect = css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image)css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -815,21 +815,20 @@ namespace BiThemeTool
 						DrawTileX_Y(img, dest, new Rectangle(0, 0, img.Width, img.Height), g);
 						break;
 					case 4:
-						Rectangle rectSrc;
-						rectSrc = new Rectangle();
+						Rectangle rectSrc = new Rectangle();
 						// Crops from the top-left a region with dest's aspect ratio, keeping the
 						// image's full width or full height, whichever fits. E.g. dest 200x100 on
 						// a 300x300 image gives a 300x150 source. The crop never exceeds the
 						// image.
-						double x = (double) dest.Width / (double) img.Width;
-						double y = (double) dest.Height / (double) img.Height;
-						double z = (double) dest.Width / (double) dest.Height;
-						if (x >= y) {
+						double scaleX = (double) dest.Width / img.Width;
+						double scaleY = (double) dest.Height / img.Height;
+						double aspect = (double) dest.Width / dest.Height;
+						if (scaleX >= scaleY) {
 							rectSrc.Width = img.Width;
-							rectSrc.Height = (int) (rectSrc.Width / z);
+							rectSrc.Height = (int) (rectSrc.Width / aspect);
 						} else {
 							rectSrc.Height = img.Height;
-							rectSrc.Width = (int) (rectSrc.Height * z);
+							rectSrc.Width = (int) (rectSrc.Height * aspect);
 						}
 						g.DrawImage(img, dest, rectSrc, GraphicsUnit.Pixel);
 						break;
@@ -861,7 +860,7 @@ namespace BiThemeTool
 			}
 		}
 		
-		public static void DrawBarImg(Graphics g, Rectangle dest, ThemeLoader theme, Size candRect){
+		public static void DrawBarImg(Graphics g, Rectangle dest, ThemeLoader theme, Size candSize){
 			BiBar bar = theme.BAR;
 			if (bar.bar != null && bar.B_SCALE != -1 && bar.bar_n != null) {
 				Image img = bar.bar_n;
@@ -911,8 +910,8 @@ namespace BiThemeTool
 			} else {
 				if (bar.B_BACK_NM != Color.Empty) {
 					Color color = bar.B_BACK_NM;
-					// The fallback fill covers only a candRect-sized area at dest's bottom-left.
-					Rectangle candRectIn = new Rectangle(dest.X, dest.Bottom - candRect.Height, candRect.Width, candRect.Height);
+					// The fallback fill covers only a candSize-sized area at dest's bottom-left.
+					Rectangle candRectIn = new Rectangle(dest.X, dest.Bottom - candSize.Height, candSize.Width, candSize.Height);
 					Brush brush =  new SolidBrush(color);
 					g.FillRectangle(brush, candRectIn);
 					brush.Dispose();
@@ -1096,7 +1095,7 @@ namespace BiThemeTool
 					Rectangle srcRect =css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].srcRect;
 					Rectangle innerRect =css.GetSlice()[style.refSliceNameNormal][style.imgIndexNormal - 1].innerRect;
 					
-					Image img = GetPart((Image) css.GetImage()[style.refSliceNameNormal],
+					Image img = GetPart(css.GetImage()[style.refSliceNameNormal],
 					                       0,0,
 										   srcRect.Width, srcRect.Height,
 										   srcRect.X, srcRect.Y);
@@ -1198,7 +1197,7 @@ namespace BiThemeTool
 			int startYPos =(destRect.Height - imgFirst.Height) / 2;
 			int paddingX = (destRect.Width- imgFirst.Width-imgSecond.Width-imgThird.Width- imgForth.Width) / 5;
 			// This holds the shared vertical position of all four icons.
-			int startX = destRect.Y + startYPos;
+			int startY = destRect.Y + startYPos;
 			int startX1 = destRect.X+paddingX; 
 			int startX2 = startX1+imgFirst.Width+paddingX; 
 			int startX3 = startX2+imgSecond.Width+paddingX; 
@@ -1206,19 +1205,19 @@ namespace BiThemeTool
 			
 			imgFirst = changer.ChangeColor_A(imgFirst, theme_color);
 
-			Point distPoint = new Point(startX1, startX);
+			Point distPoint = new Point(startX1, startY);
 			g.DrawImage(imgFirst, distPoint);
 			
 			imgSecond = changer.ChangeColor_A(imgSecond, theme_color);
 
-			Point distPoint2 = new Point(startX2, startX);
+			Point distPoint2 = new Point(startX2, startY);
 			g.DrawImage(imgSecond, distPoint2);
 			
-			Point distPoint3 = new Point(startX3, startX);
+			Point distPoint3 = new Point(startX3, startY);
 			imgThird = changer.ChangeColor_A(imgThird, theme_color);
 			g.DrawImage(imgThird, distPoint3);
 			
-			Point distPoint4 = new Point(startX4, startX);
+			Point distPoint4 = new Point(startX4, startY);
 			imgForth = changer.ChangeColor_A(imgForth, theme_color);
 			g.DrawImage(imgForth, distPoint4);
 			pen.Dispose();

@@ -94,7 +94,7 @@ namespace BiThemeTool
             // further, by 1.5 times that height.
             if (_noBar)
             {
-                r.Y = (int)((double)cand_size.Height * 0.5);
+                r.Y = (int)(cand_size.Height * 0.5);
                 r.Height -= r.Y;
             }
             else
@@ -142,8 +142,7 @@ namespace BiThemeTool
             SetKeyboardSize(size);
             this._proxy = proxy;
             _biKeyboardControl = biKeyboardControl;
-            BiConfFileItem fileItem = refFileItem;
-            List<BiConfCategoryItem> listKeys = fileItem.GetCatItemList("KEY");
+            List<BiConfCategoryItem> listKeys = refFileItem.GetCatItemList("KEY");
 
             _arrKeys = new BiKeyLable[listKeys.Count];
             int iIndex = 0;
@@ -241,7 +240,7 @@ namespace BiThemeTool
                     if (NoBar)
                     {
                         // For example, a candidate height of 40 moves each key down 60.
-                        r.Y += (int)((double)cand_size.Height * 1.5);
+                        r.Y += (int)(cand_size.Height * 1.5);
                     }
 
                     _arrKeys[i].Bounds = r;
